@@ -1,0 +1,305 @@
+using System;
+using System.ComponentModel;
+using System.Threading;
+using System.Windows.Forms;
+using System.Diagnostics;
+using System.Runtime.InteropServices;
+using System.Runtime.CompilerServices;
+
+
+namespace Zalnodor.Music.File
+{
+	public class QTThread : IQTContext, IDisposable
+	{
+		public int MovieTime
+		{
+			get
+			{
+				int result;
+				lock ( _movie_time_lock )
+				{
+					result = _movie_time;
+				}
+				return result;
+			}
+
+			set
+			{
+				lock ( _movie_time_lock )
+				{
+					_movie_time = value;
+				}
+			}
+		}
+
+		public static void Initialize()
+		{
+			// The second thread is the player thread, which also polls the movie time while idle.
+			_threads = new QTThread[] { new QTThread(), new QTThread( true ) };
+			try
+			{
+				// Both wrappers are initialized here; a missing QuickTime DLL is swallowed,
+				// leaving them uninitialized so stream creation later throws.
+				QTMLPCMStream._qtmlWrappers[0].InitializeQuickTime();
+				QTMLPCMStream._qtmlWrappers[1].InitializeQuickTime();
+			}
+			catch ( DllNotFoundException )
+			{
+			}
+		}
+		
+		internal static QTThread ReadyThread
+		{
+			get
+			{
+				foreach ( QTThread thread in _threads )
+				{
+					if ( thread.IsBusy == false )
+					{
+						return thread;
+					}
+				}
+				// When all threads are busy, the first is used and callers queue on its instance
+				// lock.
+				return _threads[0];
+			}
+		}
+
+		public static void Terminate()
+		{
+			if (QTMLPCMStream._qtmlWrappers[0].Initialized)
+			{
+				QTMLPCMStream._qtmlWrappers[0].TerminateQuickTime();
+			}
+
+			if (QTMLPCMStream._qtmlWrappers[1].Initialized)
+			{
+				QTMLPCMStream._qtmlWrappers[1].TerminateQuickTime();
+			}
+
+			foreach ( QTThread thread in _threads )
+			{
+				thread.ExitThread();
+			}
+		}
+
+		private string _url = "";
+		private int _movie_time = -1;
+		private object _movie_time_lock = new object();
+
+		internal QTThread()
+			: this( false )
+		{
+		}
+
+		internal QTThread( bool bPlayer )
+		{
+			_appCtx = new ApplicationContext();
+			_aThread = new Thread( ThreadFunc );
+			_instanceLock = _aThread;
+
+			// The ActiveX control needs an STA thread with a message loop, which Application.Run
+			// supplies.
+			_aThread.SetApartmentState( ApartmentState.STA );
+			// A foreground thread keeps the process alive until Terminate exits its message loop.
+			_aThread.IsBackground = false;
+
+			_bPlayer = bPlayer;
+
+			_aThread.Start( this );
+		}
+
+		internal void ExitThread()
+		{
+			if ( _aThread.IsAlive )
+			{
+                _appCtx.ExitThread();
+			}
+		}
+
+		private static void ThreadFunc( Object o )
+		{
+			QTThread me = (QTThread)o;
+
+			if ( me._bPlayer )
+			{
+				int lastTick = 0;
+				Application.Idle += ( object sender, EventArgs args ) =>
+				{
+					// Polls at most every 10 ms; TickCount wraps after about 24.9 days, so the
+					// comparison can then misbehave.
+					if ( lastTick + 10 <= Environment.TickCount )
+					{
+						if ( me._qt != null && me._qt.ctlQT != null )
+						{
+              QTOLibrary.QTMovie movie = null;
+							try
+							{
+								movie = me._qt.ctlQT.Movie;
+								if ( movie != null )
+								{
+									me.MovieTime = movie.Time;
+								}
+								else
+								{
+									me.MovieTime = -1;
+								}
+							}
+							finally
+							{
+								if ( movie != null ) { Marshal.ReleaseComObject( movie ); movie = null; }
+							}
+						}
+						else
+						{
+							me.MovieTime = -1;
+						}
+						lastTick = Environment.TickCount;
+					}
+				};
+			}
+
+			bool bLoop = true;
+			while ( bLoop )
+			{
+				// If the message loop fails with an ordinary exception, the context is rebuilt and
+				// the loop restarted; aborts and interrupts end it.
+				me._qt = new QTContext();
+				try
+				{
+					//############################################
+					// isAvailable() を初回のみ実施し、再起動時はスキップする。
+					// ⇒ キャッシュ値を利用するようにする。
+					// 起動時のプリチェック限定で利用しているので、問題なしです。
+					//############################################
+					lock ( _classLock )
+					{
+						// Only the first context created decides availability; _IsAvailable blocks
+						// on the event until then.
+						if ( _isAvailable.HasValue == false )
+						{
+							_isAvailable = me._qt.IsAvailable;
+							_readyIsAlivable.Set();
+						}
+					}
+
+					lock ( me._instanceLock )
+					{
+						// Published under the instance lock so GetAnnotations never reads a
+						// half-set delegate.
+						me._getAnnotation = me._qt.GetAnnotations_URL;
+					}
+					try
+					{
+						Application.Run( me._appCtx );
+						bLoop = false;
+					}
+					catch ( ThreadAbortException )
+					{
+						bLoop = false;
+					}
+					catch ( ThreadInterruptedException )
+					{
+						bLoop = false;
+					}
+					catch ( Exception ex )
+					{
+						Trace.WriteLine( ex.GetType().Name );
+						Trace.WriteLine( ex.Message );
+						Trace.WriteLine( ex.StackTrace );
+					}
+				}
+				finally
+				{
+					if ( me._qt != null )
+					{
+						me._qt.Dispose();
+					}
+				}
+			}
+		}
+
+
+
+
+		public bool IsBusy
+		{
+			get
+			{
+				return _bBusy;
+			}
+		}
+
+		public delegate IAnnotationDictionary AnnotationFunc( string url );
+		public delegate byte[] PCMFunc( string url, int start, int duration );
+
+
+		internal object invokeObjectMethod( Delegate d, params object[] prms )
+		{
+			object rt = d.DynamicInvoke(prms);
+			return rt;
+		}
+
+		public bool IsAvailable
+		{
+			// Throws if read before any thread has checked availability; _IsAvailable waits
+			// instead.
+			get { return _isAvailable.Value; }
+		}
+
+		public static bool _IsAvailable
+		{
+			get
+			{
+				_readyIsAlivable.WaitOne();
+				return _isAvailable.Value;
+			}
+		}
+
+		public string URL
+		{
+			set { _url = value; }
+			get { return _url; }
+		}
+
+		public IAnnotationDictionary GetAnnotations()
+		{
+			IAnnotationDictionary result;
+			lock ( _instanceLock )
+			{
+				_bBusy = true;
+				try
+				{
+					// The target is the QTContext control, so the call is marshalled onto its STA
+					// thread and waited for synchronously.
+					ISynchronizeInvoke inv = _getAnnotation.Target as ISynchronizeInvoke;
+					IAsyncResult ars = inv.BeginInvoke( _getAnnotation, new object[] { _url } );
+					object res = inv.EndInvoke( ars );
+					result = (IAnnotationDictionary)res;
+				}
+				finally
+				{
+					_bBusy = false;
+				}
+			}
+			return result;
+		}
+
+		static ManualResetEvent _readyIsAlivable = new ManualResetEvent( false );
+		static object _classLock = new object();
+		static bool? _isAvailable;
+		internal static QTThread[] _threads;
+		Thread _aThread;
+		ApplicationContext _appCtx;
+		internal QTContext _qt;
+		AnnotationFunc _getAnnotation;
+
+		bool _bBusy;
+		readonly object _instanceLock;
+		bool _bPlayer;
+
+		public void Dispose()
+		{
+		}
+	}
+}

@@ -1,0 +1,25 @@
+namespace Zalnodor.Controls
+{
+	/// <summary>
+	/// Analyze status
+	/// </summary>
+	public enum AnalzeStatus
+	{
+		/// <summary>
+		/// Not Analyze
+		/// </summary>
+		NotYet,
+		/// <summary>
+		/// Analyzed
+		/// </summary>
+		Analyzed,
+		/// <summary>
+		/// Failure
+		/// </summary>
+		Failure,
+		/// <summary>
+		/// On the way analysis
+		/// </summary>
+		Analyzing,
+	}
+}

@@ -1,0 +1,25 @@
+namespace Zalnodor.Controls
+{
+	/// <summary>
+	/// Icon type of Tree player list.
+	/// </summary>
+	public enum TreeViewPlaylistIcon : int
+	{
+		/// <summary>
+		/// for All Songs icon  
+		/// </summary>
+		AllSong = 0,
+		/// <summary>
+		/// for normal playlist icon  
+		/// </summary>
+		Playlist,
+		/// <summary>
+		/// for Auto playlist icon  
+		/// </summary>
+		AutoPlaylist,
+		/// <summary>
+		/// for Crossfade playlist icon  
+		/// </summary>
+		Crossfade,
+	}
+}

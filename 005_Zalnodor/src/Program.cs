@@ -1,0 +1,163 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using System.Threading;
+using System.Diagnostics;
+
+using Zalnodor.Utility;
+using Zalnodor.Music.File;
+using Zalnodor.Win32;
+
+namespace Zalnodor
+{
+  static class Program
+  {
+    /// <summary>
+    /// Holds the named mutex for the whole run so a second copy started meanwhile sees it as owned
+    /// and defers to this one.
+    /// </summary>
+    private static Mutex mutexObject = null;
+
+    /// <summary>
+    /// アプリケーションのメイン エントリ ポイントです。
+    /// </summary>
+    [STAThread]
+    static void Main()
+    {
+      ExceptionLog.FilePath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\solbetor_exception_log.txt";
+
+      // 再起動チェック、		
+      mutexObject = CreateMutexObject();
+      // Null only when creation failed and the message was already shown, so the program quits
+      // without starting.
+      if (mutexObject == null)
+      {
+        return;
+      }
+      // A zero timeout never blocks: if another copy already owns the mutex, this one goes
+      // straight to waking that window and exits.
+      if (mutexObject.WaitOne(0, false))
+      {
+        QTThread.Initialize();
+
+        Application.EnableVisualStyles();
+        Application.SetCompatibleTextRenderingDefault(false);
+
+        MainFrameForm mainFrameForm = null;
+        try
+        {
+          mainFrameForm = new MainFrameForm();
+          Application.Run(mainFrameForm);
+        }
+        catch (Exception ex)
+        {
+          ExceptionLog.Write(ex, "Exception Exit");
+
+          StringWriter stringWriter = new StringWriter();
+          stringWriter.Write(Zalnodor.Properties.Resources.String_Message_ErrorHasOccurred);
+          stringWriter.WriteLine(Zalnodor.Properties.Resources.String_Message_ApplicationWillBeTerminated);
+          stringWriter.WriteLine();
+          stringWriter.WriteLine(ex.Message);
+          stringWriter.Flush();
+          string message = stringWriter.ToString();
+
+          MessageBox.Show(message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+        finally
+        {
+          try
+          {
+            if (mainFrameForm != null)
+            {
+              mainFrameForm.StopWorkerThreads();
+            }
+            // QTThread is shut down only after the form's worker threads are stopped, mirroring
+            // its start before the form was built.
+            QTThread.Terminate();
+          }
+          finally
+          {
+            // Released in an inner finally so the mutex is freed even if stopping worker threads
+            // or QTThread throws.
+            mutexObject.ReleaseMutex();
+          }
+        }
+      }
+      else
+      {
+        try
+        {
+          // 同じプロセスが立ち上がっているか確認
+          Process previousProcess = GetPreviousProcess();
+          if (previousProcess != null)
+          {
+            // 起動済みのプロセスが発見できた
+            if (previousProcess.MainWindowHandle != IntPtr.Zero)
+            {
+              // 起動済みプロセスのメインウィンドウを前面に持ってくる
+              WakeupAlreadyStartedWindow(previousProcess.MainWindowHandle);
+            }
+          }
+        }
+        finally
+        {
+          // The second copy never owned the mutex, so it only closes its handle rather than
+          // releasing it.
+          mutexObject.Close();
+        }
+      }
+    }
+
+    public static Mutex CreateMutexObject()
+    {
+      Mutex mutexObject = null;
+
+      try
+      {
+        // The mutex is named after the product name, so every copy built with that name shares it.
+        mutexObject = new Mutex(false, Application.ProductName);
+      }
+      catch (ApplicationException aex)
+      {
+        MessageBox.Show(aex.Message, Application.ProductName);
+      }
+
+      return mutexObject;
+    }
+
+    public static Process GetPreviousProcess()
+    {
+      Process currentProcess = Process.GetCurrentProcess();
+
+      // Matching by process name alone is not enough; the loop also skips this process and
+      // requires the same executable path.
+      Process[] processes = Process.GetProcessesByName(currentProcess.ProcessName);
+      foreach (Process process in processes)
+      {
+        // 自分のプロセスかどうかをIDでチェック
+        if (process.Id != currentProcess.Id)
+        {
+          // フルパスで自分と同じパスかどうかをチェック
+          int compareResults = String.Compare(process.MainModule.FileName, currentProcess.MainModule.FileName, true);
+          if (compareResults == 0)
+          {
+            return process;
+          }
+        }
+      }
+
+      return null;
+    }
+
+    public static void WakeupAlreadyStartedWindow(IntPtr hWnd)
+    {
+      if (Win32API.IsIconic(hWnd))
+      {
+        // 9 is passed to ShowWindowAsync only for a minimized window, so it is restored before
+        // being brought forward.
+        Win32API.ShowWindowAsync(hWnd, 9);
+      }
+      Win32API.SetForegroundWindow(hWnd);
+    }
+  }
+}

@@ -1,0 +1,41 @@
+#region usings
+
+using System;
+
+#endregion
+
+namespace Zalnodor.Music.Types {
+	/// <summary>
+	/// IMusicDBUpdaterのUpdateSongsに渡す変更メーターを定義します。
+	/// </summary>
+	[Flags]
+	public enum UpdateSongsMask : uint {
+		None = 0x00000000,			//指定なし
+		ARTIST_NAME = 0x00000001,
+		ALBUM_NAME = 0x00000002,
+		GENRE_NAME = 0x00000004,
+		YEAR = 0x00000008,
+		ALBUM_TRACK = 0x00000010,
+		PICT_ID = 0x00000020,
+		USER_RATING = 0x00000040,
+		SONG_NAME = 0x00000080,
+		/// <summary>
+		/// gen_CREATED sits above the 0xFF range, so Properties does not include it.
+		/// </summary>
+		gen_CREATED = 0x00000100,
+
+		SONG_ID = 0x80000000,		//楽曲IDの更新に使います。
+		/// <summary>
+		/// Properties is 0xFF and covers ARTIST_NAME through SONG_NAME, the eight lowest bits.
+		/// </summary>
+		Properties = 0x000000FF,	//プロパティの更新に使います。
+		OtherFileInfo = 0x10000000,	//ファイルの実在性を確認し、ファイル情報を更新
+
+		/// <summary>
+		/// ForReCreate sets every bit except SONG_ID, so a rebuild updates all fields but keeps the
+		/// song IDs.
+		/// </summary>
+		ForReCreate = 0x7FFFFFFF	//DB再作成用
+	}
+
+}
