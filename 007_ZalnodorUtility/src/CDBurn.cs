@@ -115,10 +115,11 @@ namespace Zalnodor.Utility
 		}
 
 		// create CLSID known instance with interface Name
+		// (a class of this assembly that carries the CLSID, the stand-in, comes first: on Mono activating by CLSID aborts the process)
 		private Interface CreateInstance<Interface>( string sClsID )
 		{
 			Guid guidCLSID = new Guid( sClsID );
-			Type clsid = Type.GetTypeFromCLSID( guidCLSID );
+			Type clsid = Array.Find( typeof( CDBurn ).Assembly.GetTypes(), t => t.IsClass && t.GUID == guidCLSID ) ?? Type.GetTypeFromCLSID( guidCLSID );
 			object instance = Activator.CreateInstance( clsid );
 			return (Interface)instance;
 		}

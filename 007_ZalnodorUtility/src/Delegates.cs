@@ -20,4 +20,13 @@ namespace Zalnodor.Utility
     public delegate R FunctionDelegate<R, P1, P2, P3, P4>(P1 p1, P2 p2, P3 p3, P4 p4);
     public delegate R FunctionDelegate<R, P1, P2, P3, P4, P5>(P1 p1, P2 p2, P3 p3, P4 p4, P5 p5);
     public delegate R FunctionDelegate<R, P1, P2, P3, P4, P5, P6>(P1 p1, P2 p2, P3 p3, P4 p4, P5 p5, P6 p6);
+
+    /// <summary>
+    /// The void twin of FunctionDelegate: the parameters only, no result.
+    /// </summary>
+    public delegate void SubDelegate();
+    public delegate void SubDelegate<P1>(P1 p1);
+    public delegate void SubDelegate<P1, P2>(P1 p1, P2 p2);
+    public delegate void SubDelegate<P1, P2, P3>(P1 p1, P2 p2, P3 p3);
+    public delegate void SubDelegate<P1, P2, P3, P4>(P1 p1, P2 p2, P3 p3, P4 p4);
 }

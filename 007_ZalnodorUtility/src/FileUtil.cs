@@ -414,7 +414,7 @@ namespace Zalnodor.Utility
 			if ( capacity > stringBuilder.Capacity )
 			{
 				stringBuilder.Capacity = (int)capacity;
-				capacity = Win32API.GetShortPathName( shortName, stringBuilder, (uint)stringBuilder.Capacity );
+				capacity = Win32API.GetLongPathName( shortName, stringBuilder, (uint)stringBuilder.Capacity );
 			}
 
 			if ( capacity == 0 )

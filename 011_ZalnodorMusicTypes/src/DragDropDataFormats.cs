@@ -111,14 +111,22 @@ namespace Zalnodor.Music.Types
 		M4A = 4,
 		WAV = 8,
 		None = 0,
-		All = 0xFFFFFFFF
+		All = 0xFFFFFFFF,
+		// Names other parts use.
+		Mp3 = MP3, Wma = WMA, M4a = M4A, Wav = WAV,
+		Empty = None, ALL = All,
+		Audio_Kmf_Kge_Kcf_Jpeg = All
 	}
 
 	public enum FileSyncAnswer
 	{
 		Do = 1,
 		Skip = 2,
-		Stop = -1
+		Stop = -1,
+		// Names other parts use: do the action (again), pass this file by, stop the whole sync.
+		Retry = Do, Overwrite = Do,
+		Ignore = Skip, Continue = Skip,
+		Cancel = Stop
 	}
 
 	public enum FileSyncProblem
@@ -127,7 +135,16 @@ namespace Zalnodor.Music.Types
 		Delete = 2,
 		CopyError = -1,
 		DeleteError = -2,
-		IOError = -3
+		IOError = -3,
+		// Names other parts use.
+		DuplicatedFile = Overwrite,
+		DeleteFile = Delete,
+		FileWriteError = CopyError, WriteError = CopyError,
+		FileDeleteError = DeleteError,
+		ReadError = IOError,
+		InternalError = -4,
+		InvalidFileName = -5,
+		WriteConfigFileError = -6
 	}
 
 	public delegate bool FinderCallback(string folder);

@@ -23,7 +23,11 @@ namespace Zalnodor.Music.Types
 			/// <summary>非対応形式				</summary>
 			UnsupportedFormat = 3,
 			/// <summary>著作権保護された曲		</summary>
-			Protected = 4
+			Protected = 4,
+			// Names other parts use.
+			OpenFailed = DirectoryNotFound,
+			NotFound = FileNotFound, NOT_FOUND = FileNotFound,
+			CannotSupportFileType = UnsupportedFormat, INVALID_FILE = UnsupportedFormat, BrokenFile = UnsupportedFormat
 		}
 
 
@@ -131,7 +135,11 @@ namespace Zalnodor.Music.Types
 			/// <summary>非サポートなデータバージョン	</summary>
 			InvalidDataVersion = 5,
 			/// <summary>データベースのオープンエラー	</summary>
-			DatabaseOpenError = 6	
+			DatabaseOpenError = 6,
+			// Names other parts use.
+			FILE_NOT_EXISTS = FileNotFound, DatabaseFileNotFound = FileNotFound, NotFound = FileNotFound,
+			FAIL_OPEN = DatabaseOpenError,
+			SCHEMA_ERROR = InvalidSchema
 		}
 
 
@@ -217,7 +225,12 @@ namespace Zalnodor.Music.Types
 			/// <summary>レコードが見つからない	</summary>
 			RecordNotFound = 1,
 			/// <summary>レコードが既に存在する			</summary>
-			RecordExists = 2
+			RecordExists = 2,
+			// Names other parts use.
+			NOT_FOUND = RecordNotFound, NotFound = RecordNotFound,
+			FOUND_DUPLICATE = RecordExists, Duplicate = RecordExists, PK_VIOLATION = RecordExists,
+			PLAYLIST_EXISTED = RecordExists, PlaylistSameName = RecordExists, SamePlaylistName = RecordExists,
+			SamePlaylistNameError = RecordExists
 		}
 
 

@@ -55,6 +55,7 @@ namespace Zalnodor.Music.Types {
 		/// </summary>
 		AllColumn = 0xFFFFFFFFFFFFFFFF,
 		None = 0x0000000000000000,
+		ALL = AllColumn,
 	}
 
 }

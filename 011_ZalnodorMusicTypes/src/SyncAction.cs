@@ -12,6 +12,11 @@ namespace Zalnodor.Music.Types {
         Add = 1,
         Replace = 2,
         Delete = 3,
+        // Names other parts use for the same actions.
+        NONE = None, NoNeed = None,
+        ADD = Add, Added = Add, AddNew = Add,
+        MODIFY = Replace, Updated = Replace,
+        DELETE = Delete, Deleted = Delete,
     }
 
     /// <summary>

@@ -9,5 +9,7 @@ namespace Zalnodor.Music.Types {
 		Other = 0,	//その他 or なし
 		PortableDevide,	//ポータブルデバイス
 		CDRFolder,	//CDフォルダ
+		USB = PortableDevide,
+		NonCategory = Other,
 	}
 }

@@ -35,7 +35,25 @@ namespace Zalnodor.Music.Types {
 		/// ForReCreate sets every bit except SONG_ID, so a rebuild updates all fields but keeps the
 		/// song IDs.
 		/// </summary>
-		ForReCreate = 0x7FFFFFFF	//DB再作成用
+		ForReCreate = 0x7FFFFFFF,	//DB再作成用
+
+		// Names other parts use for the same bits.
+		ArtistName = ARTIST_NAME, ArtistNameUpdate = ARTIST_NAME,
+		AlbumName = ALBUM_NAME, AlbumNameUpdate = ALBUM_NAME,
+		GenreName = GENRE_NAME, GenreUpdate = GENRE_NAME,
+		Year = YEAR, YearUpdate = YEAR,
+		AlbumTrack = ALBUM_TRACK, AlbumTrackUpdate = ALBUM_TRACK,
+		PictID = PICT_ID, AlbumArt = PICT_ID, AlbumArtUpdate = PICT_ID,
+		UserRating = USER_RATING, RatingUpdate = USER_RATING,
+		SongName = SONG_NAME,
+		SongID = SONG_ID,
+		ReCreate = OtherFileInfo,
+		ALL = ForReCreate, All = ForReCreate,
+		/// <summary>
+		/// Bits of their own for the import's clear-impression and delete-thumbnail steps.
+		/// </summary>
+		ClearImpression = 0x00000200,
+		DeleteTNFile = 0x00000400
 	}
 
 }

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Zalnodor.Music.Types
+{
+	/// <summary>
+	/// The attributes of one song (SongAttributes).
+	/// </summary>
+	public interface ISongAttributes : IList<SongAttribute>
+	{
+	}
+}
