@@ -56,7 +56,7 @@ namespace Zalnodor.Music.Player {
 
 
 
-        private CrossfadePreviewPlayState _playState = CrossfadePreviewPlayState.Init;
+        private CrossfadePreviewPlayState _playState = CrossfadePreviewPlayState.NotReady;
         private int _volume = 50;
         private bool _volumeMute = false;
 

@@ -1015,48 +1015,57 @@ namespace Zalnodor.Music.File
 #pragma warning disable 618
                 eventEx.SetNotifyWindow(0, 0, 0);
 #pragma warning restore 618
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(eventEx);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(eventEx))
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(eventEx);
                 eventEx = null;
             }
             if (mediaSeeking != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(mediaSeeking);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(mediaSeeking))
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(mediaSeeking);
                 mediaSeeking = null;
             }
             if (mediaPosition != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(mediaPosition);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(mediaPosition))
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(mediaPosition);
                 mediaPosition = null;
             }
             if (xml2Dex != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(xml2Dex);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(xml2Dex))
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(xml2Dex);
                 xml2Dex = null;
             }
             if (mux != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(mux);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(mux))
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(mux);
                 mux = null;
             }
             if (graph != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(graph);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(graph))
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(graph);
                 graph = null;
             }
             if (captureBuilder != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(captureBuilder);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(captureBuilder))
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(captureBuilder);
                 captureBuilder = null;
             }
             if (render != null)
             {
                 render.ScrapIt();
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(render);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(render))
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(render);
                 render = null;
             }
             if (timeline != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(timeline);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(timeline))
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(timeline);
                 timeline = null;
             }
         }
@@ -1340,7 +1349,7 @@ namespace Zalnodor.Music.File
         /// <param name="e">イベント引数</param>
         private void MediaConverter_DoWorkCompleted(MediaConverterMediaConvertedEventArgs e)
         {
-            if (e.Now == e.Max && e.Result == MediaConverterResultCode.Success)
+            if (e.Now == e.Max && e.Result == MediaConvetedResult.Success)
             {
                 this.CompletedEvent(CrossFadeFileResultCode.Success, CrossFadeFileProcType.MediaConverting);
             }
@@ -1352,7 +1361,7 @@ namespace Zalnodor.Music.File
         /// <param name="e">イベント引数</param>
         private void MediaConverter_ProgressChanged(MediaConverterProgressChangedEventArgs e)
         {
-            if (e.Result == MediaConverterResultCode.Success)
+            if (e.Result == MediaConvetedResult.Success)
             {
                 this.ProgressChangedEvent(e.Now, e.Max, CrossFadeFileProcType.MediaConverting);
             }
@@ -1446,7 +1455,7 @@ namespace Zalnodor.Music.File
         /// <param name="e">イベント引数</param>
         private void MediaConverterForSync_DoWorkCompleted(MediaConverterMediaConvertedEventArgs e)
         {
-            if (e.Now == e.Max && e.Result == MediaConverterResultCode.Success)
+            if (e.Now == e.Max && e.Result == MediaConvetedResult.Success)
             {
                 this.CompletedEvent(CrossFadeFileResultCode.Success, CrossFadeFileProcType.MediaConverting);
                 _mediaConvertCompletedForSync = true;
@@ -1459,7 +1468,7 @@ namespace Zalnodor.Music.File
         /// <param name="e">イベント引数</param>
         private void MediaConverterForSync_ProgressChanged(MediaConverterProgressChangedEventArgs e)
         {
-            if (e.Result == MediaConverterResultCode.Success)
+            if (e.Result == MediaConvetedResult.Success)
             {
                 this.ProgressChangedEvent(e.Now, e.Max, CrossFadeFileProcType.MediaConverting);
             }

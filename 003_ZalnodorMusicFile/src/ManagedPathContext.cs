@@ -49,10 +49,10 @@ namespace Zalnodor.Music.File
 		protected static ManagedPathContext _singleton = null;
 
 		/// <summary>
-		/// ドライブレター、ターゲットシリアルナンバー
+		/// ドライブルート（"E:\"、このマシンではマウント先 "/media/usb" 等）、ターゲットシリアルナンバー
 		/// 対応表
 		/// </summary>
-		protected IDictionary<char, uint> _letterSerialMap = new Dictionary<char, uint>();
+		protected IDictionary<string, uint> _letterSerialMap = new Dictionary<string, uint>();
 
 		/// <summary>
 		/// ターゲットディレクトリ（ドライブインフォ）のリスト
@@ -62,7 +62,7 @@ namespace Zalnodor.Music.File
 		/// <summary>
 		/// ドライブはターゲットかどうかのマップ
 		/// </summary>
-		protected IDictionary<char, DriveInfo> _targetDrivesMap = new Dictionary<char, DriveInfo>();
+		protected IDictionary<string, DriveInfo> _targetDrivesMap = new Dictionary<string, DriveInfo>();
 
 		/// <summary>
 		/// コンストラクタ（SINGLETONのため外部からは生成しない）
@@ -80,7 +80,7 @@ namespace Zalnodor.Music.File
 		{
 			lock (ManagedPathContext._lock)
 			{
-				return this._targetDrivesMap.ContainsKey(chDriveLetter);
+				return this._targetDrivesMap.ContainsKey(chDriveLetter + @":\");
 			}
 		}
 
@@ -216,7 +216,9 @@ namespace Zalnodor.Music.File
 
 				// USBデバイス列挙
 				List<EnumDeviceInfo> enumDeviceList = new List<EnumDeviceInfo>();
-				foreach (DeviceKey devKey in ManagedPathContext.EnumDevice())
+				// このマシン（'/'区切り）では /media、/mnt 配下のマウント（またはディレクトリ）をUSBドライブとみなす
+				bool bMountTargets = (Path.DirectorySeparatorChar == '/');
+				foreach (DeviceKey devKey in bMountTargets ? new DeviceKey[0] : ManagedPathContext.EnumDevice())
 				{
 					// 再帰探索できないので
 					// USBから親ディスク繋がりを・・
@@ -296,50 +298,74 @@ namespace Zalnodor.Music.File
 				this._targetDrives.Clear();
 				this._targetDrivesMap.Clear();
 				// DriveI/F使用列挙
-				DateTime dtNow = DateTime.Now;
+				List<KeyValuePair<string, DriveInfo>> drives = new List<KeyValuePair<string, DriveInfo>>();
 				foreach (DriveInfo drive in DriveInfo.GetDrives())
 				{
+					string root = drive.RootDirectory.FullName;
+					if (!bMountTargets || root.StartsWith("/media/") || root.StartsWith("/mnt/"))
+					{
+						drives.Add(new KeyValuePair<string, DriveInfo>(root, drive));
+					}
+				}
+				foreach (string top in bMountTargets ? new string[] { "/media", "/mnt" } : new string[0])
+				{
+					foreach (string dir in Directory.Exists(top) ? Directory.GetDirectories(top) : new string[0])
+					{
+						// マウントでないディレクトリもドライブとする（Mono の DriveInfo(string) はそれを含む
+						// マウントを返すので、ディレクトリ自身をルートとする (path, fstype) コンストラクタを使う）
+						if (!drives.Exists(d => (d.Key + "/").StartsWith(dir + "/")))
+						{
+							DriveInfo standIn = (DriveInfo)Activator.CreateInstance(typeof(DriveInfo), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic,
+								null, new object[] { dir, new DriveInfo(dir).DriveFormat }, null);
+							drives.Add(new KeyValuePair<string, DriveInfo>(dir, standIn));
+						}
+					}
+				}
+				DateTime dtNow = DateTime.Now;
+				foreach (KeyValuePair<string, DriveInfo> rootDrive in drives)
+				{
+					DriveInfo drive = rootDrive.Value;
 					// 情報が壊れているものは除外サポート
-					char letter = drive.RootDirectory.FullName[0];
+					char letter = rootDrive.Key[0];
 					if (letter != 'A')
 					{
 						if (drive.IsReady)
 						{
 							if (!FileUtil.IsIndirectDrive(letter))
 							{
-								VolumeInfo info = FileUtil.GetVolumeInfo(drive.RootDirectory.FullName);
-								this._letterSerialMap[letter] = info.volumeSerial;
+								VolumeInfo info = FileUtil.GetVolumeInfo(rootDrive.Key);
+								this._letterSerialMap[rootDrive.Key] = info.volumeSerial;
 								bool bTarget = false;
 								try
 								{
-									bTarget = GetDriveVolumeStorageNumber(letter);
+									bTarget = bMountTargets || GetDriveVolumeStorageNumber(letter);
 								}
 								catch (Win32Exception) { continue; }
 								if (drive.DriveType == DriveType.Removable || bTarget)
 								{
 									// 設定ファイルからのシリアル確定
-									string filepath = String.Format(@"{0}:\zalnodor.dap\config.settings", letter);
+									string filepath = Path.Combine(Path.Combine(rootDrive.Key, "zalnodor.dap"), "config.settings");
 									if (System.IO.File.Exists(filepath))
 									{
 										IFormatter formatter = new System.Runtime.Serialization.Formatters.Soap.SoapFormatter();
 										using (Stream fs = System.IO.File.OpenRead(filepath))
 										{
 											ITargetDevice tgtinfo = formatter.Deserialize(fs) as ITargetDevice;
-											this._letterSerialMap[letter] = tgtinfo.TargetID;
+											this._letterSerialMap[rootDrive.Key] = tgtinfo.TargetID;
 										}
 									}
 									else
 									{
-										this._letterSerialMap[letter] = FileUtil.GenVolumeSerial(dtNow);
+										this._letterSerialMap[rootDrive.Key] = FileUtil.GenVolumeSerial(dtNow);
 										dtNow = dtNow.AddMilliseconds(10);
 									}
 								}
 								if (bTarget)
 								{
-									if (drive.DriveFormat == "FAT" || drive.DriveFormat == "FAT32")
+									if (drive.DriveFormat == "FAT" || drive.DriveFormat == "FAT32" || bMountTargets)
 									{
 										_targetDrives.Add(drive);
-										_targetDrivesMap.Add(letter, drive);
+										_targetDrivesMap.Add(rootDrive.Key, drive);
 									}
 								}
 							}
@@ -422,26 +448,26 @@ namespace Zalnodor.Music.File
 					else if (matchManagedpath.Groups[1].Value == "#")
 					{
 						uint nSerial = uint.Parse(matchManagedpath.Groups[2].Value, System.Globalization.NumberStyles.HexNumber);
-						foreach (char letter in this._letterSerialMap.Keys)
+						foreach (string root in this._letterSerialMap.Keys)
 						{
-							if (nSerial == this._letterSerialMap[letter])
+							if (nSerial == this._letterSerialMap[root])
 							{
-								if (this._targetDrivesMap.ContainsKey(letter))
+								if (this._targetDrivesMap.ContainsKey(root))
 								{
-									strResult = String.Format(@"{0}:{1}", letter, matchManagedpath.Groups[3].Value);
+									strResult = root.TrimEnd('\\', '/') + matchManagedpath.Groups[3].Value;
 									break;
 								}
 							}
 						}
 					}
-					if (!strResult.EndsWith(@":/"))
+					if (!strResult.EndsWith(@":/") && strResult != "/")
 					{
 						if (strResult.EndsWith(@"/"))
 						{
 							strResult = strResult.Substring(0, strResult.Length - 1);
 						}
 					}
-					strResult = strResult.Replace('/', '\\');
+					strResult = strResult.Replace('/', Path.DirectorySeparatorChar);
 					return strResult;
 				}
 				finally { }
@@ -459,7 +485,7 @@ namespace Zalnodor.Music.File
 		{
 			lock (ManagedPathContext._lock)
 			{
-				if (realPath.Length == 1)
+				if (realPath.Length == 1 && !Path.IsPathRooted(realPath))
 				{
 					realPath = realPath + @":\";
 				}
@@ -482,7 +508,7 @@ namespace Zalnodor.Music.File
 			lock (ManagedPathContext._lock)
 			{
 
-				if (realPath.Length == 1)
+				if (realPath.Length == 1 && !Path.IsPathRooted(realPath))
 				{
 					realPath = realPath + @":\";
 				}
@@ -491,8 +517,8 @@ namespace Zalnodor.Music.File
 					realPath = realPath + @"\";
 				}
 
-				char letter = char.ToUpper(realPath.ToCharArray()[0]);
-				if (!this._letterSerialMap.ContainsKey(letter))
+				string letter = this.GetDriveRoot(realPath);
+				if (letter == null || !this._letterSerialMap.ContainsKey(letter))
 				{
 					throw new DriveNotFoundException();
 				}
@@ -539,7 +565,19 @@ namespace Zalnodor.Music.File
 			int p = realPath.IndexOf(':');
 			// 相対的にフォルダサポート
 			String strManagedpath = "";
-			if (p < 0)
+			if (Path.DirectorySeparatorChar == '/')
+			{
+				// このマシンのパスは '/' から始まり、ドライブレターもUNCもない
+				if (nSerial != 0)
+				{
+					strManagedpath = String.Format("<#{0:x8}>", nSerial) + realPath.Substring(this.GetDriveRoot(realPath).TrimEnd('/').Length);
+				}
+				else
+				{
+					strManagedpath = String.Format(@"<//{0}>{1}", Environment.MachineName.ToLower(), realPath);
+				}
+			}
+			else if (p < 0)
 			{
 				strManagedpath = realPath;
 			}
@@ -571,6 +609,27 @@ namespace Zalnodor.Music.File
 			
 			managedFilePath.ManagedPath = strManagedpath; 
 			return managedFilePath;
+		}
+
+		/// <summary>
+		/// 実在パスを含むドライブルート（"E:\"、このマシンでは Refresh() が見つけた最も深いマウント先）。
+		/// 見つからなければ null
+		/// </summary>
+		protected string GetDriveRoot(string realPath)
+		{
+			if (Path.DirectorySeparatorChar != '/')
+			{
+				return char.ToUpper(realPath[0]) + @":\";
+			}
+			string found = null;
+			foreach (string root in this._letterSerialMap.Keys)
+			{
+				if ((realPath.TrimEnd('/') + "/").StartsWith(root.TrimEnd('/') + "/") && (found == null || found.Length < root.Length))
+				{
+					found = root;
+				}
+			}
+			return found;
 		}
 
 #endregion

@@ -180,7 +180,7 @@ namespace Zalnodor.Music.File
         #region 下位の処理コールバックを上位のイベントに変換する処理
         private void QTWorkerThread_MediaConverted(QTWorkerThreadMediaCovertedEventArgs e)
         {
-            if (e.Result == MediaConvetedResult.Succeeded)
+            if (e.Result == MediaConvetedResult.Success)
             {
                 string fileName = GetWmaFileName(e.SourceFileName);
 
@@ -199,7 +199,7 @@ namespace Zalnodor.Music.File
 
         private void WMFWorkerThread_MediaConverted(WMFMediaConvertedEventArgs e)
         {
-            if(e.Result == MediaConvetedResult.Succeeded)
+            if(e.Result == MediaConvetedResult.Success)
             {
                 // A duplicate source in the batch keeps its first output name, since Add would
                 // throw on a repeated key.

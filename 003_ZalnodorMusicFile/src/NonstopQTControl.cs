@@ -158,7 +158,7 @@ namespace Zalnodor.Music.File
 				lock (_Qt)
 				{
 					//取得済みのQTMovieがあれば解放する
-					if (_tmpMovie != null)
+					if (_tmpMovie != null && Marshal.IsComObject(_tmpMovie))
 						Marshal.ReleaseComObject(_tmpMovie);
 					_tmpMovie = null;
 					_bGetMovie = false;
@@ -210,6 +210,38 @@ namespace Zalnodor.Music.File
 		}
 
 		/// <summary>
+		/// QuickTime初期化
+		/// </summary>
+		public int QuickTimeInitialize()
+		{
+			int result;
+
+			lock (_Qt)
+			{
+				FunctionDelegate<int> initialize = new FunctionDelegate<int>(_Qt.QuickTimeInitialize);
+				result = (int)_Qt.Invoke(initialize);
+			}
+
+			return result;
+		}
+
+		/// <summary>
+		/// QuickTime初期化（オプション、フラグ指定）
+		/// </summary>
+		public int QuickTimeInitialize(object initOptions, object initFlags)
+		{
+			int result;
+
+			lock (_Qt)
+			{
+				FunctionDelegate<int, object, object> initialize = new FunctionDelegate<int, object, object>(_Qt.QuickTimeInitialize);
+				result = (int)_Qt.Invoke(initialize, initOptions, initFlags);
+			}
+
+			return result;
+		}
+
+		/// <summary>
 		/// 内部でCOMオブジェクトのMovieを取得する場合、主にこちらを使う。
 		/// ロックする。
 		/// </summary>
@@ -221,7 +253,7 @@ namespace Zalnodor.Music.File
 			{
 				lock (_Qt)
 				{
-					if (_tmpMovie != null)
+					if (_tmpMovie != null && Marshal.IsComObject(_tmpMovie))
 						Marshal.ReleaseComObject(_tmpMovie);
 					_tmpMovie = null;
 
@@ -423,7 +455,8 @@ namespace Zalnodor.Music.File
 				{
 					// The listener collection is released even if the Add call fails. If the
 					// property fetch throws, eventLs is still null here.
-					Marshal.ReleaseComObject(eventLs);
+					if (Marshal.IsComObject(eventLs))
+						Marshal.ReleaseComObject(eventLs);
 					eventLs = null;
 				}
 			}

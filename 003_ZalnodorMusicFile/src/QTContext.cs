@@ -19,16 +19,19 @@ namespace Zalnodor.Music.File
 
 		public QTContext()
 		{
-			// A COMException here leaves the context usable but unavailable instead of failing
-			// construction.
+			// Any failure here (COMException, a missing QuickTime library, no display) leaves the
+			// context usable but unavailable instead of failing construction.
 			try
 			{
+				// QTThread marshals GetAnnotations_URL onto this control's thread, which needs a
+				// handle.
+				this.CreateHandle();
 				ctlQT = new AxQTControl();
 				ctlQT.BeginInit();
 				this.Controls.Add(ctlQT);
 				ctlQT.EndInit();
 			}
-			catch (COMException)
+			catch (Exception)
 			{
 				//In case if QT7 is not installed on the environment.
 				if (ctlQT != null)
@@ -96,9 +99,9 @@ namespace Zalnodor.Music.File
 				{
 					// Each COM wrapper is released explicitly so QuickTime objects do not outlive
 					// this call waiting for the finalizer.
-					if (track != null) { Marshal.ReleaseComObject(track); track = null; }
-					if (tracks != null) { Marshal.ReleaseComObject(tracks); tracks = null; }
-					if (movie != null) { Marshal.ReleaseComObject(movie); movie = null; }
+					if (track != null && Marshal.IsComObject(track)) { Marshal.ReleaseComObject(track); track = null; }
+					if (tracks != null && Marshal.IsComObject(tracks)) { Marshal.ReleaseComObject(tracks); tracks = null; }
+					if (movie != null && Marshal.IsComObject(movie)) { Marshal.ReleaseComObject(movie); movie = null; }
 				}
 			}
 		}
@@ -153,7 +156,7 @@ namespace Zalnodor.Music.File
 					{
 						if (value != null && value.GetType().IsCOMObject) { Marshal.ReleaseComObject(value); value = null; }
 						if (key != null && key.GetType().IsCOMObject) { Marshal.ReleaseComObject(key); key = null; }
-						if (childItem != null) { Marshal.ReleaseComObject(childItem); childItem = null; }
+						if (childItem != null && Marshal.IsComObject(childItem)) { Marshal.ReleaseComObject(childItem); childItem = null; }
 					}
 				}
 
@@ -168,11 +171,11 @@ namespace Zalnodor.Music.File
 			}
 			finally
 			{
-				if (childItems != null) { Marshal.ReleaseComObject(childItems); childItems = null; }
-				if (annotations != null) { Marshal.ReleaseComObject(annotations); annotations = null; }
-				if (track != null) { Marshal.ReleaseComObject(track); track = null; }
-				if (tracks != null) { Marshal.ReleaseComObject(tracks); tracks = null; }
-				if (movie != null) { Marshal.ReleaseComObject(movie); movie = null; }
+				if (childItems != null && Marshal.IsComObject(childItems)) { Marshal.ReleaseComObject(childItems); childItems = null; }
+				if (annotations != null && Marshal.IsComObject(annotations)) { Marshal.ReleaseComObject(annotations); annotations = null; }
+				if (track != null && Marshal.IsComObject(track)) { Marshal.ReleaseComObject(track); track = null; }
+				if (tracks != null && Marshal.IsComObject(tracks)) { Marshal.ReleaseComObject(tracks); tracks = null; }
+				if (movie != null && Marshal.IsComObject(movie)) { Marshal.ReleaseComObject(movie); movie = null; }
 			}
 
 			return dict;
@@ -194,7 +197,7 @@ namespace Zalnodor.Music.File
 					{
 						return track;
 					}
-					Marshal.ReleaseComObject(track);
+					if (Marshal.IsComObject(track)) Marshal.ReleaseComObject(track);
 					track = null;
 				}
 			}

@@ -114,6 +114,9 @@ namespace Zalnodor.Music.File
 			if ( _aThread.IsAlive )
 			{
                 _appCtx.ExitThread();
+				// On Mono ExitThread called from another thread does not end that thread's message
+				// loop (nor does an interrupt); an abort does, and ThreadFunc ends on it.
+				_aThread.Abort();
 			}
 		}
 
@@ -147,7 +150,7 @@ namespace Zalnodor.Music.File
 							}
 							finally
 							{
-								if ( movie != null ) { Marshal.ReleaseComObject( movie ); movie = null; }
+								if ( movie != null && Marshal.IsComObject( movie ) ) { Marshal.ReleaseComObject( movie ); movie = null; }
 							}
 						}
 						else
@@ -251,6 +254,11 @@ namespace Zalnodor.Music.File
 		{
 			get
 			{
+				// Without Initialize no thread will ever decide, so QuickTime counts as unavailable.
+				if ( _threads == null )
+				{
+					return false;
+				}
 				_readyIsAlivable.WaitOne();
 				return _isAvailable.Value;
 			}

@@ -14,6 +14,10 @@ namespace Zalnodor.Music.File {
 		public static readonly bool IsAvailableQT;
 		private static FileMask AvailableFileType = FileMask.Mp3 | FileMask.Wma | FileMask.Wav;
 		/// <summary>
+		/// Ends a folder key of _sortPattern: "\" on Windows, "/" here.
+		/// </summary>
+		private static readonly string FolderMark = Path.DirectorySeparatorChar.ToString();
+		/// <summary>
 		/// M4A is accepted only if QuickTime is available when this type is first used.
 		/// </summary>
 		static SongFinder() {
@@ -86,19 +90,19 @@ namespace Zalnodor.Music.File {
 		}
 		/// <summary>
 		/// Sorts the caller's array in place. Drops paths that do not exist and paths under a
-		/// folder already kept. Keys are upper-cased and folder keys end with a backslash, so
-		/// "C:\AB" is not taken as inside "C:\A\". A duplicate key makes Add throw, and the catch
-		/// drops it.
+		/// folder already kept. Keys are upper-cased where file names ignore case (Windows) and
+		/// folder keys end with the directory separator, so "C:\AB" is not taken as inside
+		/// "C:\A\". A duplicate key makes Add throw, and the catch drops it.
 		/// </summary>
 		public static SortedDictionary<string, string> _sortPattern(string[] patterns) {
 			Array.Sort<string>(patterns);
 			SortedDictionary<string, string> patterns2 = new SortedDictionary<string, string>();
 			foreach (string p in patterns) {
 				try {
-					string key = p.ToUpper();
+					string key = (FolderMark == @"\") ? p.ToUpper() : p;
 					if (Directory.Exists(p)) {
-						if (!key.EndsWith(@"\")) {
-							key += @"\";
+						if (!key.EndsWith(FolderMark)) {
+							key += FolderMark;
 						}
 					} else if (!System.IO.File.Exists(p)) {
 						continue;
@@ -106,7 +110,7 @@ namespace Zalnodor.Music.File {
 
 					bool isInFolder = false;
 					foreach (string pattern in patterns2.Keys) {
-						if (pattern.EndsWith(@"\") && key.IndexOf(pattern) == 0) {
+						if (pattern.EndsWith(FolderMark) && key.IndexOf(pattern) == 0) {
 							isInFolder = true;
 							break;
 						}
@@ -127,8 +131,8 @@ namespace Zalnodor.Music.File {
 		public static IEnumerable<string> enumFiles(string[] patterns) {
 			SortedDictionary<string, string> _patterns = _sortPattern(patterns);
 			foreach (string p in _patterns.Keys) {
-				// A trailing backslash marks a folder key.
-				if (p.EndsWith(@"\")) {
+				// A trailing directory separator marks a folder key.
+				if (p.EndsWith(FolderMark)) {
 					string folderPath = _patterns[p];
 					foreach (string filePath in SongFinder.enumFiles(folderPath)) {
 						yield return filePath;
@@ -149,7 +153,7 @@ namespace Zalnodor.Music.File {
 				SortedDictionary<string, string> _patterns = _sortPattern(patterns);
 				{
 					foreach (string p in _patterns.Keys) {
-						if (p.EndsWith(@"\")) {
+						if (p.EndsWith(FolderMark)) {
 							string folderPath = _patterns[p];
 							foreach (string filePath in SongFinder.enumFiles(folderPath)) {
 								yield return filePath;

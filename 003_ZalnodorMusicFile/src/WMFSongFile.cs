@@ -124,7 +124,8 @@ namespace Zalnodor.Music.File
 					}
 					finally
 					{
-						Marshal.ReleaseComObject(_edit);
+						if (Marshal.IsComObject(_edit))
+							Marshal.ReleaseComObject(_edit);
 						_edit = null;
 					}
 				}
@@ -363,17 +364,17 @@ namespace Zalnodor.Music.File
 					long baseAddr = hBits.AddrOfPinnedObject().ToInt64();
 
 					BinaryReader okat = new BinaryReader(new MemoryStream(bits));
-					// The fields are read as 32-bit values in struct order: MIME pointer, picture
+					// The fields are read in struct order, pointers at the process's pointer size: MIME pointer, picture
 					// type byte, description pointer, data length, data pointer. The read stops at
 					// the first failure, and the catch turns it into null.
-					IntPtr p = new IntPtr(okat.ReadInt32());
+					IntPtr p = new IntPtr(IntPtr.Size == 8 ? okat.ReadInt64() : okat.ReadInt32());
 					string mime = readPictureString(bits, baseAddr, p);
 					byte type = okat.ReadByte();
-					p = new IntPtr(okat.ReadInt32());
+					p = new IntPtr(IntPtr.Size == 8 ? okat.ReadInt64() : okat.ReadInt32());
 					string desc = readPictureString(bits, baseAddr, p);
 					int buflen = (int)okat.ReadUInt32();
 
-					p = new IntPtr(okat.ReadInt32());
+					p = new IntPtr(IntPtr.Size == 8 ? okat.ReadInt64() : okat.ReadInt32());
 					long offset = p.ToInt64() - baseAddr;
 					// Rejects a data block that would run past the end of the buffer before
 					// anything is copied.
@@ -497,7 +498,7 @@ namespace Zalnodor.Music.File
 				throw new MusicFileException(mFilePath, MusicFileException.ErrorType.NotFound);
 
 			ManagedPathContext manager = ManagedPathContext.Create();
-			IManagedPath iFile = manager.GetManagedPath(mFilePath);
+			IManagedFilePath iFile = manager.GetManagedPath(mFilePath);
 
 			SongInfo info = new SongInfo();
 

@@ -21,5 +21,18 @@ namespace Zalnodor.Controls
 		/// On the way analysis
 		/// </summary>
 		Analyzing,
+
+		/// <summary>
+		/// Analyzed
+		/// </summary>
+		Figured = Analyzed,
+		/// <summary>
+		/// Failure
+		/// </summary>
+		Fail = Failure,
+		/// <summary>
+		/// Not Analyze (the file plays, but has no analysis yet)
+		/// </summary>
+		Succeeded = NotYet,
 	}
 }

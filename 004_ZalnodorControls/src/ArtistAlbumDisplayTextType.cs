@@ -13,6 +13,14 @@ namespace Zalnodor.Controls
 		/// Display Album name.
 		/// </summary>
 		AlbumName,
+		/// <summary>
+		/// Display Artist name first.
+		/// </summary>
+		Normal = ArtistName,
+		/// <summary>
+		/// Display Artist name first, then Album name.
+		/// </summary>
+		ArtistAlbum = ArtistName,
 	}
 
 	/// <summary>

@@ -27,5 +27,23 @@ namespace Zalnodor.Controls
 		/// Action MouseDown.
 		/// </summary>
 		MouseDown,
+		/// <summary>
+		/// The mouse was released without changing the value.
+		/// </summary>
+		ArrowMouseHoveredUp,
+
+		// Names the main window acts on.
+		/// <summary>
+		/// The mouse was released after changing the value (action end).
+		/// </summary>
+		ArrowMouseUp = End,
+		/// <summary>
+		/// The value is being changed (action changing).
+		/// </summary>
+		ArrowMouseHovered = Changing,
+		/// <summary>
+		/// The mouse was pressed on the band's edge (action MouseDown).
+		/// </summary>
+		ArrowOutSide = MouseDown,
 	}
 }

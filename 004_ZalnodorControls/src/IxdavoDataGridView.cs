@@ -40,6 +40,28 @@ namespace Zalnodor.Controls
             Lookup = 6,
             /// <summary>最大値。</summary>
             Max = 6,
+
+            // Names the main window uses.
+            /// <summary>デフォルト状態。</summary>
+            None = Default,
+            /// <summary>デフォルト状態。</summary>
+            Nothing = Default,
+            /// <summary>デフォルト状態。</summary>
+            Normal = Default,
+            /// <summary>ファイル有り(デフォルト状態)。</summary>
+            EXIST = Default,
+            /// <summary>ファイル無し。</summary>
+            FileNotFount = NotFound,
+            /// <summary>ファイル無し。</summary>
+            NOT_EXIST = NotFound,
+            /// <summary>一時停止。</summary>
+            PauseOrStop = Pause,
+            /// <summary>一時停止(一時停止中の曲)。</summary>
+            Playgin = Pause,
+            /// <summary>停止中の読み込み済みの曲(再生を続ける曲)。一時停止と同じ表示。</summary>
+            Continue = Pause,
+            /// <summary>プレイ。</summary>
+            ToPlay = Play,
         }
         #endregion
 

@@ -84,7 +84,17 @@ namespace Zalnodor.Controls
             /// <summary>
             /// 四角形です。
             /// </summary>
-            Square = 0
+            Square = 0,
+
+            /// <summary>
+            /// 円形です。
+            /// </summary>
+            Ellipse = Circlular,
+
+            /// <summary>
+            /// 四角形です。
+            /// </summary>
+            Rectangle = Square
         }
 
         private void InitializeComponent()

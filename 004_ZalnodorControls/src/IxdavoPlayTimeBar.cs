@@ -1599,9 +1599,14 @@ namespace Zalnodor.Controls
 					this._climaxArrowPressed = false;
 					this._cimaxChangedAction = ClimaxTimeChangedAction.NoAction;
 
+					// A release that moved the arrow reports End (ArrowMouseUp), one that did not
+					// reports ArrowMouseHoveredUp.
+					ClimaxTimeChangedAction action = ( TimeChangingClimax != TimeClimax ) ?
+						ClimaxTimeChangedAction.End : ClimaxTimeChangedAction.ArrowMouseHoveredUp;
+
 					// A handler that sets Cancel on End keeps the old committed climax. The
 					// changing value is left where it was dragged.
-					if ( !this.DragClimaxTimeChangedEvent(ClimaxTimeChangedAction.End) )
+					if ( !this.DragClimaxTimeChangedEvent(action) )
 					{
 						TimeClimax = TimeChangingClimax;
 						Invalidate();
@@ -1613,9 +1618,12 @@ namespace Zalnodor.Controls
 					this._climaxPlaybackTimeChanging = false;
 					this._climaxPlaybackTimeAction = ClimaxTimeChangedAction.NoAction;
 
+					ClimaxTimeChangedAction action = ( TimeChangingClimaxPalyback != TimeClimaxPalyback ) ?
+						ClimaxTimeChangedAction.End : ClimaxTimeChangedAction.ArrowMouseHoveredUp;
+
 					// Same rule for the preview length: a cancelled End leaves the committed
 					// length unchanged.
-					if ( !ClimaxPlaybackTimeChangedEvent(ClimaxTimeChangedAction.End) )
+					if ( !ClimaxPlaybackTimeChangedEvent(action) )
 					{
 						TimeClimaxPalyback = TimeChangingClimaxPalyback;
 					}

@@ -14,6 +14,7 @@ namespace Zalnodor.Controls
         {
             Straight,
             Bezier,
+            Circle = Bezier,
         }
 
         /*  --------    メンバ変数  --------    */

@@ -21,5 +21,18 @@ namespace Zalnodor.Controls
 		/// for Crossfade playlist icon  
 		/// </summary>
 		Crossfade,
+
+		/// <summary>
+		/// for normal playlist icon  
+		/// </summary>
+		PlaylistNormal = Playlist,
+		/// <summary>
+		/// for Auto playlist icon  
+		/// </summary>
+		SmartPlaylist = AutoPlaylist,
+		/// <summary>
+		/// for Crossfade playlist icon  
+		/// </summary>
+		CrossfadePlaylist = Crossfade,
 	}
 }

@@ -208,12 +208,12 @@ namespace Zalnodor
             //
             // メッセージ情報
             //
-            string folderName = ShellFolderUtility.GetDisplayNameOfSpecialFolder(ShellFolderUtility.SpecialFolderType.CSIDL_MYMUSIC);
+            string folderName = ShellFolderUtility.GetDisplayNameOfSpecialFolder(ShellFolderUtility.SpecialFolderType.MyMusic);
             // If the music folder has no display name, the personal folder's name is shown in the
             // message instead.
             if (String.IsNullOrEmpty(folderName))
             {
-                    folderName = ShellFolderUtility.GetDisplayNameOfSpecialFolder(ShellFolderUtility.SpecialFolderType.CSIDL_PERSONAL);
+                    folderName = ShellFolderUtility.GetDisplayNameOfSpecialFolder(ShellFolderUtility.SpecialFolderType.MyDocument);
             }
             this.labelMessage.Text = String.Format(Zalnodor.Properties.Resources.String_Confirm_ScanHDDSong, folderName);            
 

@@ -438,7 +438,7 @@ namespace Zalnodor
                     messagePath = string.Empty;
                     DAPTransferor dapt = new DAPTransferor();
                     IManagedFilePath pathRootFolder = this._ctx.GetManagedPath(this._rootDir);
-                    ITargetDevice device = StandardTargetDevice.CreateUSBDevice(string.Empty, pathRootFolder, 0, null, (FileMask)(-1));
+                    ITargetDevice device = StandardTargetDevice.CreateUSBDevice(string.Empty, pathRootFolder, 0, null, unchecked((FileMask)(-1)));
                     TargetExtendInfo info = new TargetExtendInfo();
                     info.ModelType = "07";
                     info.ModelName = "07";

@@ -18,6 +18,39 @@ namespace Zalnodor
 {
 	public partial class MainFrameForm : Form,IMessageFilter
 	{
+		/// <summary>
+		/// Result of looking for a playable song from a row.
+		/// </summary>
+		private enum PlaybackSongReady
+		{
+			Ok,
+			Yes,
+			NoSong,
+			FileNotFount,
+		}
+
+		/// <summary>
+		/// Which way UpdatePlayerPanelInfo moves when the row's file is missing.
+		/// </summary>
+		private enum PlaybackSearchDirection
+		{
+			None,
+			Forward,
+			Backward,
+		}
+
+		/// <summary>
+		/// Which highlight data GetZapTime reads: the analysed values (1001/0) or the user's (1001/1).
+		/// </summary>
+		private enum MusicSommelierDataType
+		{
+			None,
+			MusicSommelier,
+			UserData,
+		}
+
+		private delegate void DelegateNextPlaybackSong();
+
 		#region PlayerPanelInfo
 
 		/// <summary>
@@ -49,7 +82,7 @@ namespace Zalnodor
 				string filePath = _managedPathContext.GetRealPath(importFolder);
 				// The real file path is the resolved import folder plus the FILE_NAME cell, joined
 				// with a backslash.
-				filePath = filePath + "\\" + (string)row.Cells["FILE_NAME"].Value;
+				filePath = System.IO.Path.Combine(filePath, (string)row.Cells["FILE_NAME"].Value);
 
 				if (System.IO.File.Exists(filePath))
 				{
@@ -458,7 +491,7 @@ namespace Zalnodor
 
 			switch (playState)
 			{
-				case PlayState.Undefined:
+				case PlayState.NotReady:
 					break;
 				case PlayState.Ready:
 
@@ -489,7 +522,7 @@ namespace Zalnodor
 					}
 					break;
 
-				case PlayState.Continue:
+				case PlayState.Stopped:
 					if (playerPanel_ButtonZapPlaybackChange.Checked == true)
 					{
 						_musicPlayer.ZapPlay(PlayerPanelInfo.ZapTime, PlayerPanelInfo.ZapPlayTime);
@@ -499,14 +532,14 @@ namespace Zalnodor
 						_musicPlayer.Play();
 					}
 					break;
-				case PlayState.Pause:
-				case PlayState.PauseForce:
+				case PlayState.Playing:
+				case PlayState.ZapPlaying:
 					_musicPlayer.Pause();
 					break;
-				case PlayState.End:
+				case PlayState.Paused:
 					_musicPlayer.Play();
 					break;
-				case PlayState.Error:
+				case PlayState.ZapPaused:
 					_musicPlayer.ZapPlay();
 					break;
 				default:
@@ -706,8 +739,8 @@ namespace Zalnodor
 				{
 					ResetPlaybackPosition();
 
-					// A paused song is only rewound and stays paused.
-					if ((playState != PlayState.Pause) && (playState != PlayState.PauseForce))
+					// A playing song is only rewound and keeps playing; a paused or stopped one starts.
+					if ((playState != PlayState.Playing) && (playState != PlayState.ZapPlaying))
 					{
 						PlaybackProcedure();
 					}
@@ -834,19 +867,19 @@ namespace Zalnodor
  
 		#region UpdateIcon
 		/// <summary>
-		/// Maps the player state to a row icon: ended or failed shows Continue, paused shows
+		/// Maps the player state to a row icon: paused shows Continue, playing shows
 		/// PauseOrStop, and anything else shows None.
 		/// </summary>
 		private void SetPlayBackStatusIcon()
 		{
 			switch (_musicPlayer.PlayState)
 			{
-				case PlayState.End:
-				case PlayState.Error:
+				case PlayState.Paused:
+				case PlayState.ZapPaused:
 					SetPlayBackStatusIcon(IxdavoDataGridView.PlayStatus.Continue);
 					break;
-				case PlayState.Pause:
-				case PlayState.PauseForce:
+				case PlayState.Playing:
+				case PlayState.ZapPlaying:
 					SetPlayBackStatusIcon(IxdavoDataGridView.PlayStatus.PauseOrStop);
 					break;
 				default:
@@ -985,12 +1018,12 @@ namespace Zalnodor
 								ps = IxdavoDataGridView.PlayStatus.None;
 								switch (_musicPlayer.PlayState)
 								{
-									case PlayState.Pause:
-									case PlayState.PauseForce:
+									case PlayState.Playing:
+									case PlayState.ZapPlaying:
 										ps = IxdavoDataGridView.PlayStatus.PauseOrStop;
 										break;
-									case PlayState.End:
-									case PlayState.Error:
+									case PlayState.Paused:
+									case PlayState.ZapPaused:
 										ps = IxdavoDataGridView.PlayStatus.Continue;
 										break;
 									default:
@@ -1076,6 +1109,63 @@ namespace Zalnodor
 		#endregion
 
 		#region ZapTime
+		/// <summary>
+		/// Reads the impression point and highlight time of songId from song attribute 1001 with
+		/// the sub id of dataType. Returns dataType when a row with values exists, otherwise None.
+		/// </summary>
+		private MusicSommelierDataType GetZapTime(string songId, out int valX, out int valY, out int zapTime, MusicSommelierDataType dataType)
+		{
+			valX = 0;
+			valY = 0;
+			zapTime = 0;
+			int subId = (dataType == MusicSommelierDataType.UserData) ? SongAttTableColumnName.MusicSommelier.ATT_SUB_ID_USER : SongAttTableColumnName.MusicSommelier.ATT_SUB_ID;
+			using (System.Data.DataView view = new System.Data.DataView())
+			{
+				TableUtilitiy.SetDataTableFailSafe(view, _dbMaster.GetSongAttTable());
+				view.RowFilter = string.Format("{0}='{1}' and {2}={3} and {4}={5} and NOT({6}=0 and {7}=0 and {8}=0)",
+					"SONG_ID", (songId ?? "").Replace("'", "''"),
+					"ATT_ID", SongAttTableColumnName.MusicSommelier.ATT_ID,
+					"ATT_SUB_ID", subId,
+					"INT_VALUE1", "INT_VALUE2", "INT_VALUE3");
+				using (_dbMaster.Lock())
+				{
+					if (view.Count > 0)
+					{
+						valX = (int)view[0]["INT_VALUE1"];
+						valY = (int)view[0]["INT_VALUE2"];
+						zapTime = (int)view[0]["INT_VALUE3"];
+						return dataType;
+					}
+				}
+			}
+			return MusicSommelierDataType.None;
+		}
+
+		/// <summary>
+		/// Reads the per-song highlight playback length (song attribute 1001/2, fourth value).
+		/// </summary>
+		private bool GetZapPlaybackTime(string songId, out int zapPlayTime)
+		{
+			zapPlayTime = 0;
+			using (System.Data.DataView view = new System.Data.DataView())
+			{
+				TableUtilitiy.SetDataTableFailSafe(view, _dbMaster.GetSongAttTable());
+				view.RowFilter = string.Format("{0}='{1}' and {2}={3} and {4}={5}",
+					"SONG_ID", (songId ?? "").Replace("'", "''"),
+					"ATT_ID", SongAttTableColumnName.MusicSommelier.ATT_ID,
+					"ATT_SUB_ID", SongAttTableColumnName.MusicSommelier.ATT_SUB_ID_PLAYBACKTIME);
+				using (_dbMaster.Lock())
+				{
+					if (view.Count > 0 && !view[0].Row.IsNull("INT_VALUE4"))
+					{
+						zapPlayTime = (int)view[0]["INT_VALUE4"];
+						return true;
+					}
+				}
+			}
+			return false;
+		}
+
 		/// <summary>
 		/// Stores a user highlight time for songId, or removes it when newZapTime is negative.
 		/// Errors are shown to the user and false is returned.

@@ -13,13 +13,11 @@ using Zalnodor.Music.Types;
 using Zalnodor.Music.Database;
 using Zalnodor.Music.Database.DAP;
 using Zalnodor.Music.File;
-using Zalnodor.Music.Play;
 using Zalnodor.Music.COM;
 using Zalnodor.Music.Player;
 using Zalnodor.Controls;
 
 using Zalnodor.Utility;
-using Zalnodor.Utility.Serialize;
 using Zalnodor.Win32;
 using Zalnodor.Properties;
 using Zalnodor.Common;
@@ -181,7 +179,7 @@ namespace Zalnodor
 		{
 			// MMPlayerからﾌﾟﾚｲﾔｰをみて、下記を一時停止
 			if ((_musicPlayer.PlayState == PlayState.Playing) ||
-				(_musicPlayer.PlayState == PlayState.PlayPause))
+				(_musicPlayer.PlayState == PlayState.ZapPlaying))
 			{
 				// This flag pairs with PlaybackResumeAfterSynchronization, which calls
 				// PlaybackProcedure again only when this method set it.
@@ -377,9 +375,9 @@ namespace Zalnodor
 			IList<DriveInfo> targetDriveList = _managedPathContext.GetTargetDrives();
 			foreach (DriveInfo item in targetDriveList)
 			{
-				// The first two characters of the root directory name are the drive letter with
-				// its colon, such as "E:".
-				AddUnresisteredDeviceToTargetSelectorList(_managedPathContext, item.RootDirectory.Name.Substring(0, 2), item.VolumeLabel);
+				// The root path without its trailing backslash names the drive: "E:" on Windows, the
+				// mount point such as "/media/stick" here.
+				AddUnresisteredDeviceToTargetSelectorList(_managedPathContext, item.RootDirectory.FullName.TrimEnd('\\'), item.VolumeLabel);
 			}
 
 			// ﾀｰｹﾞｯﾄの空き容量情報を同期させる

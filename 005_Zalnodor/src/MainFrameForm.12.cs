@@ -167,7 +167,7 @@ namespace Zalnodor
                                 {
                                     DeleteTargetDeviceConfigSetting(realRootPath);
                                 }
-                                DirectoryInfo diQuery = new DirectoryInfo(realRootPath + "\\MyMusic");
+                                DirectoryInfo diQuery = new DirectoryInfo(System.IO.Path.Combine(realRootPath, "MyMusic"));
                                 if (diQuery.Exists)
                                 {
                                     try
@@ -429,11 +429,7 @@ namespace Zalnodor
 
 			using (dbUSB)
 			{
-				FileSyncCallback problem = delegate(MusicFileDeleteException ex)
-				{
-					return MusicFileDeleteExceptionFC.DeleteFileProblem(this,
-						dbUSB.DeviceName, dbUSB.VolumeSerial, ex);
-				};
+				FileSyncCallback problem = FileSyncProblemCallback;
 
 				// Before cleanup the extended info is reset so that only the model type and name
 				// remain.
@@ -452,13 +448,14 @@ namespace Zalnodor
 				waitFrm.ProgressBar.Minimum = 0;
 				waitFrm.ProgressBar.Maximum = 100;
 				waitFrm.ProgressBar.Value = 0;
-				ProgressDelegate progress = delegate(int nProc, int nAllProc,string strText)
+				ProgressDelegate progress = delegate(int nProc, int nAllProc)
 				{
 					// With start 0 and end 50 the span is 50, so 10 steps in all give 5 per step,
 					// and step 4 of 10 sets the bar to 20. Math.Min keeps the value at 100 or
 					// below, and an nAllProc of zero throws DivideByZeroException.
 					float fPercent = ((100 - nProgressStart - nProgressEnd) / nAllProc) * nProc;
 					waitFrm.ProgressBar.Value = Math.Min((int)(nProgressStart + fPercent),100);
+					return true;
 				};
 
 				// The cleanup runs from Shown so that the modal wait dialog is already on screen
@@ -466,7 +463,10 @@ namespace Zalnodor
 				// below.
 				waitFrm.Shown += delegate(object sender, EventArgs e)
 				{
-					dbUSB.CleanupTarget(bDeleteMusicFile, progress, problem);
+					if (bDeleteMusicFile)
+					{
+						dbUSB.DeleteSyncFiles(deleteDevice, progress, problem);
+					}
 					waitFrm.Close();
 				};
 				waitFrm.ShowDialog(this);

@@ -41,6 +41,7 @@ namespace Zalnodor
             int viewIndex = 0;
 
             this.libraryTreeView.Initialize("AllSongs", Properties.Resources.String_AllSongs, viewIndex);
+            this.libraryTreeView.ContextMenuStrip = this.libraryViewContextMenu;
 
 			// プレイリストを追加していく
 			this.libraryTreeView.AddPlaylist("Picnic", Properties.Resources.String_Keyword_Picnic, ++viewIndex, "13277d3f-fbe8-4158-9907-da61c85b99d9");
@@ -439,6 +440,294 @@ namespace Zalnodor
 
         #endregion
 
+        #region TargetTreeView 操作
+
+        private void InitializeTargetViewControl()
+        {
+            // The all-songs node of the selected device; its playlists are added by RefreshTargetView.
+            this.targetTreeView.Initialize("AllSongs", Properties.Resources.String_AllSongs, (int)TreeViewPlaylistIcon.AllSong);
+        }
+
+        # region TargetTreeView イベントハンドラ
+
+        private void TargetTreeView_Enter_EventHandler(object sender, EventArgs e)
+        {
+            this.headerStrip_Library.IsActive = false;
+            this.headerStrip_Target.IsActive = true;
+
+            this.SetSelectedLibraryView(false);
+
+            // The selection event is invoked directly when the list still shows the library,
+            // because focus returning to an already selected node raises no AfterSelect.
+            if (this.fileListDataGridView.DisplayMode == DISPLAY_MODE.LibraryAll ||
+                this.fileListDataGridView.DisplayMode == DISPLAY_MODE.LibraryPlaylist)
+            {
+                if (this.targetTreeView.SelectedNode != null)
+                {
+                    TargetTreeView_AfterSelect_EventHandler(sender, new TreeViewEventArgs(this.targetTreeView.SelectedNode));
+                }
+            }
+        }
+
+        private void TargetTreeView_AfterSelect_EventHandler(object sender, TreeViewEventArgs e)
+        {
+            // Selection changes are ignored while the library view is active, so rebuilding the
+            // target tree does not reload the list.
+            if (this.IsSelectedLibraryView)
+            {
+                return;
+            }
+
+            BeginNodeUpdate();
+
+            TreeNode selectNode = e.Node;
+            if (selectNode != null)
+            {
+                // The all-songs node uses an empty playlist name.
+                string playlistName = string.Empty;
+                bool isAutoPlaylist = false;
+                if (this.targetTreeView.IsPlaylistNode(selectNode))
+                {
+                    playlistName = selectNode.Text;
+                    PlaylistTypeInfo info = GetTargetPlaylistType(this._dbMaster.TargetDevice, playlistName);
+                    isAutoPlaylist = (info.PlaylistSubTypes == PlaylistSubTypes.WithLiveUpdate);
+                }
+                if (!this._dbMaster.IsTargetSelected || this._dbMaster.TargetPlaylistName != playlistName)
+                {
+                    this._dbMaster.TargetPlaylistName = playlistName;
+                }
+                this.fileListDataGridView.IsAutoPlaylist = isAutoPlaylist;
+
+                this.UpdateFileListViewTitle(selectNode.Text);
+
+                this.SearchBar_DeleteButton_Click_EventHandler(this, EventArgs.Empty);
+                this._dbMaster.SelectArtists(null);
+                this._dbMaster.SelectAlbums(null);
+
+                this.fileListDataGridView.ClearRowSelectionChangingState();
+
+                this.RefreshViewWithoutTargetView(true);
+                EndNodeUpdate();
+            }
+        }
+
+        private void TargetTreeView_MouseDown_EventHandler(object sender, MouseEventArgs e)
+        {
+            //右クリック処理でTreeのフォーカスが変わっているかチェック
+            if (!this.targetTreeView.Focused && (e.Button & MouseButtons.Right) == MouseButtons.Right)
+            {
+                this.targetTreeView.Focus();
+            }
+        }
+
+        private void TargetTreeView_MouseClick_EventHandler(object sender, MouseEventArgs e)
+        {
+            if (e.Button.Equals(MouseButtons.Right))
+            {
+                TreeNode node = this.targetTreeView.GetNodeAt(e.X, e.Y);
+                if (node != null)
+                {
+                    //選択状態に
+                    this.targetTreeView.SelectedNode = node;
+                }
+            }
+        }
+
+        private void TargetTreeView_KeyDown_EventHandler(object sender, KeyEventArgs e)
+        {
+            // Delete キーを押されたとき
+            if (e.KeyCode == Keys.Delete)
+            {
+                if (this.targetTreeView.SelectedNode != null && !this.IsSynchronousProcessing)
+                {
+                    this.TargetViewFileDelete();
+                }
+            }
+        }
+
+        private void TargetTreeView_BeforeLabelEdit_EventHandler(object sender, NodeLabelEditEventArgs e)
+        {
+            // Only playlists are renamed; the all-songs node keeps its name.
+            if (e.Node == null || !this.targetTreeView.IsPlaylistNode(e.Node) || this.IsSynchronousProcessing)
+            {
+                e.CancelEdit = true;
+            }
+        }
+
+        /// <summary>
+        /// Renames the device playlist. An empty name or a name another playlist has is refused;
+        /// the tree is rebuilt afterwards through PostCancelLabelEdit.
+        /// </summary>
+        private void TargetTreeView_AfterLabelEdit_EventHandler(object sender, NodeLabelEditEventArgs e)
+        {
+            // null: the edit ended without a change
+            if (e.Label == null)
+            {
+                return;
+            }
+
+            string oldName = e.Node.Text;
+            string newName = e.Label.Trim();
+            e.CancelEdit = true;
+
+            if (newName == oldName)
+            {
+                return;
+            }
+            if (newName.Length == 0)
+            {
+                MessageBox.Show(Zalnodor.Properties.Resources.String_NoTargetName, this.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                this.PostCancelLabelEdit(this.targetTreeView, oldName);
+                return;
+            }
+            if (this.targetTreeView.IsSamePlaylistName(newName))
+            {
+                MessageBox.Show(Zalnodor.Properties.Resources.String_SamePlaylistNameError, this.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                this.PostCancelLabelEdit(this.targetTreeView, oldName);
+                return;
+            }
+
+            uint targetId = this._dbMaster.TargetDevice;
+            try
+            {
+                this._dbMaster.RenamePlaylist(targetId, oldName, newName);
+                this.PlaybackPlaylistNameChanged(targetId, newName, oldName);
+            }
+            catch (MusicRecordException ex)
+            {
+                if (ex.errorType == MusicRecordException.ErrorType.PlaylistSameName)
+                {
+                    MessageBox.Show(Zalnodor.Properties.Resources.String_SamePlaylistNameError, this.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+                newName = oldName;
+            }
+            this.PostCancelLabelEdit(this.targetTreeView, newName);
+        }
+
+        private void TargetTreeView_ItemDrag_EventHandler(object sender, ItemDragEventArgs e)
+        {
+            TreeNode node = (TreeNode)e.Item;
+            if (node != null)
+            {
+                if (node.IsSelected.Equals(false))
+                {
+                    this.targetTreeView.SelectedNode = node;
+                }
+
+                // A playlist travels as its id, the all-songs node as the device's songs.
+                uint targetId = this._dbMaster.TargetDevice;
+                DataObject data = new DataObject();
+                data.SetData("SOLBETOR_TARGET_ID", targetId);
+                if (this.targetTreeView.IsPlaylistNode(node))
+                {
+                    data.SetData("SOLBETOR_TARGET_PLAYLIST", this._dbMaster.GetPlaylistID(targetId, node.Text));
+                }
+                else
+                {
+                    data.SetData("SOLBETOR_TARGET_ALLSONG", targetId);
+                }
+
+                if (BeginDragImage(this.targetTreeView, node.Bounds))
+                {
+                    this.targetTreeView.DoDragDrop(data, DragDropEffects.Copy);
+                    EndDragImage();
+                }
+            }
+        }
+
+        private void TargetTreeView_DragEnter_EventHandler(object sender, DragEventArgs e)
+        {
+            if (IsAccesptedDropOnTargetView(e))
+            {
+                e.Effect = DragDropEffects.Copy;
+            }
+            else
+            {
+                e.Effect = DragDropEffects.None;
+            }
+        }
+
+        private void TargetTreeView_DragOver_EventHandler(object sender, DragEventArgs e)
+        {
+            if (IsAccesptedDropOnTargetView(e))
+            {
+                e.Effect = DragDropEffects.Copy;
+            }
+            else
+            {
+                e.Effect = DragDropEffects.None;
+            }
+        }
+
+        private void TargetTreeView_DragDrop_EventHandler(object sender, DragEventArgs e)
+        {
+            if (!IsAccesptedDropOnTargetView(e))
+            {
+                return;
+            }
+
+            // A playlist file becomes a new playlist of the device.
+            if (e.Data.GetDataPresent(DataFormats.FileDrop))
+            {
+                string[] paths = (string[])e.Data.GetData(DataFormats.FileDrop);
+                this.AsyncImportPlaylist(this._dbMaster.TargetDevice, paths[0]);
+                return;
+            }
+
+            Point clientPoint = this.targetTreeView.PointToClient(new Point(e.X, e.Y));
+            TreeNode node = this.targetTreeView.GetNodeAt(clientPoint.X, clientPoint.Y);
+
+            this.LockRowSelection();
+            this.pasteToTargetView(this.targetTreeView, node, e.Data);
+            this.UnlockRowSelection();
+            this.UpdateTargetFreeSpace();
+        }
+
+        #endregion
+
+        #region TargetTreeView ContextMenu
+
+        private void targetViewContextMenu_Opening(object sender, CancelEventArgs e)
+        {
+            TreeNode node = this.targetTreeView.SelectedNode;
+
+            if (node != null && this._dbMaster.TargetDevices.ContainsKey(this._dbMaster.TargetDevice))
+            {
+                // The all-songs node at index 0 cannot be renamed and has no properties; deleting
+                // it deletes the device's songs.
+                bool isPlaylist = this.targetTreeView.IsPlaylistNode(node);
+                this.targetContext_Delete.Enabled = !this.IsSynchronousProcessing;
+                this.targetContext_ChangePalylistName.Enabled = isPlaylist && !this.IsSynchronousProcessing;
+                this.targetContext_Property.Enabled = isPlaylist && !this.IsSynchronousProcessing;
+                this.targetContext_NewPalylist.Enabled = this.mainMenu_FileMenu_NewPlaylist.Enabled && !this.IsSynchronousProcessing;
+                this.targetContext_NewAutoPalylist.Enabled = this.mainMenu_FileMenu_AutoPlaylist.Enabled && !this.IsSynchronousProcessing;
+            }
+            else
+            {
+                e.Cancel = true;
+            }
+        }
+
+        private void targetContext_Delete_Click(object sender, EventArgs e)
+        {
+            this.TargetViewFileDelete();
+        }
+
+        private void targetContext_ChangePalylistName_Click(object sender, EventArgs e)
+        {
+            this.targetTreeView.Focus();
+            this.targetTreeView.BeginLabelEdit();
+        }
+
+        private void targetContext_NewPalylist_Click(object sender, EventArgs e)
+        {
+            this.CreateNewStaticPlaylist();
+        }
+
+        #endregion
+
+        #endregion
+
         #region Sync Panel 操作
 
         #region Sync Panel コントロールの有効化・更新制御
@@ -637,9 +926,9 @@ namespace Zalnodor
                 this.OnConfirmSyncWriteErrorShowDialog += new ConfirmSyncWriteErrorShowDialogDelegate(ConfirmWriteErrorShowDialog);
             }
             //SDカードデータベースファイルが転送中に抜けられた際の警告メッセージ
-            if (null == this.OnSyncIOErrorShowDialog)
+            if (null == this.OnIOErrorShowDialog)
             {
-                this.OnSyncIOErrorShowDialog += new IOErrorShowDialogDelegate(SyncIOErrorShowDialog);
+                this.OnIOErrorShowDialog += new IOErrorShowDialogDelegate(SyncIOErrorShowDialog);
             }
 
 
@@ -704,13 +993,22 @@ namespace Zalnodor
 			// 同期中の転送元に無い楽曲やデータベース使用不可NG場合の変換の警告用の状態
 			Zalnodor.DataManager.TrnasSettingNotTrnas caseOfNotTransferedSettting = (Zalnodor.DataManager.TrnasSettingNotTrnas)this._userSettingAccesser.NotTransferSetting; // 設定状態を取得し設定
 			// 進捗状態の表示委譲先
-			Zalnodor.Music.Types.ProgressDelegate streamProgress = new Zalnodor.Music.Types.ProgressDelegate(StreamProgressHandler);
+			Zalnodor.Music.Types.ProgressDelegate streamProgress = new Zalnodor.Music.Types.ProgressDelegate(SyncProgressCallback);
 			// ターゲットへ同期書き込み時の状態変化委譲先
 			Zalnodor.Music.Types.FileSyncCallback fileSyncCallback = new FileSyncCallback(
-				delegate(string filePath)
+				delegate(FileSyncProblem problem, string readFile, string filePath, Exception exception)
 				{
 					// イベントハンドラーを使うと、マルチスレッド環境の違いで正しく動作しないので、匿名で解決
-					return SyncConfirmOverwrite(filePath, ref syncConfirmOverwriteState);
+					switch (problem)
+					{
+						case FileSyncProblem.Overwrite:
+							return SyncConfirmOverwrite(filePath, ref syncConfirmOverwriteState);
+						case FileSyncProblem.CopyError:
+						case FileSyncProblem.IOError:
+							return SyncConfirmWriteError(filePath, caseOfNotTransferedSettting, exception);
+						default:
+							return FileSyncProblemCallback(problem, readFile, filePath, exception);
+					}
 				});
 
 			try
@@ -994,6 +1292,23 @@ namespace Zalnodor
 
         #endregion
 		#region デリゲート（上書き）を仲介するイベントと、上書き時に使うメソッド
+
+        /// <summary>
+        /// What the sync worker is started with.
+        /// </summary>
+        private class SyncProcWorkerThreadArgs
+        {
+            public uint TargetId;
+        }
+
+        /// <summary>
+        /// Progress the sync worker reports to the UI thread.
+        /// </summary>
+        private class SyncProcWorkerThreadProgressResult
+        {
+            public int Now;
+            public int Max;
+        }
 
         public delegate void ConfirmOverwriteShowDialogDelegate(string overwriteFile);
         private event ConfirmOverwriteShowDialogDelegate OnConfirmOverwriteShowDialog;

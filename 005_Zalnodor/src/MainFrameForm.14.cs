@@ -12,15 +12,12 @@ using System.Threading;
 using System.Web;
 using System.Windows.Forms;
 using Zalnodor.Common;
-using Zalnodor.Common.Util;
 using Zalnodor.Controls;
 using Zalnodor.DataManager;
 using Zalnodor.Music.COM;
-using Zalnodor.Music.COM.Exceptions;
 using Zalnodor.Music.Database;
 using Zalnodor.Music.Database.DAP;
 using Zalnodor.Music.File;
-using Zalnodor.Music.File.Exceptions;
 using Zalnodor.Music.Player;
 using Zalnodor.Music.Types;
 using Zalnodor.Properties;
@@ -104,6 +101,7 @@ namespace Zalnodor
             return FileSyncAnswer.Retry;
         }
 
+        private delegate void ConfirmSyncWriteErrorShowDialogDelegate(string errorFile, Exception exReason);
         private event ConfirmSyncWriteErrorShowDialogDelegate OnConfirmSyncWriteErrorShowDialog;
 
         private void ConfirmWriteErrorShowDialog(string errorFile, Exception exReason)
@@ -125,6 +123,7 @@ namespace Zalnodor
             this._syncConfirmOverwriteWaitHandle.Set();
         }
 
+        private delegate void ConfirmSyncAbortShowDialogDelegate();
         private event ConfirmSyncAbortShowDialogDelegate OnConfirmSyncAbortShowDialog;
 
         private void ConfirmSyncAbortShowDialog()
@@ -149,6 +148,7 @@ namespace Zalnodor
             this._syncConfirmSyncStopWaitHandle.Set();
         }
 
+        private delegate void IOErrorShowDialogDelegate(string errorMessage);
         private event IOErrorShowDialogDelegate OnIOErrorShowDialog;
 
         private void SyncIOErrorShowDialog(string errorMessage)
@@ -649,6 +649,175 @@ namespace Zalnodor
 		}
 		
 		static bool _visibleContextMenuSearchType = false;
+
+		#region 検索バー
+
+		/// <summary>
+		/// The star filter stands in the search box's place while "Favorite" is the search field.
+		/// </summary>
+		private void InitilalizeSearchStarButton()
+		{
+			this.searchBar_SearchFavoriteButton.Visible = false;
+			this.searchBar_SearchFavoriteButton.SelectedStars = 0;
+			this.searchBar_SearchFavoriteButton.OnSelectedChanged += new IxdavoStarRatingButton.SelectedStarChangedEventHandler(this.SearchBar_SearchFavoriteButton_SelectedChanged_EventHandler);
+			this.searchBar_Condition_All.Checked = true;
+		}
+
+		private void SearchBar_SelectItemList_MouseDown_EventHandler(object sender, MouseEventArgs e)
+		{
+			// A press while the menu is open only closes it.
+			if (_visibleContextMenuSearchType)
+			{
+				this.contextMenuSearchType.Close();
+				return;
+			}
+			_visibleContextMenuSearchType = true;
+			this.contextMenuSearchType.Show(this.searchBar_SelectItemList, new System.Drawing.Point(0, this.searchBar_SelectItemList.Height));
+		}
+
+		private void contextMenuSearchType_Closing(object sender, ToolStripDropDownClosingEventArgs e)
+		{
+			_visibleContextMenuSearchType = false;
+		}
+
+		private void searchBar_Condition_All_Click(object sender, EventArgs e)
+		{
+			this.SetSearchType(SearchType.All);
+		}
+
+		private void searchBar_Condition_Title_Click(object sender, EventArgs e)
+		{
+			this.SetSearchType(SearchType.Title);
+		}
+
+		private void searchBar_Condition_Artist_Click(object sender, EventArgs e)
+		{
+			this.SetSearchType(SearchType.Artist);
+		}
+
+		private void searchBar_Condition_Album_Click(object sender, EventArgs e)
+		{
+			this.SetSearchType(SearchType.Album);
+		}
+
+		private void searchBar_Condition_Genre_Click(object sender, EventArgs e)
+		{
+			this.SetSearchType(SearchType.Genre);
+		}
+
+		private void searchBar_Condition_Year_Click(object sender, EventArgs e)
+		{
+			this.SetSearchType(SearchType.Year);
+		}
+
+		private void searchBar_Condition_Favorite_Click(object sender, EventArgs e)
+		{
+			this.SetSearchType(SearchType.Rating);
+		}
+
+		/// <summary>
+		/// Sets the field the search text is looked for in, checks its menu item and shows the
+		/// star filter instead of the text box for the rating.
+		/// </summary>
+		private void SetSearchType(SearchType searchType)
+		{
+			_searchType = searchType;
+			this.searchBar_Condition_All.Checked = (searchType == SearchType.All);
+			this.searchBar_Condition_Title.Checked = (searchType == SearchType.Title);
+			this.searchBar_Condition_Artist.Checked = (searchType == SearchType.Artist);
+			this.searchBar_Condition_Album.Checked = (searchType == SearchType.Album);
+			this.searchBar_Condition_Genre.Checked = (searchType == SearchType.Genre);
+			this.searchBar_Condition_Year.Checked = (searchType == SearchType.Year);
+			this.searchBar_Condition_Favorite.Checked = (searchType == SearchType.Rating);
+
+			bool isRating = (searchType == SearchType.Rating);
+			this.searchBar_SearchFavoriteButton.Visible = isRating;
+			this.searchBar_SearchText.Visible = !isRating;
+
+			// The rating is compared as a number in RefreshFileListView, so the text search is
+			// cleared for it.
+			_allowTextChanedEvent = false;
+			if (isRating)
+			{
+				this.searchBar_SearchText.Text = string.Empty;
+			}
+			else
+			{
+				this.searchBar_SearchFavoriteButton.SelectedStars = 0;
+			}
+			_allowTextChanedEvent = true;
+
+			this._dbMaster.SearchKeyword = isRating ? string.Empty : this.searchBar_SearchText.Text;
+			this._dbMaster.SearchColumn = GetSearchColumn(searchType);
+			this.RefreshViewWithoutTargetView();
+		}
+
+		private static SearchColumn GetSearchColumn(SearchType searchType)
+		{
+			switch (searchType)
+			{
+				case SearchType.Title:
+					return SearchColumn.SONG_NAME;
+				case SearchType.Artist:
+					return SearchColumn.ARTIST_NAME;
+				case SearchType.Album:
+					return SearchColumn.ALBUM_NAME;
+				case SearchType.Genre:
+					return SearchColumn.GENRE_NAME;
+				case SearchType.Year:
+					return SearchColumn.YEAR;
+				case SearchType.Rating:
+					return SearchColumn.USER_RATING;
+				default:
+					return SearchColumn.AllColumn;
+			}
+		}
+
+		private void SearchBar_SearchText_TextChanged_EventHandler(object sender, EventArgs e)
+		{
+			if (!_allowTextChanedEvent)
+			{
+				return;
+			}
+			this._dbMaster.SearchKeyword = this.searchBar_SearchText.Text;
+			this.RefreshViewWithoutTargetView();
+		}
+
+		private void SearchBar_SearchFavoriteButton_SelectedChanged_EventHandler(object sender, EventArgs e)
+		{
+			this.RefreshFileListView();
+		}
+
+		/// <summary>
+		/// Clears the search text and the star filter. Called by the delete button and before a
+		/// view switch (then sender is not the button, and the caller refreshes the view).
+		/// </summary>
+		private void SearchBar_DeleteButton_Click_EventHandler(object sender, EventArgs e)
+		{
+			_allowTextChanedEvent = false;
+			this.searchBar_SearchText.Text = string.Empty;
+			this.searchBar_SearchFavoriteButton.SelectedStars = 0;
+			_allowTextChanedEvent = true;
+
+			this._dbMaster.SearchKeyword = string.Empty;
+			if (sender == this.buttonDeleteSearchText)
+			{
+				this.RefreshViewWithoutTargetView();
+			}
+		}
+
+		/// <summary>
+		/// Keeps only rows rated at least the stars chosen in the star filter.
+		/// </summary>
+		private void ApplySearchRatingFilter(DataTable table)
+		{
+			if (_searchType == SearchType.Rating && this.searchBar_SearchFavoriteButton.SelectedStars > 0)
+			{
+				table.DefaultView.RowFilter = string.Format("USER_RATING >= {0}", this.searchBar_SearchFavoriteButton.SelectedStars);
+			}
+		}
+
+		#endregion
 		
 		public class LibraryCategoryItem
 		{
@@ -711,8 +880,8 @@ namespace Zalnodor
 		public void WriteOnlyTargetDeviceConfigSetting(string basePath, ITargetDevice deviceSetup)
 		{
 			// ファイルパス
-			string brandFolderPath = basePath + "\\" + TargetDeviceSettingDefines.ManagementFolderName;                
-			string configPath = brandFolderPath + "\\" + TargetDeviceSettingDefines.ConfigSettingFileName;
+			string brandFolderPath = System.IO.Path.Combine(basePath, TargetDeviceSettingDefines.ManagementFolderName);                
+			string configPath = System.IO.Path.Combine(brandFolderPath, TargetDeviceSettingDefines.ConfigSettingFileName);
 			
 			// フォルダが存在していない場合、作成しておく
 			if (Directory.Exists(brandFolderPath) == false)
@@ -721,7 +890,7 @@ namespace Zalnodor
 			}
 
 			// 書き込み前に、ファイルの読み取り専用属性を解除しておく
-			this.ResetReadOnly(configPath);
+			ResetReadOnly(configPath);
 
 			// 機器内設定情報 SOAP形式で出力
 			IFormatter formatter = new SoapFormatter();

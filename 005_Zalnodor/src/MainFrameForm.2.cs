@@ -733,13 +733,13 @@ namespace Zalnodor
             // 件数が一件
             if (fileListDataGridView.SelectedRows.Count == 1)
             {
-                string songId;
-                uint categoryId;
-                int beginPosition;
-                int centerPosition;
-                int endPosition;
-                string songComparableAndLevenshteinNumber;
-                if (fileListDataGridView.GetSelectedSongIdForCreateAutoPlaylist(out songId, out categoryId, out beginPosition, out centerPosition, out endPosition, out songComparableAndLevenshteinNumber))
+                string songId = null;
+                uint categoryId = 0u;
+                int beginPosition = 0;
+                int centerPosition = 0;
+                int endPosition = 0;
+                string songComparableAndLevenshteinNumber = null;
+                if (fileListDataGridView.GetSelectedSongIdForCreateAutoPlaylist(ref songId, ref categoryId, ref beginPosition, ref centerPosition, ref endPosition, ref songComparableAndLevenshteinNumber))
                 {
                     // プレイリストに追加されている場合
                     bool isSongIdNotInPlaylist = false;
@@ -755,7 +755,7 @@ namespace Zalnodor
                         }
                     }
                     // 設定中曲情報を保藏する
-                    CenterSettingPointSongInfo songInfoInfo = new CenterSettingPointSongInfo(songId, categoryId, beginPosition, centerPosition, endPosition, songComparableAndLevenshteinNumber, isSongIdNotInPlaylist);
+                    CenterSettingPointSongInfo songInfoInfo = new CenterSettingPointSongInfo(songId, categoryId, beginPosition, centerPosition, songComparableAndLevenshteinNumber, isSongIdNotInPlaylist);
                     // 曲解析後フックかどうかを判定して問題なければ設定ダイアログを開く
                     AutoPlaylistDialog(songInfoInfo);
                 }
@@ -1021,6 +1021,31 @@ namespace Zalnodor
             }
             // The point is reset so a later click without a fresh Opening does nothing.
             _displayItemContextMenuClickPoint = Point.Empty;
+        }
+
+        /// <summary>
+        /// 表示項目メニューのチェック状態を、列の表示状態に合わせる
+        /// A checked entry means its column is shown (UpdateFileListViewColumn hides it then).
+        /// </summary>
+        private void UpdateDisplayItemSettingContextMenu()
+        {
+            foreach (ToolStripItem menuItem in contextMenuDisplayItem.Items)
+            {
+                ToolStripMenuItem item = menuItem as ToolStripMenuItem;
+                if (item == null || !(item.Tag is DataManager.DisplayItemId))
+                {
+                    continue;
+                }
+                DataManager.DisplayItemInfo info = GetDisplayItemInfoByItemId((DataManager.DisplayItemId)item.Tag);
+                if (info == null)
+                {
+                    item.Checked = false;
+                    continue;
+                }
+                string columnName = (info.itemId == DataManager.DisplayItemId.Rating) ? fileListDataGridView.GetStartImageColumnName() : info.columnName;
+                DataGridViewColumn column = fileListDataGridView.Columns[columnName];
+                item.Checked = (column != null) && column.Visible;
+            }
         }
 
         #endregion

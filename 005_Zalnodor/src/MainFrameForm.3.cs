@@ -11,7 +11,7 @@ namespace Zalnodor
     using Zalnodor.Music.Types;
     using Zalnodor.Utility;
     using Zalnodor.Win32;
-    using Zalnodor.Win32.Win32API;
+    using static Zalnodor.Win32.Win32API;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -32,12 +32,53 @@ namespace Zalnodor
         private List<OverflowPlaylistForm.PlaylistInfo> _otherPlaylistListForLibrary = new List<OverflowPlaylistForm.PlaylistInfo>();
         private List<OverflowPlaylistForm.PlaylistInfo> _otherPlaylistListForTarget = new List<OverflowPlaylistForm.PlaylistInfo>();
         private Point _displayItemContextMenuClickPoint = Point.Empty;
-        private string _localAppDataPath = (Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\Zalnodor_Corporation\zalnodor.db");
+        private string _localAppDataPath = Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Zalnodor_Corporation"), "zalnodor.db");
         private UserSettingAccesser _userSettingAccesser = new UserSettingAccesser();
         private bool _initializingDeviceManager = true;
         private TargetDeviceFileSystemWatcher _targetFileSystemWatcher = new TargetDeviceFileSystemWatcher();
         private EventWaitHandle _syncConfirmOverwriteWaitHandle = new EventWaitHandle(false, EventResetMode.AutoReset);
         private EventWaitHandle _syncConfirmSyncStopWaitHandle = new EventWaitHandle(false, EventResetMode.AutoReset);
+        private IMasterDatabase2 _dbMaster;
+        private MusicPlayer _musicPlayer;
+        private ManagedPathContext _managedPathContext;
+        private AutoPlaylistForm2 _autoPlaylistForm;
+        private BackgroundAnalyze _backgroundAnalyzeModule;
+        private string _dbConnectionString;
+        private ITargetDictionary _dbDevices;
+        private System.Windows.Forms.Timer _amazonTimer;
+        private BackgroundWorker _backgroundWorkerSplash;
+        private SplashScreenForm _splash;
+        private CDBurn _cdBurn;
+        private STABackgroundWorker backgroundWorkerSync;
+        private ImageList _dragImage;
+        private DelegateNextPlaybackSong am;
+        private Size _lastSize;
+        private Point _lastLocation;
+        private Point _mouseDownPoint = Point.Empty;
+        private bool _resumePlayback;
+        private bool _lockfileListViewSort;
+        private bool _fileListViewContextMenuCancel;
+        private bool _changingNode;
+        private bool _updateNumberOfFilesDisplay;
+        private bool _synchronousProcessing;
+        private bool _updateTargetFreeSpace;
+        private bool _selectedLibraryView;
+        private bool _fileListViewUpdateDisable;
+        private bool _IsOnePassCompleted;
+        private bool _syncCancel;
+        private Zalnodor.Common.ConfirmDialogResult _confirmOverwriteDialogResult;
+        private Zalnodor.Common.ConfirmDialogResult _confirmWriteErrorDialogResult;
+        private Zalnodor.Common.SearchType _searchType = Zalnodor.Common.SearchType.All;
+        private const int C_DELETE_PROGRESS_ITEM_MIN_COUNT = 100;
+
+        /// <summary>
+        /// Values passed with WM.USER_UPDATE_LIBRARY to UpUpdateLibraryUserMessaheHandler.
+        /// </summary>
+        internal enum USER_UPDATELIBRARY_MODE
+        {
+            UPDATELIBRARY = 0,
+            FORCECM = 1,
+        }
 
         /// <summary>
         /// Builds the core objects, reads the /lang switch before the designer code so the chosen
@@ -502,7 +543,7 @@ namespace Zalnodor
                     {
                         status2 = IxdavoDataGridView.PlayStatus.NOT_EXIST;
                     }
-                    else if (System.IO.File.Exists(string.Format(@"{0}\{1}", realPath, str2)))
+                    else if (System.IO.File.Exists(System.IO.Path.Combine(realPath, str2)))
                     {
                         status2 = IxdavoDataGridView.PlayStatus.EXIST;
                     }

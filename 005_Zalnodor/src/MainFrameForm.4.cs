@@ -15,11 +15,7 @@ using Zalnodor.DataManager;
 using Zalnodor.Music.Player;
 using Zalnodor.Win32;
 using AxJCHARTLib;
-using Zalnodor.Music.Common;
-using Zalnodor.Music.DeviceManager;
 using Zalnodor.Music.COM;
-using Zalnodor.Music.DeviceSync;
-using Zalnodor.Logger;
 
 namespace Zalnodor
 {
@@ -218,8 +214,7 @@ namespace Zalnodor
                 // アプリケーション保存先にも存在しない場合は
                 // アプリケーションと同じフォルダの内容変更しているものがあるか調べて
                 // あったら、そのファイルを接続先にする。
-                string path = Application.StartupPath;
-                path += @"\zalnodor.db";
+                string path = Path.Combine(Application.StartupPath, "zalnodor.db");
                 if ( System.IO.File.Exists(path) )
                 {
                     _dbConnectionString = path;
@@ -316,7 +311,7 @@ namespace Zalnodor
             foreach (DriveInfo driveInfo in driveList)
             {
                 AddUnresisteredDeviceToTargetSelectorList( _managedPathContext,
-                                                            driveInfo.RootDirectory.Name.Substring(0, 2),
+                                                            driveInfo.RootDirectory.FullName.TrimEnd('\\'),
                                                             driveInfo.VolumeLabel);
             }
         }

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Zalnodor.Common;
 using Zalnodor.Controls;
 using Zalnodor.DataManager;
-using Zalnodor.MasterOperation;
 using Zalnodor.Music.COM;
 using Zalnodor.Music.Database;
 using Zalnodor.Music.Player;
@@ -130,7 +129,7 @@ namespace Zalnodor
             UpdatePlaybackButtonEnabled();
 
             // 再生のメニューを切り替えを行います
-            if (PlayState.playing == _musicPlayer.PlayState || PlayState.pausing == _musicPlayer.PlayState)
+            if (PlayState.Playing == _musicPlayer.PlayState || PlayState.ZapPlaying == _musicPlayer.PlayState)
             {
                 this.mainMenu_PlayMenu_Play.Text = Resources.String_PlayMenu_Pause;
             }
@@ -255,7 +254,7 @@ namespace Zalnodor
                         // A failure inside the import dialog is taken to leave the application
                         // unstable, so the user is told and the main form closes without resuming
                         // background analysis.
-                        this.WriteExceptionLog("UpdateLibrary", ex);
+                        WriteExceptionLog("UpdateLibrary", ex);
                         using (StringWriter messageBuffer = new StringWriter())
                         {
                             messageBuffer.WriteLine(Resources.String_Message_SystemIsUnstable);
@@ -355,7 +354,7 @@ namespace Zalnodor
         private void mainMenu_HelpMenu_Help_Click(object sender, EventArgs e)
         {
             string exeDir = Application.StartupPath;
-            string dicFile = exeDir + @"\" + Resources.String_HelpFileName;
+            string dicFile = Path.Combine(exeDir, Resources.String_HelpFileName);
             if (File.Exists(dicFile))
             {
                 this.executeProcess.StartInfo.FileName = dicFile;
@@ -483,10 +482,10 @@ namespace Zalnodor
         private void CrossfadePreviewStartCallback()
         {
             // プレイパネルの再生ボタン、一時停止ボタンを切り替えます。
-            if (PlayState.playing == _musicPlayer.PlayState || PlayState.pausing == _musicPlayer.PlayState)
+            if (PlayState.Playing == _musicPlayer.PlayState || PlayState.ZapPlaying == _musicPlayer.PlayState)
             {
-                // Calling the play/pause handler while playing or paused switches the player
-                // panel's play and pause buttons when the crossfade preview starts.
+                // Calling the play/pause handler while playing (normally or from the highlight)
+                // pauses the main player when the crossfade preview starts.
                 this.playerPanel_ButtonPlayPause_MouseUp(this, null);
             }
         }
@@ -1007,7 +1006,7 @@ namespace Zalnodor
                         {
                             // クロスフェードに対応した機種かどうか
                             ITargetDevice targetDevice = this._dbMaster.TargetDevices[this._dbMaster.TargetDevice];
-                            TargetExtendInfo extendInfo = this.GetTargetExtendInfo(targetDevice);
+                            TargetExtendInfo extendInfo = GetTargetExtendInfo(targetDevice);
                             return CrossfadeUtility.IsAvailableModel(extendInfo.ModelName, extendInfo.ModelType);
                         }
 

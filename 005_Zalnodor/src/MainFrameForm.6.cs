@@ -14,7 +14,6 @@ using Zalnodor.Music.Player;
 using Zalnodor.Music.Types;
 using Zalnodor.Utility;
 using Zalnodor.Win32;
-using IArtist = Zalnodor.Music.Types.IArtist;
 
 namespace Zalnodor
 {

@@ -242,16 +242,14 @@ namespace Zalnodor
 		    string basePath,
 		    Zalnodor.Music.Types.ITargetDevice deviceSetup)
 		{
-			string managementFolder = basePath + "\\" + Zalnodor.Common.TargetDeviceSettingDefines.ManagementFolderName;
-			string dataBaseFilePath = managementFolder + "\\" + Zalnodor.Common.TargetDeviceSettingDefines.MusicLibDataBaseFileName;
+			string managementFolder = System.IO.Path.Combine(basePath, Zalnodor.Common.TargetDeviceSettingDefines.ManagementFolderName);
+			string dataBaseFilePath = System.IO.Path.Combine(managementFolder, Zalnodor.Common.TargetDeviceSettingDefines.MusicLibDataBaseFileName);
 
-			string configSettingFilePath = managementFolder + "\\" 
-			    + Zalnodor.Common.TargetDeviceSettingDefines.ConfigSettingFileName;
+			string configSettingFilePath = System.IO.Path.Combine(managementFolder, Zalnodor.Common.TargetDeviceSettingDefines.ConfigSettingFileName);
 					
-			string iconFilePath = managementFolder + "\\"
-			    + Zalnodor.Common.TargetDeviceSettingDefines.IconFileName;
+			string iconFilePath = System.IO.Path.Combine(managementFolder, Zalnodor.Common.TargetDeviceSettingDefines.IconFileName);
 
-			string musicFolder = basePath + "\\" + Zalnodor.Common.TargetDeviceSettingDefines.MusicFolderName;
+			string musicFolder = System.IO.Path.Combine(basePath, Zalnodor.Common.TargetDeviceSettingDefines.MusicFolderName);
 
 			// Any old settings are removed first. If that removal fails, nothing new is written
 			// and false is returned.
@@ -309,18 +307,16 @@ namespace Zalnodor
 		private bool DeleteTargetDeviceConfigSetting(string basePath)
 		{
 		    bool result = true;
-		    string managementFolder = basePath + "\\" + Zalnodor.Common.TargetDeviceSettingDefines.ManagementFolderName;
-			string mediaLibraryDataBaseFilePath = managementFolder + "\\" + Zalnodor.Common.TargetDeviceSettingDefines.SQLiteDataBaseFileName;
+		    string managementFolder = System.IO.Path.Combine(basePath, Zalnodor.Common.TargetDeviceSettingDefines.ManagementFolderName);
+			string mediaLibraryDataBaseFilePath = System.IO.Path.Combine(managementFolder, Zalnodor.Common.TargetDeviceSettingDefines.SQLiteDataBaseFileName);
 
-			string configSettingFilePath = managementFolder + "\\" 
-			    + Zalnodor.Common.TargetDeviceSettingDefines.ConfigSettingFileName;
+			string configSettingFilePath = System.IO.Path.Combine(managementFolder, Zalnodor.Common.TargetDeviceSettingDefines.ConfigSettingFileName);
 					
-			string iconFilePath = managementFolder + "\\"
-			    + Zalnodor.Common.TargetDeviceSettingDefines.IconFileName;
-			string DAPDataBaseFilePath = managementFolder + "\\" + Zalnodor.Common.TargetDeviceSettingDefines.DAPDataBaseFileName;
-			string musicLibraryDataBaseFilePath = managementFolder + "\\" + Zalnodor.Common.TargetDeviceSettingDefines.MusicLibDataBaseFileName;
+			string iconFilePath = System.IO.Path.Combine(managementFolder, Zalnodor.Common.TargetDeviceSettingDefines.IconFileName);
+			string DAPDataBaseFilePath = System.IO.Path.Combine(managementFolder, Zalnodor.Common.TargetDeviceSettingDefines.DAPDataBaseFileName);
+			string musicLibraryDataBaseFilePath = System.IO.Path.Combine(managementFolder, Zalnodor.Common.TargetDeviceSettingDefines.MusicLibDataBaseFileName);
 
-			string musicFolder = basePath + "\\" + Zalnodor.Common.TargetDeviceSettingDefines.MusicFolderName;
+			string musicFolder = System.IO.Path.Combine(basePath, Zalnodor.Common.TargetDeviceSettingDefines.MusicFolderName);
 
 			if(!System.IO.Directory.Exists(managementFolder))
 			    return true;
@@ -447,10 +443,9 @@ namespace Zalnodor
 		/// </summary>
 		private System.Drawing.Image LoadTargetDeviceIcon(string driveLetter)
 		{
-		    string managementFolder = driveLetter + "\\" + Zalnodor.Common.TargetDeviceSettingDefines.ManagementFolderName;
+		    string managementFolder = System.IO.Path.Combine(driveLetter, Zalnodor.Common.TargetDeviceSettingDefines.ManagementFolderName);
 		    
-		    string iconFilePath = managementFolder + "\\"
-		        + Zalnodor.Common.TargetDeviceSettingDefines.IconFileName;
+		    string iconFilePath = System.IO.Path.Combine(managementFolder, Zalnodor.Common.TargetDeviceSettingDefines.IconFileName);
 		    
 		    System.Drawing.Image icon = null;
 
@@ -561,6 +556,147 @@ namespace Zalnodor
 	            }
 	            base.Cursor = value;
 	        }
+	    }
+
+	    /// <summary>
+	    /// Creates the background analysis module with the speed kept in the user settings. It is
+	    /// started at Shown and stopped at FormClosing.
+	    /// </summary>
+	    private void InitializeBackgroundAnalizeModule()
+	    {
+	        _backgroundAnalyzeModule = new Zalnodor.Music.COM.BackgroundAnalyze(this, _dbMaster);
+	        _backgroundAnalyzeModule.AnalysisSetting = _userSettingAccesser.LoadBackgroundAnalysisSetting();
+	        _backgroundAnalyzeModule.OnAnalyzeStartNotify += new Zalnodor.Music.COM.BackgroundAnalyze.AnalyzeStartNotifyEventHandler(this.BackgroundAnalyze_OnAnalyzeStartNotify);
+	        _backgroundAnalyzeModule.OnStatusNotify += new Zalnodor.Music.COM.BackgroundAnalyze.StatusNotifyEventHandler(this.BackgroundAnalyze_OnStatusNotify);
+	        _backgroundAnalyzeModule.OnAnalizeFinishedFilesNotify += new Zalnodor.Music.COM.BackgroundAnalyze.AnalizFinishedFileNotifyEventhandler(this.BackgroundAnalyze_OnAnalizeFinishedFilesNotify);
+	        _backgroundAnalyzeModule.OnAnalyzeCompleted += new Zalnodor.Music.COM.BackgroundAnalyze.AnalyzeCompletedEventHandler(this.BackgroundAnalyze_OnAnalyzeCompleted);
+	        ResetAnalysisProgress();
+	    }
+
+	    /// <summary>
+	    /// Each speed item carries its BackgroundAnalysisSettings value in Tag.
+	    /// </summary>
+	    private void InitializeBacjgroundAnalysisContextMenu()
+	    {
+	        contextMenuBackAnalysis_Highest.Tag = Zalnodor.Music.COM.BackgroundAnalysisSettings.Highest;
+	        contextMenuBackAnalysis_Normal.Tag = Zalnodor.Music.COM.BackgroundAnalysisSettings.Normal;
+	        contextMenuBackAnalysis_Stop.Tag = Zalnodor.Music.COM.BackgroundAnalysisSettings.Stop;
+	        buttonBackAnalysisSetting.Checked = !_backgroundAnalyzeModule.IsStopped;
+	    }
+
+	    private void BackgroundAnalyzeSuspend()
+	    {
+	        if(_backgroundAnalyzeModule != null)
+	        {
+	            _backgroundAnalyzeModule.Suspend();
+	        }
+	    }
+
+	    private void BackgroundAnalyzeResume()
+	    {
+	        if(_backgroundAnalyzeModule != null)
+	        {
+	            _backgroundAnalyzeModule.Resume();
+	        }
+	    }
+
+	    /// <summary>
+	    /// Stops the threads the window started; called by Program after the message loop ends.
+	    /// </summary>
+	    public void StopWorkerThreads()
+	    {
+	        if(_backgroundAnalyzeModule != null)
+	        {
+	            _backgroundAnalyzeModule.Stop();
+	        }
+	    }
+
+	    private void ButtonBackAnalysisSetting_Click_EventHandler(object sender, System.EventArgs e)
+	    {
+	        contextMenuBackAnalysis.Show(buttonBackAnalysisSetting, new System.Drawing.Point(0, buttonBackAnalysisSetting.Height));
+	    }
+
+	    private void ContextMenuBackAnalysis_Opening_EventHandler(object sender, System.ComponentModel.CancelEventArgs e)
+	    {
+	        int setting = _backgroundAnalyzeModule.AnalysisSetting;
+	        foreach(System.Windows.Forms.ToolStripItem item in contextMenuBackAnalysis.Items)
+	        {
+	            System.Windows.Forms.ToolStripMenuItem menuItem = item as System.Windows.Forms.ToolStripMenuItem;
+	            if(menuItem != null && menuItem.Tag != null)
+	            {
+	                menuItem.Checked = ((int)menuItem.Tag == setting);
+	            }
+	        }
+	    }
+
+	    /// <summary>
+	    /// Applies the chosen speed at once and keeps it for the next start.
+	    /// </summary>
+	    private void ContextMenuBackAnalysis_Click_EventHandler(object sender, System.EventArgs e)
+	    {
+	        System.Windows.Forms.ToolStripItem item = sender as System.Windows.Forms.ToolStripItem;
+	        if(item == null || item.Tag == null)
+	        {
+	            return;
+	        }
+	        int setting = (int)item.Tag;
+	        _backgroundAnalyzeModule.AnalysisSetting = setting;
+	        _userSettingAccesser.SaveBackgroundAnalysisSetting(setting);
+	        if(setting != Zalnodor.Music.COM.BackgroundAnalysisSettings.Stop)
+	        {
+	            _backgroundAnalyzeModule.Start();
+	        }
+	        buttonBackAnalysisSetting.Checked = !_backgroundAnalyzeModule.IsStopped;
+	    }
+
+	    private void BackgroundAnalyze_OnAnalyzeStartNotify(object sender, Zalnodor.Music.COM.AnalyzeStartNotifyEventArgs e)
+	    {
+	        analyzingSongID = e.SongID;
+	        labelAnalysisFileName.Text = e.FileName;
+	        SetAnalysisProgress(e.ProgressNow, e.ProgressMax);
+	    }
+
+	    private void BackgroundAnalyze_OnStatusNotify(object sender, Zalnodor.Music.COM.StatusNotifyEventArgs e)
+	    {
+	        fileListDataGridView.SetAnalyzingStatus(e.SongId, e.Percentage);
+	    }
+
+	    /// <summary>
+	    /// The module has written the song's impression point and climax; the song list and the
+	    /// player panel show them from the database.
+	    /// </summary>
+	    private void BackgroundAnalyze_OnAnalizeFinishedFilesNotify(object sender, Zalnodor.Music.COM.AnalizFinishedFileNotifyEventArgs e)
+	    {
+	        analyzingSongID = "";
+	        SetAnalysisProgress(e.ProgressNow, e.ProgressMax);
+	        fileListDataGridView.SetAnalyzingStatus(e.SongId, 101);
+	        fileListDataGridView.Invalidate();
+	        if(PlayerPanelInfo.IsReady && (PlayerPanelInfo.SongID == e.SongId || PlayerPanelInfo.MasterSongID == e.masterSongID))
+	        {
+	            UpdatePlayerPanelInfoByPropertySetting();
+	            UpdateChartMap();
+	        }
+	    }
+
+	    private void BackgroundAnalyze_OnAnalyzeCompleted(object sender, System.EventArgs e)
+	    {
+	        ResetAnalysisProgress();
+	        fileListDataGridView.Invalidate();
+	    }
+
+	    private void SetAnalysisProgress(int now, int max)
+	    {
+	        analysisProgressBar.ProgressMaximumValue = max;
+	        analysisProgressBar.ProgressValue = now;
+	        analysisProgressBar.DisplayText = string.Format("{0} / {1}", now, max);
+	    }
+
+	    private void ResetAnalysisProgress()
+	    {
+	        analyzingSongID = "";
+	        labelAnalysisFileName.Text = "";
+	        analysisProgressBar.ProgressValue = 0;
+	        analysisProgressBar.DisplayText = "";
 	    }
 	    
 	    private static bool IsConditionalSettingAvailableModel(Zalnodor.Music.Types.ITargetDevice target)

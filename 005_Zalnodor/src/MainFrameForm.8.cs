@@ -13,22 +13,22 @@ namespace Zalnodor
             Zalnodor.Common.AutoCompleteDataType dataType = Zalnodor.Common.AutoCompleteDataType.None;
             switch (e.SmartPlaylistTarget)
             {
-                case Zalnodor.Music.Database.SmartPlaylistTarget.Artist:
+                case Zalnodor.Music.Database.SmartPlaylistTarget.ARTIST_NAME:
                     dataType = Zalnodor.Common.AutoCompleteDataType.AritstName;
                     break;
-                case Zalnodor.Music.Database.SmartPlaylistTarget.Album:
+                case Zalnodor.Music.Database.SmartPlaylistTarget.ALBUM_NAME:
                     dataType = Zalnodor.Common.AutoCompleteDataType.AlbumName;
                     break;
-                case Zalnodor.Music.Database.SmartPlaylistTarget.Genre:
+                case Zalnodor.Music.Database.SmartPlaylistTarget.GENRE_NAME:
                     dataType = Zalnodor.Common.AutoCompleteDataType.GenreName;
                     break;
-                case Zalnodor.Music.Database.SmartPlaylistTarget.Publisher:
+                case Zalnodor.Music.Database.SmartPlaylistTarget.PUBLISHER:
                     dataType = Zalnodor.Common.AutoCompleteDataType.Publisher;
                     break;
-                case Zalnodor.Music.Database.SmartPlaylistTarget.Writer:
+                case Zalnodor.Music.Database.SmartPlaylistTarget.WRITER_NAME:
                     dataType = Zalnodor.Common.AutoCompleteDataType.WritterName;
                     break;
-                case Zalnodor.Music.Database.SmartPlaylistTarget.Composer:
+                case Zalnodor.Music.Database.SmartPlaylistTarget.COMPOSER_NAME:
                     dataType = Zalnodor.Common.AutoCompleteDataType.ComposerName;
                     break;
             }
@@ -218,7 +218,7 @@ namespace Zalnodor
                     property.LimitType = Zalnodor.Music.Database.SmartPlaylistLimitType.Songs;
                     property.LimitValue = 10;
                     property.RandomSeed = 174842343;
-                    property.SortOrder = Zalnodor.Music.Database.SmartPlaylistSortOrderType.DateAdded;
+                    property.SortOrder = Zalnodor.Music.Database.SmartPlaylistSortOrderType.CREATED;
                     property.SortOrderReverce = true;
                     property.UseRules = false;
                     break;
@@ -239,11 +239,11 @@ namespace Zalnodor
                         // playlist is created and is not updated later.
                         int fromYear = System.DateTime.Now.Year - 3;
                         rule.DateUnit = Zalnodor.Music.Database.SmartPlaylistDateUnit.Day;
-                        rule.Operator = Zalnodor.Music.Database.SmartPlaylistOperatorType.GreaterThanOrEqual;
+                        rule.Operator = Zalnodor.Music.Database.SmartPlaylistOperatorType.Bigger;
                         rule.RandomSeed = 0;
-                        rule.Target = Zalnodor.Music.Database.SmartPlaylistTarget.Year;
+                        rule.Target = Zalnodor.Music.Database.SmartPlaylistTarget.YEAR;
                         rule.UseCondition = true;
-                        rule.Value = fromYear.ToString();
+                        rule.Value = (fromYear - 1).ToString();
                         property.Rules.Add(rule);
                         break;
                     }
@@ -255,17 +255,17 @@ namespace Zalnodor
                         property.LimitType = Zalnodor.Music.Database.SmartPlaylistLimitType.Songs;
                         property.LimitValue = 10;
                         property.RandomSeed = 0;
-                        property.SortOrder = Zalnodor.Music.Database.SmartPlaylistSortOrderType.Rating;
+                        property.SortOrder = Zalnodor.Music.Database.SmartPlaylistSortOrderType.USER_RATING;
                         property.SortOrderReverce = false;
                         property.UseRules = true;
                         Zalnodor.Music.Database.SmartPlaylistRuleRecord rule = new Zalnodor.Music.Database.SmartPlaylistRuleRecord();
                         rule.DateUnit = Zalnodor.Music.Database.SmartPlaylistDateUnit.Day;
-                        rule.Operator = Zalnodor.Music.Database.SmartPlaylistOperatorType.GreaterThanOrEqual;
+                        rule.Operator = Zalnodor.Music.Database.SmartPlaylistOperatorType.Bigger;
                         rule.RandomSeed = 0;
-                        rule.Target = Zalnodor.Music.Database.SmartPlaylistTarget.Rating;
+                        rule.Target = Zalnodor.Music.Database.SmartPlaylistTarget.USER_RATING;
                         rule.UseCondition = true;
                         // Matches songs rated 3 or higher, ordered by rating.
-                        rule.Value = "3";
+                        rule.Value = "2";
                         property.Rules.Add(rule);
                         break;
                     }
@@ -282,9 +282,9 @@ namespace Zalnodor
                         property.UseRules = true;
                         Zalnodor.Music.Database.SmartPlaylistRuleRecord rule = new Zalnodor.Music.Database.SmartPlaylistRuleRecord();
                         rule.DateUnit = Zalnodor.Music.Database.SmartPlaylistDateUnit.Day;
-                        rule.Operator = Zalnodor.Music.Database.SmartPlaylistOperatorType.Contains;
+                        rule.Operator = Zalnodor.Music.Database.SmartPlaylistOperatorType.Included;
                         rule.RandomSeed = 0;
-                        rule.Target = Zalnodor.Music.Database.SmartPlaylistTarget.Comment;
+                        rule.Target = Zalnodor.Music.Database.SmartPlaylistTarget.DESCRIPTION;
                         rule.UseCondition = true;
                         // Matches songs whose Comment field contains this text; the text itself is
                         // the match key.
@@ -558,7 +558,9 @@ namespace Zalnodor
             }
             // Binding a copy of the view means later changes to the view are not shown until the
             // next refresh.
-            fileListDataGridView.DataSource = _dbMaster.FilteredView.ToTable();
+            System.Data.DataTable newTable = _dbMaster.FilteredView.ToTable();
+            ApplySearchRatingFilter(newTable);
+            fileListDataGridView.DataSource = newTable;
 
             // The display mode depends on two things: whether a device is selected and whether a
             // playlist is chosen. An empty playlist name means "all songs" in both the library and

@@ -15,21 +15,12 @@ using Microsoft.Win32;
 using Zalnodor.Music.File;
 using Zalnodor.Music.Types;
 using Zalnodor.Music.Database.DAP;
-using Zalnodor.Storage.Device;
 using Zalnodor.Controls;
-using Zalnodor.Analyse;
 using Zalnodor.Music.Database;
-using Zalnodor.DataBase;
 using Zalnodor.Properties;
 using Zalnodor.Music.COM;
-using Zalnodor.Text;
-using Zalnodor.DataModel;
-using Zalnodor.Text.Output;
 using Zalnodor.Music.Player;
-using Zalnodor.Text.Reader;
 using Zalnodor.DataManager;
-using Zalnodor.Converters;
-using Zalnodor.Controls.StateInfomations;
 
 namespace Zalnodor
 {
@@ -557,23 +548,23 @@ namespace Zalnodor
             {
                 switch (e.State)
                 {
-                    case Zalnodor.Music.Player.PlayState.Stop:
-                    case Zalnodor.Music.Player.PlayState.StandBy:
-                    case Zalnodor.Music.Player.PlayState.Reset:
+                    case Zalnodor.Music.Player.PlayState.Stopped:
+                    case Zalnodor.Music.Player.PlayState.Ready:
+                    case Zalnodor.Music.Player.PlayState.NotReady:
                         playerPanel_ButtonPlayPause.Checked = false;
                         SetPlayBackStatusIcon(IxdavoDataGridView.PlayStatus.Nothing);
                         toolTipMainFrame.SetToolTip(playerPanel_ButtonPlayPause, Resources.String_Player_Play);
                         break;
                     // Pause states show the Playgin icon rather than Nothing, so the grid still
                     // marks the paused song.
-                    case Zalnodor.Music.Player.PlayState.Pause:
-                    case Zalnodor.Music.Player.PlayState.PausePrelisting:
+                    case Zalnodor.Music.Player.PlayState.Paused:
+                    case Zalnodor.Music.Player.PlayState.ZapPaused:
                         playerPanel_ButtonPlayPause.Checked = false;
                         SetPlayBackStatusIcon(IxdavoDataGridView.PlayStatus.Playgin);
                         toolTipMainFrame.SetToolTip(playerPanel_ButtonPlayPause, Resources.String_Player_Play);
                         break;
-                    case Zalnodor.Music.Player.PlayState.Play:
-                    case Zalnodor.Music.Player.PlayState.Prelisting:
+                    case Zalnodor.Music.Player.PlayState.Playing:
+                    case Zalnodor.Music.Player.PlayState.ZapPlaying:
                         playerPanel_ButtonPlayPause.Checked = true;
                         SetPlayBackStatusIcon(IxdavoDataGridView.PlayStatus.ToPlay);
                         toolTipMainFrame.SetToolTip(playerPanel_ButtonPlayPause, Resources.String_Player_Plause);
@@ -586,7 +577,7 @@ namespace Zalnodor
             {
                 // Only playback that reached its end moves to the next song; any other stop just
                 // resets the button and tooltip.
-                if (e.State == PlaybackStopState.Ended)
+                if (e.State == PlaybackStopState.MediaEnded)
                 {
                     playerPanel_ButtonPlayPause.Checked = false;
                     toolTipMainFrame.SetToolTip(playerPanel_ButtonPlayPause, Resources.String_Player_Play);
@@ -677,7 +668,7 @@ namespace Zalnodor
                 case ClimaxTimeChangedAction.ArrowMouseHoveredUp:   // 同じファイルはあるが、中身は変わっている場合があるので、上げても変えた情報は試聴時に反映する
                     // A hover release changes nothing stored, and playback is re-run only when
                     // playing or prelistening.
-                    if (_musicPlayer.PlayState == Zalnodor.Music.Player.PlayState.Play || _musicPlayer.PlayState == Zalnodor.Music.Player.PlayState.Prelisting)
+                    if (_musicPlayer.PlayState == Zalnodor.Music.Player.PlayState.Playing || _musicPlayer.PlayState == Zalnodor.Music.Player.PlayState.ZapPlaying)
                     {
                         PlaybackProcedure();    // 再生中の場合は、「3．」の再生処理の状態への初回と同じ
                     }
@@ -723,7 +714,7 @@ namespace Zalnodor
             switch (e.Action)
             {
                 case ClimaxTimeChangedAction.ArrowMouseHoveredUp:   // 同じファイルはあるが、中身は変わっている場合があるので、上げても変えた情報は試聴時に反映する
-                    if (_musicPlayer.PlayState == Zalnodor.Music.Player.PlayState.Play || _musicPlayer.PlayState == Zalnodor.Music.Player.PlayState.Prelisting)
+                    if (_musicPlayer.PlayState == Zalnodor.Music.Player.PlayState.Playing || _musicPlayer.PlayState == Zalnodor.Music.Player.PlayState.ZapPlaying)
                     {
                         this.PlaybackProcedure();    // 再生中の場合は、「3．」の再生処理の状態への初回と同じ
                     }
@@ -742,7 +733,7 @@ namespace Zalnodor
                         _musicPlayer.Volume = playerPanel_Volume.NowVolumeValue;
                     }
                     // Unlike the jump-point handler, playback is re-run here only when paused.
-                    if (_musicPlayer.PlayState == Zalnodor.Music.Player.PlayState.Pause || _musicPlayer.PlayState == Zalnodor.Music.Player.PlayState.PausePrelisting)
+                    if (_musicPlayer.PlayState == Zalnodor.Music.Player.PlayState.Paused || _musicPlayer.PlayState == Zalnodor.Music.Player.PlayState.ZapPaused)
                     {
                         this.PlaybackProcedure();    // 再生中の場合は、「3．」の再生処理の状態への初回と同じ
                     }
@@ -789,9 +780,9 @@ namespace Zalnodor
             _musicPlayer.ChangeZapTime(PlayerPanelInfo.ZapTime, PlayerPanelInfo.ZapPlayTime);
             _musicPlayer.SeekPosition = PlayerPanelInfo.ZapTime;
 
-            if (_musicPlayer.PlayState == Zalnodor.Music.Player.PlayState.Pause ||
-                _musicPlayer.PlayState == Zalnodor.Music.Player.PlayState.Stop ||
-                _musicPlayer.PlayState == Zalnodor.Music.Player.PlayState.PausePrelisting)
+            if (_musicPlayer.PlayState == Zalnodor.Music.Player.PlayState.Paused ||
+                _musicPlayer.PlayState == Zalnodor.Music.Player.PlayState.Stopped ||
+                _musicPlayer.PlayState == Zalnodor.Music.Player.PlayState.ZapPaused)
             {
                 // Playback is re-run only when paused or stopped, and a playing song keeps going
                 // from the new seek position.
@@ -814,9 +805,9 @@ namespace Zalnodor
             _musicPlayer.ChangeZapTime(PlayerPanelInfo.ZapTime, PlayerPanelInfo.ZapPlayTime);
             _musicPlayer.SeekPosition = PlayerPanelInfo.ZapTime;
 
-            if (_musicPlayer.PlayState == Zalnodor.Music.Player.PlayState.Pause ||
-                _musicPlayer.PlayState == Zalnodor.Music.Player.PlayState.Stop ||
-                _musicPlayer.PlayState == Zalnodor.Music.Player.PlayState.PausePrelisting)
+            if (_musicPlayer.PlayState == Zalnodor.Music.Player.PlayState.Paused ||
+                _musicPlayer.PlayState == Zalnodor.Music.Player.PlayState.Stopped ||
+                _musicPlayer.PlayState == Zalnodor.Music.Player.PlayState.ZapPaused)
             {
                 this.PlaybackProcedure(); // 変更値のチェック
             }

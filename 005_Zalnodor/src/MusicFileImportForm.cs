@@ -202,6 +202,8 @@ namespace Zalnodor {
 				}
 			} catch(InsufficientMemoryException) {
 				GC.Collect();
+			} catch(NotImplementedException) {
+				// Mono has no MemoryFailPoint; the import goes on without the check.
 			}
 
 			string[] files = e.Argument as string[];

@@ -117,24 +117,24 @@ namespace Zalnodor {
             // The order of this list is the drop-down order; the category entry first is also the
             // initial selection.
             var firstKeyDataList = new List<KeyValuePair<SmartPlaylistTarget, string>>();
-            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.MusicSommelierCategory, Resources.String_SmartPlaylistRule1_AnalysisResult));
-            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.Artist, Resources.String_SmartPlaylistRule1_Artist));
-            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.Album, Resources.String_SmartPlaylistRule1_Album));
-            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.Genre, Resources.String_SmartPlaylistRule1_Genre));
-            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.TrackNo, Resources.String_SmartPlaylistRule1_TrackNo));
-            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.Publisher, Resources.String_SmartPlaylistRule1_Publisher));
-            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.Year, Resources.String_SmartPlaylistRule1_Year));
-            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.FileSize, Resources.String_SmartPlaylistRule1_FileSize));
-            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.Comment, Resources.String_SmartPlaylistRule1_Comment));
-            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.Duration, Resources.String_SmartPlaylistRule1_Duration));
-            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.EnocodeFormat, Resources.String_SmartPlaylistRule1_EncodeFormat));
-            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.SamplingRate, Resources.String_SmartPlaylistRule1_SamplingRate));
-            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.BitRate, Resources.String_SmartPlaylistRule1_BitRate));
-            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.Favarite, Resources.String_SmartPlaylistRule1_Favarite));
-            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.SongWriter, Resources.String_SmartPlaylistRule1_SongWriter));
-            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.Composer, Resources.String_SmartPlaylistRule1_Composer));
-            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.ResistrationDate, Resources.String_SmartPlaylistRule1_ResistrationDate));
-            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.CreationDate, Resources.String_SmartPlaylistRule1_CreationDate));
+            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.AnalyzedResult, Resources.String_SmartPlaylistRule1_AnalysisResult));
+            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.ARTIST_NAME, Resources.String_SmartPlaylistRule1_Artist));
+            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.ALBUM_NAME, Resources.String_SmartPlaylistRule1_Album));
+            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.GENRE_NAME, Resources.String_SmartPlaylistRule1_Genre));
+            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.ALBUM_TRACK, Resources.String_SmartPlaylistRule1_TrackNo));
+            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.PUBLISHER, Resources.String_SmartPlaylistRule1_Publisher));
+            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.YEAR, Resources.String_SmartPlaylistRule1_Year));
+            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.FILE_SIZE, Resources.String_SmartPlaylistRule1_FileSize));
+            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.DESCRIPTION, Resources.String_SmartPlaylistRule1_Comment));
+            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.DURATION, Resources.String_SmartPlaylistRule1_Duration));
+            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.ENC_TYPE, Resources.String_SmartPlaylistRule1_EncodeFormat));
+            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.SAMPLE_RATE, Resources.String_SmartPlaylistRule1_SamplingRate));
+            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.BIT_RATE, Resources.String_SmartPlaylistRule1_BitRate));
+            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.USER_RATING, Resources.String_SmartPlaylistRule1_Favarite));
+            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.WRITER_NAME, Resources.String_SmartPlaylistRule1_SongWriter));
+            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.COMPOSER_NAME, Resources.String_SmartPlaylistRule1_Composer));
+            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.CREATED, Resources.String_SmartPlaylistRule1_ResistrationDate));
+            firstKeyDataList.Add(new KeyValuePair<SmartPlaylistTarget, string>(SmartPlaylistTarget.FILE_CREATE_DATE, Resources.String_SmartPlaylistRule1_CreationDate));
 
             // DisplayMember and ValueMember are set before DataSource so that SelectedValue is the
             // SmartPlaylistTarget key from the start.
@@ -146,10 +146,10 @@ namespace Zalnodor {
             checkBoxUseCondition.Checked = true;
 
             // 第1条件の初期値を設定する
-            comboBoxFirstKey.SelectedValue = SmartPlaylistTarget.MusicSommelierCategory;
+            comboBoxFirstKey.SelectedValue = SmartPlaylistTarget.AnalyzedResult;
             // The change handlers are still suppressed at this point, so the operator list and
             // value editor are built directly here.
-            SetThirdKeyComboBoxList(SmartPlaylistTarget.MusicSommelierCategory);
+            SetThirdKeyComboBoxList(SmartPlaylistTarget.AnalyzedResult);
             // The operator list was just bound, so SelectedValue is its first entry, Is.
             SetSecondKeyControl((SmartPlaylistTarget) comboBoxFirstKey.SelectedValue, (SmartPlaylistOperatorType) comboBoxThirdKey.SelectedValue);
 
@@ -283,46 +283,46 @@ namespace Zalnodor {
 
             // 条件別に処理する
             switch (rule.Target) {
-                case SmartPlaylistTarget.Album:        // アルバム
-                case SmartPlaylistTarget.Artist:       // アーティスト
-                case SmartPlaylistTarget.Genre:        // ジャンル
-                case SmartPlaylistTarget.Publisher:    // 発行者
-                case SmartPlaylistTarget.Comment:      // コメント
-                case SmartPlaylistTarget.SongWriter:   // 作詞家
-                case SmartPlaylistTarget.Composer:     // 作曲家
+                case SmartPlaylistTarget.ALBUM_NAME:        // アルバム
+                case SmartPlaylistTarget.ARTIST_NAME:       // アーティスト
+                case SmartPlaylistTarget.GENRE_NAME:        // ジャンル
+                case SmartPlaylistTarget.PUBLISHER:    // 発行者
+                case SmartPlaylistTarget.DESCRIPTION:      // コメント
+                case SmartPlaylistTarget.WRITER_NAME:   // 作詞家
+                case SmartPlaylistTarget.COMPOSER_NAME:     // 作曲家
                                                        // コンディション入力のテキストボックスを文字列入力用に初期化する
                     InitializeStringTextBox(rule.Target);
                     // 文字列をテキストボックスに設定しておく
                     textBoxSecondKeyString.Text = rule.Value;
                     break;
-                case SmartPlaylistTarget.TrackNo:      // トラック番号
-                case SmartPlaylistTarget.Year:　       // リリース年
+                case SmartPlaylistTarget.ALBUM_TRACK:      // トラック番号
+                case SmartPlaylistTarget.YEAR:　       // リリース年
                                                        // コンディション入力のテキストボックスを文字列入力用に初期化する
                     InitializeStringTextBox(rule.Target);
                     // 文字列をテキストボックスに設定しておく
                     textBoxSecondKeyString.Text = rule.Value;
                     break;
-                case SmartPlaylistTarget.FileSize:     // ファイルサイズ
-                case SmartPlaylistTarget.SamplingRate:　// サンプリングレート
-                case SmartPlaylistTarget.BitRate:       // ビットレート
+                case SmartPlaylistTarget.FILE_SIZE:     // ファイルサイズ
+                case SmartPlaylistTarget.SAMPLE_RATE:　// サンプリングレート
+                case SmartPlaylistTarget.BIT_RATE:       // ビットレート
                                                         // コンディション入力のテキストボックスを数値入力用に初期化する
                     InitializeNumericTextBox(rule.Target);
                     // 数字をテキストボックスに設定しておく
                     textBoxNumberValue.Text = rule.Value;
                     break;
-                case SmartPlaylistTarget.Duration: // 再生時間
+                case SmartPlaylistTarget.DURATION: // 再生時間
                                                    // 時間長を設定する
                     textBoxDuration.IntegerNumber = Int32.Parse(rule.Value);
                     break;
-                case SmartPlaylistTarget.ResistrationDate:   // 登録日時
-                case SmartPlaylistTarget.CreationDate:       // ファイル作成日
+                case SmartPlaylistTarget.CREATED:   // 登録日時
+                case SmartPlaylistTarget.FILE_CREATE_DATE:       // ファイル作成日
                                                              // コンディション入力のテキストボックスを文字列入力用に初期化する
                     InitializeStringTextBox(rule.Target);
                     // 文字列をテキストボックスに設定しておく
                     // 日付単位時間で指定された場合、数値のみをテキストボックスに設定しておく
                     switch (rule.Operator) {
-                        case SmartPlaylistOperatorType.InTheLast:
-                        case SmartPlaylistOperatorType.NotInTheLast:
+                        case SmartPlaylistOperatorType.Within:
+                        case SmartPlaylistOperatorType.NotWithin:
                             textBoxDate.Text = rule.Value;
                             // comboBoxDate only has items here because selecting the InTheLast or
                             // NotInTheLast operator above already called SetForthKeyControl.
@@ -334,13 +334,13 @@ namespace Zalnodor {
                             break;
                     }
                     break;
-                case SmartPlaylistTarget.EnocodeFormat:    // エンコードフォーマット
-                case SmartPlaylistTarget.MusicSommelierCategory:          // ミュージックソムリエ
+                case SmartPlaylistTarget.ENC_TYPE:    // エンコードフォーマット
+                case SmartPlaylistTarget.AnalyzedResult:          // ミュージックソムリエ
 
                     // 值を登録する
                     comboBoxSecondKey.SelectedValue = (SmartPlaylistSelectableValue) Enum.Parse(typeof (SmartPlaylistSelectableValue), rule.Value);
                     break;
-                case SmartPlaylistTarget.Favarite:         // お気に入り
+                case SmartPlaylistTarget.USER_RATING:         // お気に入り
                                                            // 值を登録する
                     starRatingButton.SelectedStars = Int32.Parse(rule.Value);
                     break;
@@ -366,18 +366,18 @@ namespace Zalnodor {
 
             // 選択されているキーに応じて処理する
             switch (rule.Target) {
-                case SmartPlaylistTarget.Album:        // アルバム
-                case SmartPlaylistTarget.Artist:       // アーティスト
-                case SmartPlaylistTarget.Genre:        // ジャンル
-                case SmartPlaylistTarget.Publisher:    // 発行者
-                case SmartPlaylistTarget.Comment:      // コメント
-                case SmartPlaylistTarget.SongWriter:   // 作詞家
-                case SmartPlaylistTarget.Composer:     // 作曲家
+                case SmartPlaylistTarget.ALBUM_NAME:        // アルバム
+                case SmartPlaylistTarget.ARTIST_NAME:       // アーティスト
+                case SmartPlaylistTarget.GENRE_NAME:        // ジャンル
+                case SmartPlaylistTarget.PUBLISHER:    // 発行者
+                case SmartPlaylistTarget.DESCRIPTION:      // コメント
+                case SmartPlaylistTarget.WRITER_NAME:   // 作詞家
+                case SmartPlaylistTarget.COMPOSER_NAME:     // 作曲家
                                                        // 選択されている文字列を返却データにセットする
                     rule.Value = textBoxSecondKeyString.Text;
                     break;
-                case SmartPlaylistTarget.TrackNo:      // トラック番号
-                case SmartPlaylistTarget.Year:　       // リリース年
+                case SmartPlaylistTarget.ALBUM_TRACK:      // トラック番号
+                case SmartPlaylistTarget.YEAR:　       // リリース年
                                                        // 選択されている数値を返却データにセットする
                     Int32 value = textBoxSecondKeyString.ToInteger();
                     // Negative results are clamped to 0 before being stored as text.
@@ -386,9 +386,9 @@ namespace Zalnodor {
                     }
                     rule.Value = value.ToString();
                     break;
-                case SmartPlaylistTarget.FileSize:     // ファイルサイズ
-                case SmartPlaylistTarget.SamplingRate:　// サンプリングレート
-                case SmartPlaylistTarget.BitRate:       // ビットレート
+                case SmartPlaylistTarget.FILE_SIZE:     // ファイルサイズ
+                case SmartPlaylistTarget.SAMPLE_RATE:　// サンプリングレート
+                case SmartPlaylistTarget.BIT_RATE:       // ビットレート
                                                         // 入力されている数値を返却データにセットする
                     value = textBoxNumberValue.ToInteger();
                     // Negative numbers are clamped to 0 before being stored.
@@ -397,18 +397,18 @@ namespace Zalnodor {
                     }
                     rule.Value = value.ToString();
                     break;
-                case SmartPlaylistTarget.Duration: // 再生時間
+                case SmartPlaylistTarget.DURATION: // 再生時間
                                                    // 入力されている時間長を返却データにセットする
                     rule.Value = textBoxDuration.IntegerNumber.ToString();
                     break;
-                case SmartPlaylistTarget.ResistrationDate:   // 登録日時
-                case SmartPlaylistTarget.CreationDate:       // ファイル作成日
+                case SmartPlaylistTarget.CREATED:   // 登録日時
+                case SmartPlaylistTarget.FILE_CREATE_DATE:       // ファイル作成日
 
                     // 日付時間によって処理する
                     SmartPlaylistOperatorType ruleType = (SmartPlaylistOperatorType) comboBoxThirdKey.SelectedValue;
                     switch (ruleType) {
-                        case SmartPlaylistOperatorType.InTheLast:
-                        case SmartPlaylistOperatorType.NotInTheLast:
+                        case SmartPlaylistOperatorType.Within:
+                        case SmartPlaylistOperatorType.NotWithin:
                             // 単位を設定
                             rule.DateUnit = (SmartPlaylistDateUnit) comboBoxDate.SelectedValue;
                             // The count is clamped per unit: Day and Week to 99999, Month to 9999,
@@ -457,13 +457,13 @@ namespace Zalnodor {
                             break;
                     }
                     break;
-                case SmartPlaylistTarget.EnocodeFormat:    // エンコードフォーマット
-                case SmartPlaylistTarget.MusicSommelierCategory:          // ミュージックソムリエ
+                case SmartPlaylistTarget.ENC_TYPE:    // エンコードフォーマット
+                case SmartPlaylistTarget.AnalyzedResult:          // ミュージックソムリエ
 
                     // 選択されているパラメータを返却データにセットする
                     rule.Value = ((SmartPlaylistSelectableValue) comboBoxSecondKey.SelectedValue).ToString() ;
                     break;
-                case SmartPlaylistTarget.Favarite:         // お気に入り
+                case SmartPlaylistTarget.USER_RATING:         // お気に入り
                                                            // 選択されているパラメータを返却データにセットする
                     rule.Value = starRatingButton.SelectedStars.ToString();
                     break;
@@ -479,13 +479,13 @@ namespace Zalnodor {
         /// <param name="ruleKey">コンディションキー</param>
         private void InitializeStringTextBox(SmartPlaylistTarget ruleKey) {
             switch (ruleKey) {
-                case SmartPlaylistTarget.Album:      // アルバム
-                case SmartPlaylistTarget.Artist:     // アーティスト
-                case SmartPlaylistTarget.Genre:      // ジャンル
-                case SmartPlaylistTarget.Publisher:  // 発行者
-                case SmartPlaylistTarget.Comment:    // コメント
-                case SmartPlaylistTarget.SongWriter: // 作詞家
-                case SmartPlaylistTarget.Composer:   // 作曲家
+                case SmartPlaylistTarget.ALBUM_NAME:      // アルバム
+                case SmartPlaylistTarget.ARTIST_NAME:     // アーティスト
+                case SmartPlaylistTarget.GENRE_NAME:      // ジャンル
+                case SmartPlaylistTarget.PUBLISHER:  // 発行者
+                case SmartPlaylistTarget.DESCRIPTION:    // コメント
+                case SmartPlaylistTarget.WRITER_NAME: // 作詞家
+                case SmartPlaylistTarget.COMPOSER_NAME:   // 作曲家
                     // Autocomplete is turned off first, so a suggestion list from a previous
                     // target is never shown for the new one. SetAutoCompleteData turns it back on
                     // for the targets that have data.
@@ -496,24 +496,24 @@ namespace Zalnodor {
                     // Comment is deliberately left out of this inner list, so comment text gets no
                     // autocomplete suggestions.
                     switch (ruleKey) {
-                        case SmartPlaylistTarget.Album:
-                        case SmartPlaylistTarget.Artist:
-                        case SmartPlaylistTarget.Genre:
-                        case SmartPlaylistTarget.Publisher:
-                        case SmartPlaylistTarget.SongWriter:
-                        case SmartPlaylistTarget.Composer:
+                        case SmartPlaylistTarget.ALBUM_NAME:
+                        case SmartPlaylistTarget.ARTIST_NAME:
+                        case SmartPlaylistTarget.GENRE_NAME:
+                        case SmartPlaylistTarget.PUBLISHER:
+                        case SmartPlaylistTarget.WRITER_NAME:
+                        case SmartPlaylistTarget.COMPOSER_NAME:
                             SetAutoCompleteData(ruleKey);
                             break;
                     }
                     break;
-                case SmartPlaylistTarget.TrackNo:   // トラック番号
+                case SmartPlaylistTarget.ALBUM_TRACK:   // トラック番号
                     ResetAutoCompleteMode();
                     textBoxSecondKeyString.OnlyNumber = true;                         // 入力制限：数値
                     textBoxSecondKeyString.MaxLength = 3;                              // 入力長3
                     // Track number filtering starts at 1.
                     textBoxSecondKeyString.Text = "1";                                // 初期化
                     break;
-                case SmartPlaylistTarget.Year:     // リリース年
+                case SmartPlaylistTarget.YEAR:     // リリース年
                     ResetAutoCompleteMode();
                     textBoxSecondKeyString.OnlyNumber = true;                         // 入力制限：数値
                     textBoxSecondKeyString.MaxLength = 4;                              // 入力長4
@@ -524,8 +524,8 @@ namespace Zalnodor {
                         textBoxSecondKeyString.Text = DateTime.Now.Year.ToString();
                     }
                     break;
-                case SmartPlaylistTarget.ResistrationDate:   // 登録日時
-                case SmartPlaylistTarget.CreationDate:       // ファイル作成日
+                case SmartPlaylistTarget.CREATED:   // 登録日時
+                case SmartPlaylistTarget.FILE_CREATE_DATE:       // ファイル作成日
                     ResetAutoCompleteMode();
                     textBoxSecondKeyString.OnlyNumber = false;                        // 入力制限：文字
                     textBoxSecondKeyString.MaxLength = 255;                            // 入力長255
@@ -545,13 +545,13 @@ namespace Zalnodor {
         /// <param name="ruleKey">コンディションキー</param>
         private void InitializeNumericTextBox(SmartPlaylistTarget ruleKey) {
             switch (ruleKey) {
-                case SmartPlaylistTarget.BitRate:　// ビットレート
+                case SmartPlaylistTarget.BIT_RATE:　// ビットレート
                     // Only the character count is limited here; four digits allow at most 9999
                     // kbps. The numeric range itself stays at the designer's 0 to Int32.MaxValue.
                     textBoxNumberValue.MaxLength = 4;                                 //入力長4
                     break;
-                case SmartPlaylistTarget.FileSize:     // ファイルサイズ
-                case SmartPlaylistTarget.SamplingRate:　// サンプリングレート
+                case SmartPlaylistTarget.FILE_SIZE:     // ファイルサイズ
+                case SmartPlaylistTarget.SAMPLE_RATE:　// サンプリングレート
                     // Five digits allow values up to 99999 for size in MB and sampling rate in Hz.
                     textBoxNumberValue.MaxLength = 5;                                 //入力長5
                     break;
@@ -612,7 +612,7 @@ namespace Zalnodor {
         /// </summary>
         public void InitlializeAutoComplete() {
             // This always loads the Artist suggestions, whichever target is currently selected.
-            this.SetAutoCompleteData(SmartPlaylistTarget.Artist);
+            this.SetAutoCompleteData(SmartPlaylistTarget.ARTIST_NAME);
         }
 
         #endregion
@@ -625,49 +625,49 @@ namespace Zalnodor {
             var dataList = new List<KeyValuePair<SmartPlaylistOperatorType, string>>();
 
             switch (keyId) {
-                case SmartPlaylistTarget.Album:
-                case SmartPlaylistTarget.Artist:
-                case SmartPlaylistTarget.Genre:
-                case SmartPlaylistTarget.Publisher:
-                case SmartPlaylistTarget.Comment:
-                case SmartPlaylistTarget.SongWriter:
-                case SmartPlaylistTarget.Composer:
-                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.Contains, Resources.String_SmartPlaylistRule3_Contains));
-                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.NotContains, Resources.String_SmartPlaylistRule3_NotContains));
-                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.Is, Resources.String_SmartPlaylistRule3_Is));
-                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.IsNot, Resources.String_SmartPlaylistRule3_IsNot));
+                case SmartPlaylistTarget.ALBUM_NAME:
+                case SmartPlaylistTarget.ARTIST_NAME:
+                case SmartPlaylistTarget.GENRE_NAME:
+                case SmartPlaylistTarget.PUBLISHER:
+                case SmartPlaylistTarget.DESCRIPTION:
+                case SmartPlaylistTarget.WRITER_NAME:
+                case SmartPlaylistTarget.COMPOSER_NAME:
+                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.Included, Resources.String_SmartPlaylistRule3_Contains));
+                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.NotIncluded, Resources.String_SmartPlaylistRule3_NotContains));
+                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.Equal, Resources.String_SmartPlaylistRule3_Is));
+                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.NotEqual, Resources.String_SmartPlaylistRule3_IsNot));
                     break;
-                case SmartPlaylistTarget.FileSize: // ファイルサイズ
-                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.GreaterThan, Resources.String_SmartPlaylistRule3_GreaterThan));
-                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.LessThan, Resources.String_SmartPlaylistRule3_LessThan));
+                case SmartPlaylistTarget.FILE_SIZE: // ファイルサイズ
+                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.Bigger, Resources.String_SmartPlaylistRule3_GreaterThan));
+                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.Smaller, Resources.String_SmartPlaylistRule3_LessThan));
                     break;
-                case SmartPlaylistTarget.TrackNo:
-                case SmartPlaylistTarget.Year:
-                case SmartPlaylistTarget.Duration:
-                case SmartPlaylistTarget.SamplingRate:
-                case SmartPlaylistTarget.BitRate:
-                case SmartPlaylistTarget.Favarite:
-                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.Is, Resources.String_SmartPlaylistRule3_Is));
-                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.IsNot, Resources.String_SmartPlaylistRule3_IsNot));
-                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.GreaterThan, Resources.String_SmartPlaylistRule3_GreaterThan));
-                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.LessThan, Resources.String_SmartPlaylistRule3_LessThan));
+                case SmartPlaylistTarget.ALBUM_TRACK:
+                case SmartPlaylistTarget.YEAR:
+                case SmartPlaylistTarget.DURATION:
+                case SmartPlaylistTarget.SAMPLE_RATE:
+                case SmartPlaylistTarget.BIT_RATE:
+                case SmartPlaylistTarget.USER_RATING:
+                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.Equal, Resources.String_SmartPlaylistRule3_Is));
+                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.NotEqual, Resources.String_SmartPlaylistRule3_IsNot));
+                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.Bigger, Resources.String_SmartPlaylistRule3_GreaterThan));
+                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.Smaller, Resources.String_SmartPlaylistRule3_LessThan));
                     break;
-                case SmartPlaylistTarget.EnocodeFormat:
-                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.Is, Resources.String_SmartPlaylistRule3_Is));
-                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.IsNot, Resources.String_SmartPlaylistRule3_IsNot));
+                case SmartPlaylistTarget.ENC_TYPE:
+                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.Equal, Resources.String_SmartPlaylistRule3_Is));
+                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.NotEqual, Resources.String_SmartPlaylistRule3_IsNot));
                     break;
-                case SmartPlaylistTarget.ResistrationDate:
-                case SmartPlaylistTarget.CreationDate:
-                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.Is, Resources.String_SmartPlaylistRule3_Is));
-                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.IsNot, Resources.String_SmartPlaylistRule3_IsNot));
+                case SmartPlaylistTarget.CREATED:
+                case SmartPlaylistTarget.FILE_CREATE_DATE:
+                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.Equal, Resources.String_SmartPlaylistRule3_Is));
+                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.NotEqual, Resources.String_SmartPlaylistRule3_IsNot));
                     dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.Before, Resources.String_SmartPlaylistRule3_Before));
                     dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.After, Resources.String_SmartPlaylistRule3_After));
-                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.InTheLast, Resources.String_SmartPlaylistRule3_InTheLast));
-                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.NotInTheLast, Resources.String_SmartPlaylistRule3_NotInTheLast));
+                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.Within, Resources.String_SmartPlaylistRule3_InTheLast));
+                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.NotWithin, Resources.String_SmartPlaylistRule3_NotInTheLast));
                     break;
                 // The category target offers only Is, so its operator list has exactly one entry.
-                case SmartPlaylistTarget.MusicSommelierCategory:
-                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.Is, Resources.String_SmartPlaylistRule3_Is));
+                case SmartPlaylistTarget.AnalyzedResult:
+                    dataList.Add(new KeyValuePair<SmartPlaylistOperatorType, string>(SmartPlaylistOperatorType.Equal, Resources.String_SmartPlaylistRule3_Is));
                     break;
             }
 
@@ -692,32 +692,32 @@ namespace Zalnodor {
             // and hides the rest. The controls overlap at the same position, so a second visible
             // editor would cover the first.
             switch (keyId) {
-                case SmartPlaylistTarget.Album:        // アルバム
-                case SmartPlaylistTarget.Artist:       // アーティスト
-                case SmartPlaylistTarget.Genre:        // ジャンル
-                case SmartPlaylistTarget.TrackNo:      // トラック番号
-                case SmartPlaylistTarget.Publisher:    // 発行者
-                case SmartPlaylistTarget.Year:　       // リリース年
-                case SmartPlaylistTarget.Comment:      // コメント
-                case SmartPlaylistTarget.SongWriter:   // 作詞家
-                case SmartPlaylistTarget.Composer:    // 作曲家
+                case SmartPlaylistTarget.ALBUM_NAME:        // アルバム
+                case SmartPlaylistTarget.ARTIST_NAME:       // アーティスト
+                case SmartPlaylistTarget.GENRE_NAME:        // ジャンル
+                case SmartPlaylistTarget.ALBUM_TRACK:      // トラック番号
+                case SmartPlaylistTarget.PUBLISHER:    // 発行者
+                case SmartPlaylistTarget.YEAR:　       // リリース年
+                case SmartPlaylistTarget.DESCRIPTION:      // コメント
+                case SmartPlaylistTarget.WRITER_NAME:   // 作詞家
+                case SmartPlaylistTarget.COMPOSER_NAME:    // 作曲家
                     {
                         // 文字データボックスの初期化
                         textBoxSecondKeyString.Visible = true;
                         switch (keyId) {
-                            case SmartPlaylistTarget.Album:        // アルバム
-                            case SmartPlaylistTarget.Artist:       // アーティスト
-                            case SmartPlaylistTarget.Genre:        // ジャンル
+                            case SmartPlaylistTarget.ALBUM_NAME:        // アルバム
+                            case SmartPlaylistTarget.ARTIST_NAME:       // アーティスト
+                            case SmartPlaylistTarget.GENRE_NAME:        // ジャンル
 
-                            case SmartPlaylistTarget.TrackNo:      // トラック番号
+                            case SmartPlaylistTarget.ALBUM_TRACK:      // トラック番号
 
-                            case SmartPlaylistTarget.Publisher:    // 発行者
+                            case SmartPlaylistTarget.PUBLISHER:    // 発行者
 
-                            case SmartPlaylistTarget.Year:　       // リリース年
+                            case SmartPlaylistTarget.YEAR:　       // リリース年
 
-                            case SmartPlaylistTarget.Comment:      // コメント
-                            case SmartPlaylistTarget.SongWriter:   // 作詞家
-                            case SmartPlaylistTarget.Composer:    // 作曲家
+                            case SmartPlaylistTarget.DESCRIPTION:      // コメント
+                            case SmartPlaylistTarget.WRITER_NAME:   // 作詞家
+                            case SmartPlaylistTarget.COMPOSER_NAME:    // 作曲家
                                 InitializeStringTextBox(keyId);
                                 break;
                         }
@@ -747,7 +747,7 @@ namespace Zalnodor {
                         starRatingButton.Visible = false;
                         break;
                     }
-                case SmartPlaylistTarget.FileSize: // ファイルサイズ
+                case SmartPlaylistTarget.FILE_SIZE: // ファイルサイズ
                     InitializeNumericTextBox(keyId);
                     // 文字データボックスの初期化
                     textBoxNumberValue.Text = "0";    // 初期化
@@ -775,7 +775,7 @@ namespace Zalnodor {
                     // 星5表示ボタンの初期化
                     starRatingButton.Visible = false;
                     break;
-                case SmartPlaylistTarget.Duration: // 再生時間
+                case SmartPlaylistTarget.DURATION: // 再生時間
                                                    // 文字データボックスの初期化
                     textBoxDuration.IntegerNumber = 0;    // 初期化
                     textBoxDuration.Visible = true;
@@ -803,7 +803,7 @@ namespace Zalnodor {
                     // 星5表示ボタンの初期化
                     starRatingButton.Visible = false;
                     break;
-                case SmartPlaylistTarget.SamplingRate: // サンプリングレート
+                case SmartPlaylistTarget.SAMPLE_RATE: // サンプリングレート
                     InitializeNumericTextBox(keyId);
                     // 文字データボックスの初期化
                     textBoxNumberValue.Text = "44100";    //初期化
@@ -833,7 +833,7 @@ namespace Zalnodor {
                     // 星5表示ボタンの初期化
                     starRatingButton.Visible = false;
                     break;
-                case SmartPlaylistTarget.BitRate: // ビットレート
+                case SmartPlaylistTarget.BIT_RATE: // ビットレート
                     InitializeNumericTextBox(keyId);
                     // 文字データボックスの初期化
                     textBoxNumberValue.Text = "128";
@@ -863,7 +863,7 @@ namespace Zalnodor {
                     // 星5表示ボタンの初期化
                     starRatingButton.Visible = false;
                     break;
-                case SmartPlaylistTarget.Favarite: // お気に入り
+                case SmartPlaylistTarget.USER_RATING: // お気に入り
                     // 星5つ表示
                     starRatingButton.SelectedStars = 5;
                     starRatingButton.Visible = true;
@@ -892,7 +892,7 @@ namespace Zalnodor {
                     comboBoxDate.Visible = false;
 
                     break;
-                case SmartPlaylistTarget.EnocodeFormat:    // エンコードフォーマット
+                case SmartPlaylistTarget.ENC_TYPE:    // エンコードフォーマット
                     comboBoxSecondKey.DataSource = null;
                     var comboBoxSecondKeyDataList1 = new List<KeyValuePair<SmartPlaylistSelectableValue, string>>();
                     // This entry order is the drop-down order, and it is independent of the order
@@ -934,14 +934,14 @@ namespace Zalnodor {
                     // 星5表示ボタンの初期化
                     starRatingButton.Visible = false;
                     break;
-                case SmartPlaylistTarget.ResistrationDate:   // 登録日時
-                case SmartPlaylistTarget.CreationDate:       // ファイル作成日
+                case SmartPlaylistTarget.CREATED:   // 登録日時
+                case SmartPlaylistTarget.FILE_CREATE_DATE:       // ファイル作成日
                     // For date targets the shared text box is seeded with today's date first. The
                     // operator then decides whether that box or the count-and-unit pair is shown.
                     InitializeStringTextBox(keyId);
                     switch (thirdKeyId) {
-                        case SmartPlaylistOperatorType.InTheLast:
-                        case SmartPlaylistOperatorType.NotInTheLast:
+                        case SmartPlaylistOperatorType.Within:
+                        case SmartPlaylistOperatorType.NotWithin:
                             // ~日以内から選択された場合
                             // 文字データボックスの初期化
                             textBoxDate.Visible = true;        // 文字データ
@@ -973,18 +973,18 @@ namespace Zalnodor {
                     starRatingButton.Visible = false;
 
                     break;
-                case SmartPlaylistTarget.MusicSommelierCategory:          // ミュージックソムリエ
+                case SmartPlaylistTarget.AnalyzedResult:          // ミュージックソムリエ
                     comboBoxSecondKey.DataSource = null;
                     var comboBoxSecondKeyDataList = new List<KeyValuePair<SmartPlaylistSelectableValue, string>>();
                     // The icons are matched to these entries by position, so reordering this list
                     // also requires reordering the image list.
                     comboBoxSecondKeyDataList.Add(new KeyValuePair<SmartPlaylistSelectableValue, string>(SmartPlaylistSelectableValue.Picnic, GetMusicSommelierCategory(SmartPlaylistSelectableValue.Picnic)));
-                    comboBoxSecondKeyDataList.Add(new KeyValuePair<SmartPlaylistSelectableValue, string>(SmartPlaylistSelectableValue.Party, GetMusicSommelierCategory(SmartPlaylistSelectableValue.Party)));
+                    comboBoxSecondKeyDataList.Add(new KeyValuePair<SmartPlaylistSelectableValue, string>(SmartPlaylistSelectableValue.Pirty, GetMusicSommelierCategory(SmartPlaylistSelectableValue.Pirty)));
                     comboBoxSecondKeyDataList.Add(new KeyValuePair<SmartPlaylistSelectableValue, string>(SmartPlaylistSelectableValue.Pop, GetMusicSommelierCategory(SmartPlaylistSelectableValue.Pop)));
                     comboBoxSecondKeyDataList.Add(new KeyValuePair<SmartPlaylistSelectableValue, string>(SmartPlaylistSelectableValue.Melancholy, GetMusicSommelierCategory(SmartPlaylistSelectableValue.Melancholy)));
                     comboBoxSecondKeyDataList.Add(new KeyValuePair<SmartPlaylistSelectableValue, string>(SmartPlaylistSelectableValue.Comfort, GetMusicSommelierCategory(SmartPlaylistSelectableValue.Comfort)));
                     comboBoxSecondKeyDataList.Add(new KeyValuePair<SmartPlaylistSelectableValue, string>(SmartPlaylistSelectableValue.HighSpeed, GetMusicSommelierCategory(SmartPlaylistSelectableValue.HighSpeed)));
-                    comboBoxSecondKeyDataList.Add(new KeyValuePair<SmartPlaylistSelectableValue, string>(SmartPlaylistSelectableValue.Ballad, GetMusicSommelierCategory(SmartPlaylistSelectableValue.Ballad)));
+                    comboBoxSecondKeyDataList.Add(new KeyValuePair<SmartPlaylistSelectableValue, string>(SmartPlaylistSelectableValue.SlowSpeed, GetMusicSommelierCategory(SmartPlaylistSelectableValue.SlowSpeed)));
                     comboBoxSecondKeyDataList.Add(new KeyValuePair<SmartPlaylistSelectableValue, string>(SmartPlaylistSelectableValue.Hard, GetMusicSommelierCategory(SmartPlaylistSelectableValue.Hard)));
 
                     comboBoxSecondKey.DisplayMember = "Value";
@@ -1032,11 +1032,11 @@ namespace Zalnodor {
                 // value editor as it is.
                 default:
                     return;
-                case SmartPlaylistTarget.ResistrationDate:   // 登録日時
-                case SmartPlaylistTarget.CreationDate:       // ファイル作成日
+                case SmartPlaylistTarget.CREATED:   // 登録日時
+                case SmartPlaylistTarget.FILE_CREATE_DATE:       // ファイル作成日
                     switch (thirdKeyId) {
-                        case SmartPlaylistOperatorType.InTheLast:
-                        case SmartPlaylistOperatorType.NotInTheLast:
+                        case SmartPlaylistOperatorType.Within:
+                        case SmartPlaylistOperatorType.NotWithin:
                             // 日付単位時間コンボボックスの初期化
 
                             var firstComboBoxSelect = new List<KeyValuePair<SmartPlaylistDateUnit, string>>();
@@ -1125,13 +1125,13 @@ namespace Zalnodor {
                 case SmartPlaylistSelectableValue.Melancholy:
                     categoryName = Resources.String_SmartPlaylistRule2_Melancholy;
                     break;
-                case SmartPlaylistSelectableValue.Party:
+                case SmartPlaylistSelectableValue.Pirty:
                     categoryName = Resources.String_SmartPlaylistRule2_Party;
                     break;
                 case SmartPlaylistSelectableValue.Pop:
                     categoryName = Resources.String_SmartPlaylistRule2_Pop;
                     break;
-                case SmartPlaylistSelectableValue.Ballad:
+                case SmartPlaylistSelectableValue.SlowSpeed:
                     // Ballad entries take their display text from this resource.
                     categoryName = Resources.String_SmartPlaylistRule2_SlowSpeed;
                     break;

@@ -573,17 +573,10 @@ namespace Zalnodor
                     panelCrossfadePreview.CurrentTime = 0;
                     panelCrossfadePreview.EnableCursol = true;
                     this.toolTipPlaylistProperty.SetToolTip(this.preview_ButtonPlayPause, Properties.Resources.String_Player_Stop);
-                    // The overlap cannot change while playing or after Complete. Only Stopped
-                    // unlocks the track bar.
+                    // The overlap cannot change while playing. Only Stop unlocks the track bar.
                     trackBarCrossFadeTime.Enabled = false;
                     break;
-                case CrossfadePreviewPlayState.Complete:
-                    this.preview_ButtonPlayPause.Checked = false;
-                    this.toolTipPlaylistProperty.SetToolTip(this.preview_ButtonPlayPause, Properties.Resources.String_Player_Play);
-                    trackBarCrossFadeTime.Enabled = false;
-                    panelCrossfadePreview.CurrentTime = 0;
-                    break;
-                case CrossfadePreviewPlayState.Stopped:
+                case CrossfadePreviewPlayState.Stop:
                     this.preview_ButtonPlayPause.Checked = false;
                     panelCrossfadePreview.EnableCursol = false;
                     panelCrossfadePreview.CurrentTime = 0;
@@ -603,8 +596,8 @@ namespace Zalnodor
             switch (this._crossfadePreviewPlayer.PlayState)
             {
                 // First play after files are prepared: the owner's start callback runs before
-                // playback begins. Replays from Complete or Stopped do not call it.
-                case CrossfadePreviewPlayState.Prepared:
+                // playback begins. Replays from Stop do not call it.
+                case CrossfadePreviewPlayState.Ready:
                     if (_callbackHandler != null)
                     {
                         _callbackHandler();
@@ -618,8 +611,7 @@ namespace Zalnodor
                     _crossfadePreviewPlayer.Stop();
                     this.toolTipPlaylistProperty.SetToolTip(this.preview_ButtonPlayPause, Properties.Resources.String_Player_Play);
                     break;
-                case CrossfadePreviewPlayState.Complete:
-                case CrossfadePreviewPlayState.Stopped:
+                case CrossfadePreviewPlayState.Stop:
                     this._crossfadePreviewPlayer.OverlapTime = this.trackBarCrossFadeTime.Value;
                     this._crossfadePreviewPlayer.Play(false);
                     this.toolTipPlaylistProperty.SetToolTip(this.preview_ButtonPlayPause, Properties.Resources.String_Player_Stop);

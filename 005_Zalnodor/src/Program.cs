@@ -24,7 +24,7 @@ namespace Zalnodor
     [STAThread]
     static void Main()
     {
-      ExceptionLog.FilePath = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\solbetor_exception_log.txt";
+      ExceptionLog.FilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "solbetor_exception_log.txt");
 
       // 再起動チェック、		
       mutexObject = CreateMutexObject();

@@ -14,7 +14,7 @@ namespace Zalnodor
   /// <summary>
   /// プロパティダイアログオートコンプリートデータ取得用のイベント情報クラスです。
   /// </summary>
-  public class PropertyAutoCompleteDataRequestArgs : EventArgs
+  public partial class PropertyAutoCompleteDataRequestArgs : EventArgs
   {
     /// <summary>オートコンプリートデータ一覧</summary>
     private string[] autoCompleteData;

@@ -8,7 +8,7 @@ namespace Zalnodor
     /// <summary>
     /// サジェスト候補データの要求
     /// </summary>
-    public class PropertyAutoCompleteDataRequestArgs : EventArgs
+    public partial class PropertyAutoCompleteDataRequestArgs : EventArgs
     {
         /// <summary>
         /// Fixed at construction and exposed read-only, so handlers cannot change which kind of

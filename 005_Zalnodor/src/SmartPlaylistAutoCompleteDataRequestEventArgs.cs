@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using Zalnodor.Common;
+using Zalnodor.Music.Database;
 
 namespace Zalnodor
 {
@@ -28,5 +30,29 @@ namespace Zalnodor
     public AutoCompleteDataType DataType { get { return dataType; } }
     /// <summary>オートコンプリートデータの種類</summary>
     private AutoCompleteDataType dataType;
+
+    /// <summary>補完するルールのキー</summary>
+    private SmartPlaylistTarget smartPlaylistTarget;
+    /// <summary>補完候補一覧（ハンドラが設定）</summary>
+    private List<string> autoCompleteDataList;
+
+    /// <summary>
+    /// 新しいインスタンスを作成します。
+    /// </summary>
+    /// <param name="target">補完するルールのキー</param>
+    public SmartPlaylistAutoCompleteDataRequestEventArgs(SmartPlaylistTarget target)
+    {
+      smartPlaylistTarget = target;
+    }
+
+    /// <summary>補完するルールのキーを取得します。</summary>
+    public SmartPlaylistTarget SmartPlaylistTarget { get { return smartPlaylistTarget; } }
+
+    /// <summary>補完候補一覧を取得、設定します。</summary>
+    public List<string> AutoCompleteDataList
+    {
+      get { return autoCompleteDataList; }
+      set { autoCompleteDataList = value; }
+    }
   }
 }

@@ -126,18 +126,18 @@ namespace Zalnodor
             ////////////////////////////////
             //Exceed Limitの単位
             List<KeyValuePair<SmartPlaylistLimitType,string>> limitList = new List<KeyValuePair<SmartPlaylistLimitType,string>>();
-            limitList.Add(new KeyValuePair<SmartPlaylistLimitType, string>(SmartPlaylistLimitType.Song,
+            limitList.Add(new KeyValuePair<SmartPlaylistLimitType, string>(SmartPlaylistLimitType.Songs,
                                                                            Properties.Resources.String_SmartPlaylistRuleLimit_Song)
                          );
-            limitList.Add(new KeyValuePair<SmartPlaylistLimitType, string>(SmartPlaylistLimitType.Minute,
+            limitList.Add(new KeyValuePair<SmartPlaylistLimitType, string>(SmartPlaylistLimitType.Minutes,
                                                                            Properties.Resources.String_SmartPlaylistRuleLimit_Minutue)
                          );
-            limitList.Add(new KeyValuePair<SmartPlaylistLimitType, string>(SmartPlaylistLimitType.Hour,
+            limitList.Add(new KeyValuePair<SmartPlaylistLimitType, string>(SmartPlaylistLimitType.Hours,
                                                                            Properties.Resources.String_SmartPlaylistRuleLimit_Hour)
                          );
-            limitList.Add(new KeyValuePair<SmartPlaylistLimitType, string>(SmartPlaylistLimitType.Megabyte,
+            limitList.Add(new KeyValuePair<SmartPlaylistLimitType, string>(SmartPlaylistLimitType.MegaBytes,
                                                                            Properties.Resources.String_SmartPlaylistRuleLimit_MB));
-            limitList.Add(new KeyValuePair<SmartPlaylistLimitType, string>(SmartPlaylistLimitType.Gigabyte,
+            limitList.Add(new KeyValuePair<SmartPlaylistLimitType, string>(SmartPlaylistLimitType.GigaBytes,
                                                                            Properties.Resources.String_SmartPlaylistRuleLimit_GB)
                          );
             this.comboBoxLimitValue.DisplayMember = "Value";
@@ -149,22 +149,22 @@ namespace Zalnodor
             sortOrderList.Add(new KeyValuePair<SmartPlaylistSortOrderType, string>(SmartPlaylistSortOrderType.Random,
                                                                                    Properties.Resources.String_SmartPlaylistRuleOder_Random)
                               );
-            sortOrderList.Add(new KeyValuePair<SmartPlaylistSortOrderType, string>(SmartPlaylistSortOrderType.GenreSequencial,
+            sortOrderList.Add(new KeyValuePair<SmartPlaylistSortOrderType, string>(SmartPlaylistSortOrderType.GENRE_NAME,
                                                                                    Properties.Resources.String_SmartPlaylistRuleOder_Genre)
                               );
-            sortOrderList.Add(new KeyValuePair<SmartPlaylistSortOrderType, string>(SmartPlaylistSortOrderType.ArtistSequencial,
+            sortOrderList.Add(new KeyValuePair<SmartPlaylistSortOrderType, string>(SmartPlaylistSortOrderType.ARTIST_NAME,
                                                                                    Properties.Resources.String_SmartPlaylistRuleOder_Artist)
                          );
-            sortOrderList.Add(new KeyValuePair<SmartPlaylistSortOrderType, string>(SmartPlaylistSortOrderType.AlbumSequencial,
+            sortOrderList.Add(new KeyValuePair<SmartPlaylistSortOrderType, string>(SmartPlaylistSortOrderType.ALBUM_NAME,
                                                                                        Properties.Resources.String_SmartPlaylistRuleOder_Album)
                          );
-            sortOrderList.Add(new KeyValuePair<SmartPlaylistSortOrderType, string>(SmartPlaylistSortOrderType.YearSequencial,
+            sortOrderList.Add(new KeyValuePair<SmartPlaylistSortOrderType, string>(SmartPlaylistSortOrderType.YEAR,
                                                                                             Properties.Resources.String_SmartPlaylistRuleOder_Year)
                          );
-            sortOrderList.Add(new KeyValuePair<SmartPlaylistSortOrderType, string>(SmartPlaylistSortOrderType.RegistrationDate,
+            sortOrderList.Add(new KeyValuePair<SmartPlaylistSortOrderType, string>(SmartPlaylistSortOrderType.CREATED,
                                                                                               Properties.Resources.String_SmartPlaylistRuleOder_ResistrationDate)
                          );
-            sortOrderList.Add(new KeyValuePair<SmartPlaylistSortOrderType, string>(SmartPlaylistSortOrderType.Favorite,
+            sortOrderList.Add(new KeyValuePair<SmartPlaylistSortOrderType, string>(SmartPlaylistSortOrderType.USER_RATING,
                                                                                               Properties.Resources.String_SmartPlaylistRuleOder_Favatite)
                          );
             this.comboBoxSelectionMode.DisplayMember="Value";
@@ -681,15 +681,14 @@ namespace Zalnodor
                     }
                     switch (rule.Target)
                     {
-                        case SmartPlaylistTarget.SeniolaMusicSommelierCategory:
-                        case SmartPlaylistTarget.Album:
-                        case SmartPlaylistTarget.Artist:
-                        case SmartPlaylistTarget.Genre:
-                        case SmartPlaylistTarget.Counpser:
-                        case SmartPlaylistTarget.Lylicist:
-                        case SmartPlaylistTarget.Comment:
-                        case SmartPlaylistTarget.EncodeFormat:
-                        case SmartPlaylistTarget.OriginalFolder:
+                        case SmartPlaylistTarget.AnalyzedResult:
+                        case SmartPlaylistTarget.ALBUM_NAME:
+                        case SmartPlaylistTarget.ARTIST_NAME:
+                        case SmartPlaylistTarget.GENRE_NAME:
+                        case SmartPlaylistTarget.COMPOSER_NAME:
+                        case SmartPlaylistTarget.WRITER_NAME:
+                        case SmartPlaylistTarget.DESCRIPTION:
+                        case SmartPlaylistTarget.ENC_TYPE:
                             firstRule = rule;
                             ruleCount++;
                             continue;
@@ -699,35 +698,33 @@ namespace Zalnodor
                 }
 
                 // A name is derived only when exactly one rule is counted and its operator is
-                // Equal or StartWith. Example: an Artist rule and an Album rule together give the
+                // Equal. Example: an Artist rule and an Album rule together give the
                 // resource default.
                 if (ruleCount == 1 && null != firstRule)
                 {
-                    if (firstRule.Operator == SmartPlaylistOperatorType.Equal ||
-                        firstRule.Operator == SmartPlaylistOperatorType.StartWith)
+                    if (firstRule.Operator == SmartPlaylistOperatorType.Equal)
                     {
                         switch (firstRule.Target)
                         {
-                            case SmartPlaylistTarget.Album:
-                            case SmartPlaylistTarget.Artist:
-                            case SmartPlaylistTarget.Genre:
-                            case SmartPlaylistTarget.Counpser:
-                            case SmartPlaylistTarget.Lylicist:
-                            case SmartPlaylistTarget.Comment:
-                            case SmartPlaylistTarget.OriginalFolder:
+                            case SmartPlaylistTarget.ALBUM_NAME:
+                            case SmartPlaylistTarget.ARTIST_NAME:
+                            case SmartPlaylistTarget.GENRE_NAME:
+                            case SmartPlaylistTarget.COMPOSER_NAME:
+                            case SmartPlaylistTarget.WRITER_NAME:
+                            case SmartPlaylistTarget.DESCRIPTION:
                                 // An empty Value keeps the resource default.
                                 if (!String.IsNullOrEmpty(firstRule.Value))
                                 {
                                     defaultName = firstRule.Value;
                                 }
                                 break;
-                            case SmartPlaylistTarget.EncodeFormat:
+                            case SmartPlaylistTarget.ENC_TYPE:
                                 // Value must hold a member name of SmartPlaylistSelectableValue,
                                 // or Enum.Parse throws.
                                 SmartPlaylistSelectableValue selectedValue = (SmartPlaylistSelectableValue)Enum.Parse(typeof(SmartPlaylistSelectableValue), firstRule.Value);
                                 defaultName = PanelRuleGroup.GetEncodeFormatName(selectedValue);
                                 break;
-                            case SmartPlaylistTarget.SeniolaMusicSommelierCategory:
+                            case SmartPlaylistTarget.AnalyzedResult:
                                 SmartPlaylistSelectableValue musicSommelierCategory = (SmartPlaylistSelectableValue)Enum.Parse(typeof(SmartPlaylistSelectableValue), firstRule.Value);
                                 defaultName = PanelRuleGroup.GetMusicSommelierCategory(musicSommelierCategory);
                                 break;

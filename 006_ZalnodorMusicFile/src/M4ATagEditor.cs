@@ -177,18 +177,17 @@ namespace Zalnodor.Music.File
                 posi.bExtraSize = true;
                 posi.box_size = StreamAccessor.readULong(fileStream);
             }
-            // Rejects a zero size and any box reaching past end of file. Example: a box at 100
-            // with size 50 needs a file of at least 150 bytes.
-            if (posi.box_size <= 0 || (ulong)fileStream.Length < posi.box_position + posi.box_size) {
+            // Header bytes consumed so far: 8, or 16 with a 64-bit size. A size smaller than its
+            // own header, or one reaching past the end of the file, is rejected; the comparison
+            // is written so that a huge 64-bit size cannot overflow. Example: a box at 100 with
+            // size 50 needs a file of at least 150 bytes.
+            ulong readSize = (ulong)fileStream.Position - posi.box_position;
+            if (posi.box_size <= 0 || posi.box_size < readSize
+                || (ulong)fileStream.Length < posi.box_position
+                || (ulong)fileStream.Length - posi.box_position < posi.box_size) {
                 throw new InvalidDataException();
             }
             ulong posiLimit = posi.box_position + posi.box_size;
-            // Header bytes consumed so far: 8, or 16 with a 64-bit size. A size smaller than its
-            // own header is rejected.
-            ulong readSize = (ulong)fileStream.Position - posi.box_position;
-            if (posi.box_size < readSize) {
-                throw new InvalidDataException();
-            }
 
             foreach (BoxPattern pattern in boxPatterns) {
                 Match match = pattern.path_pattern.Match(posi.box_path);
@@ -550,25 +549,30 @@ namespace Zalnodor.Music.File
                     }
                 }
                 fileStream.Flush();
-            } else if (writeSizeDiff > 0) {
+            }
+            long sizeGrowth = writeSizeDiff;
+            if (writeSizeDiff > 0) {
                 // サイズ増
                 // freeを縮小して増大量を吸収
                 long incSize = Math.Abs(writeSizeDiff);
                 // Growth: the root free box gives up bytes from its front but keeps at least 16,
-                // and only the rest of the growth moves mdat.
+                // and only the rest of the growth moves mdat. The free box starts where the grown
+                // moov ends; its header is written after mdat has moved, as it may lie on bytes
+                // that are still to be moved.
                 if (null != posiFree) {
-                    long extend = (long)posiFree.box_size - 16;
-                    if (0 < extend) {
-                        long extendSize = Math.Min(extend, incSize);
-                        posiFree.box_position += (ulong)extendSize;
-                        posiFree.box_size -= (ulong)extendSize;
-                        fileStream.Position = (long)posiFree.box_position;
-                        StreamAccessor.writeInt(fileStream, (uint)posiFree.box_size);
-                        StreamAccessor.writeString(fileStream, "free", StreamAccessor.EncLatin1);
-                        fileStream.Flush();
-                        writeSizeDiff -= extendSize;
-                    }
+                    long extendSize = Math.Max(0, Math.Min((long)posiFree.box_size - 16, incSize));
+                    posiFree.box_position += (ulong)incSize;
+                    posiFree.box_size -= (ulong)extendSize;
+                    writeSizeDiff -= extendSize;
                 }
+            }
+            // moov after mdat (moov at the end of the file): mdat and the chunk offsets stay; the
+            // file end moves with moov instead.
+            if (writeSizeDiff != 0 && null != posiMdat && posiMdat.box_position < posiMoov.box_position) {
+                if (writeSizeDiff < 0) {
+                    fileStream.SetLength(fileStream.Length + writeSizeDiff);
+                }
+                writeSizeDiff = 0;
             }
             // mdat moves by writeSizeDiff, so every chunk offset shifts by the same amount.
             if (writeSizeDiff != 0) {
@@ -653,6 +657,12 @@ namespace Zalnodor.Music.File
                     }
                     fileStream.Flush();
                 }
+            }
+            if (null != posiFree && 0 < sizeGrowth) {
+                fileStream.Position = (long)posiFree.box_position;
+                StreamAccessor.writeInt(fileStream, (uint)posiFree.box_size);
+                StreamAccessor.writeString(fileStream, "free", StreamAccessor.EncLatin1);
+                fileStream.Flush();
             }
             // For a moov with a 32-bit size, the new udta fills the last 8 + body bytes of the
             // grown moov, with the meta body written right after its header.

@@ -114,6 +114,18 @@ namespace Zalnodor.Music.COM
             Hard = 8,
             All = 9,
             KeySong = 10,
+            // names AutoPlaylistForm2 uses
+            UNKNOWN = None,
+            KEYWORD_PICNIC = Picnic,
+            KEYWORD_PARTY = Party,
+            KEYWORD_POP = Pop,
+            KEYWORD_MELANCHOLY = Melancholy,
+            KEYWORD_COMFORT = Comfort,
+            KEYWORD_HIGH_SPEED = HighSpeed,
+            KEYWORD_SLOW_SPEED = SlowSpeed,
+            KEYWORD_HARD = Hard,
+            KEYWORD_ALL = All,
+            KEYWORD_KEY_SONG = KeySong,
         }
         #endregion
 

@@ -5,7 +5,6 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Zalnodor.Music.Types;
-using Zalnodor.Utility.Math.Statistics;
 using Zalnodor.Music.File;
 
 
@@ -26,7 +25,7 @@ namespace Zalnodor.Music.COM
     /// Wraps the native analysis engine in mirssom.dll and runs a one-pass analysis that returns
     /// coordinates, a play position and loudness values.
     /// </summary>
-    public class MusicSommelier
+    public class MusicSommelier : IDisposable
     {
         public delegate bool ProgressNotifyEventHandler(int now, int max);
 		/// <summary>
@@ -843,6 +842,14 @@ namespace Zalnodor.Music.COM
 			}
 			return ret;
 		}
+
+        /// <summary>
+        /// AnalyzeOnePath creates the engine instance and its heap per call and releases both in
+        /// its finally block, so no engine instance outlives a call and nothing is left to free here.
+        /// </summary>
+        public void Dispose()
+        {
+        }
 
         #region interface INormalizeCalcurator
         /// <summary>

@@ -65,6 +65,7 @@ namespace Zalnodor.Music.Database {
 			ManagedPathContext ctx = ManagedPathContext.Create();
 
 			IUSBDatabase2 usbDB = MasterDBObject3.CreateUSBDB(); 
+			((MasterDBObject3)usbDB)._usbTarget = dev;
 			String path = ctx.GetRealPath2(dev.DatabaseFile);
 			// An empty path means the managed path could not be mapped to a real location, e.g.
 			// its drive is not present.
@@ -73,7 +74,8 @@ namespace Zalnodor.Music.Database {
 				throw new MusicDatabaseException(dev.DatabaseFile.ManagedPath, MusicDatabaseException.ErrorType.DatabaseOpenError);
 			}
 			try {
-				FileAttributes attr = System.IO.File.GetAttributes(path);
+				// A missing file is left to OpenDatabase, whose not-found error leads to the create branch below.
+				FileAttributes attr = System.IO.File.Exists(path) ? System.IO.File.GetAttributes(path) : 0;
 				// The read-only flag is cleared before opening so the database can be written. XOR
 				// clears the flag here only because the bit is known to be set.
 				if ((attr & FileAttributes.ReadOnly) == FileAttributes.ReadOnly) {
@@ -89,6 +91,7 @@ namespace Zalnodor.Music.Database {
 				if (!forceCreate) throw;				//強制作成モードではないのでそのまま例外を再発生
 				if (ex.errorType == MusicDatabaseException.ErrorType.DatabaseFileNotFound) {
 					try {
+						Directory.CreateDirectory(Path.GetDirectoryName(path));
 						usbDB.CreateDatabase(path);
 						usbDB.OpenDatabase(path);
 					}

@@ -195,7 +195,7 @@ namespace Zalnodor.Music.Types
 		#region DB Index
 		public string SONG_ID
 		{
-			get { return _info.SONG_ID.Trim(); }
+			get { return _info.SONG_ID == null ? null : _info.SONG_ID.Trim(); }
 			set { _info.SONG_ID = value.Trim(); }
 		}
 

@@ -52,9 +52,9 @@ namespace Zalnodor.Music.Database {
 
 #region 自動生成値・自動計算値用の処理
 
-        public EasyTable() : base() { }
+        public EasyTable() : base() { TableNewRow += EasyTable_TableNewRow; }
+        public EasyTable(string name) : base(name) { TableNewRow += EasyTable_TableNewRow; }
 
-        public EasyTable(string name) : base(name) { }
 
         public IDictionary<Type,string> TypeNameMap { 
             get { return _typeNameMap; }

@@ -499,8 +499,8 @@ namespace Zalnodor.Music.Database {
                             if (strUSBPathDropEnd.EndsWith("/")) {
                                 strUSBPathDropEnd = strUSBPathDropEnd.Substring(0, strUSBPathDropEnd.Length - 1);
                             }
-                            strUSBPathDropEnd = strUSBPathDropEnd.Replace('/', '\\');
-                            strUSBFilePath = string.Format("{0}\\{1}", strUSBPathDropEnd, songname);
+                            strUSBPathDropEnd = strUSBPathDropEnd.Replace('/', System.IO.Path.DirectorySeparatorChar);
+                            strUSBFilePath = string.Format("{0}{1}{2}", strUSBPathDropEnd, System.IO.Path.DirectorySeparatorChar, songname);
                         }
 
                         string songId = (string)dr_s["SONG_ID"];
@@ -1036,5 +1036,96 @@ namespace Zalnodor.Music.Database {
         return true;
     }
 
+    /// <summary>
+    /// SyncToTarget の引数
+    /// </summary>
+    private class SyncToTarget_arg {
+        public ITargetDevice dev;
+        public ProgressDelegate progressCallback;
+    }
+
+    /// <summary>
+    /// SyncToTarget の作業状態
+    /// </summary>
+    private class SyncToTarget_local {
+        public SyncToTarget_arg arg;
+        public int iTargetID;
+        public ManagedPathContext ctx;
+        public int nTotalPhase;
+        public int nCurrentPhase;
+
+        public void songRowCopy(DataRow rDst, DataRow rSrc) {
+            TableUtilitiy.StandardRowCopy(rDst, rSrc);
+        }
+    }
+
+    /// <summary>
+    /// 曲ファイルコピーのパス
+    /// </summary>
+    private class FileCopyLocal {
+        public SyncToTarget_local _local;
+        public SyncToTarget_arg _arg;
+        public string fromName;
+        public string fromFolder;
+        public string toName;
+        public string toFolder;
+        public string fromFolderPath;
+        public string fromFilePath;
+        public string toFolderPath;
+        public string toFilePath;
+
+        /// <summary>
+        /// Resolves the source and device paths. The device path is built in the same form as the
+        /// stored USB path in SyncToTarget, so an unchanged song compares equal.
+        /// </summary>
+        public void createPath() {
+            fromFolderPath = _local.ctx.GetRealPath(new ManagedFilePath(fromFolder));
+            fromFilePath = System.IO.Path.Combine(fromFolderPath, fromName);
+            toFolderPath = _local.ctx.GetRealPath(new ManagedFilePath(_arg.dev.TargetFolder.ManagedPath)) + "/" + toFolder;
+            if (toFolderPath.EndsWith("/")) {
+                toFolderPath = toFolderPath.Substring(0, toFolderPath.Length - 1);
+            }
+            toFolderPath = toFolderPath.Replace('/', System.IO.Path.DirectorySeparatorChar);
+            toFilePath = string.Format("{0}{1}{2}", toFolderPath, System.IO.Path.DirectorySeparatorChar, toName);
+        }
+    }
+
+    /// <summary>
+    /// クロスフェード作成の中断フラグ
+    /// </summary>
+    private class CrossFadeCancel {
+        public bool crossfadeCancel;
+    }
+
+    /// <summary>
+    /// クロスフェード作成の進捗
+    /// </summary>
+    private class CrossFadeProgress {
+        public CrossFadeCancel cp;
+        public SyncToTarget_local _local;
+        public SyncToTarget_arg _arg;
+        public CrossFadeFileBuilder builder;
+        public int crossfadePhaseCount;
+        public bool completed;
+
+        public void crossfadeProgress(CrossFadeFileProgressChangedEventArgs e) {
+            crossfadePhaseCount++;
+            _local.nCurrentPhase++;
+            if (_local.nTotalPhase < _local.nCurrentPhase) {
+                _local.nCurrentPhase = _local.nTotalPhase;
+            }
+            if (!_arg.progressCallback(_local.nCurrentPhase, _local.nTotalPhase)) {
+                cp.crossfadeCancel = true;
+            }
+        }
+
+        public void completedWork(CrossFadeFileCompetedEventArgs e) {
+            completed = (e.Result == CrossFadeFileResultCode.Success);
+        }
+
+        public bool getUserCancel() {
+            return cp.crossfadeCancel;
+        }
+    }
     }
 }

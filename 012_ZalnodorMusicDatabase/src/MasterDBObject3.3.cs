@@ -47,7 +47,7 @@ namespace Zalnodor.Music.Database
 		protected IList<string> _artistNames = new List<string>();
 		protected string[] _selectedAlbumNames = EMPTY_STRINGS;
 		protected string[] _selectedArtistNames = EMPTY_STRINGS;
-		protected SearchColumn _searchColumn = (SearchColumn)(-1);
+		protected SearchColumn _searchColumn = unchecked((SearchColumn)(-1));
 		protected string _searchKeyword = "";
 
 		protected System.Data.DataView _finalFilteredView = new System.Data.DataView();
@@ -449,8 +449,8 @@ namespace Zalnodor.Music.Database
 				throw new DirectoryNotFoundException();
 			}
 
-			string upload = target + "\\" + "zalnodor.dap"; //--ドラッグアンドドロップで書き込む対象フォルダ
-			string fname = upload + "\\config.settings";   //--config.settings
+			string upload = Path.Combine(target, "zalnodor.dap"); //--ドラッグアンドドロップで書き込む対象フォルダ
+			string fname = Path.Combine(upload, "config.settings");   //--config.settings
 
 			DirectoryInfo d = new DirectoryInfo(upload);
 			if (!d.Exists)
@@ -736,6 +736,7 @@ namespace Zalnodor.Music.Database
 				T_PICT.Connection = null;
 				T_WATCHFOLDER.Connection = null;
 				T_DBATT.Connection = null;
+				T_PLAYLISTATT.Connection = null;
 
                 if (_conn != null)
                 {
@@ -771,6 +772,7 @@ namespace Zalnodor.Music.Database
 
 						com.CommandText = string.Format(
 							Properties.Resources.SetVersionSQLFmt, _CurrentSchemaVersion);
+						com.Parameters.Add(TableUtilitiy.StrParam("@ver", _CurrentSchemaVersion));
 						com.ExecuteNonQuery();
 					}
 
@@ -816,6 +818,7 @@ namespace Zalnodor.Music.Database
 
 				com.CommandText = string.Format(
 					Properties.Resources.SetVersionSQLFmt, _CurrentSchemaVersion);
+				com.Parameters.Add(TableUtilitiy.StrParam("@ver", _CurrentSchemaVersion));
 				com.ExecuteNonQuery();
 			}
 
@@ -831,6 +834,7 @@ namespace Zalnodor.Music.Database
 				T_PICT.Connection = conn;
 				this.T_WATCHFOLDER.Connection = conn;
 				this.T_DBATT.Connection = conn;
+				this.T_PLAYLISTATT.Connection = conn;
 			}
 
 			// Expressions are set only after the tables have a connection.

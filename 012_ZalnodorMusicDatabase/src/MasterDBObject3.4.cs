@@ -13,6 +13,7 @@ using System.Runtime.Serialization.Formatters.Soap;
 
 namespace Zalnodor.Music.Database
 {
+    using File = System.IO.File;
     #region MasterDBObject3
     public partial class MasterDBObject3 : IMasterDatabase2, IUSBDatabase2
     {
@@ -34,7 +35,7 @@ namespace Zalnodor.Music.Database
                         File.SetAttributes(path, fa);
                     }
                 }
-                catch (System.IO.FileNotFoundException e)
+                catch (System.IO.IOException e) when (e is System.IO.FileNotFoundException || e is System.IO.DirectoryNotFoundException)
                 {
                     // These exceptions carry _databasePath, which still holds the previously
                     // opened path (or empty), not the path being opened.
@@ -288,7 +289,7 @@ namespace Zalnodor.Music.Database
                 // runs through safeInvoke.
                 if (0 < _targetPlaylistNames.Count)
                 {
-                    safeInvoke(delegate()
+                    safeInvoke(delegate
                     {
                         SelectTargetPlaylist("");
                     }

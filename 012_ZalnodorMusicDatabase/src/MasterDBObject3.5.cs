@@ -22,12 +22,6 @@ namespace Zalnodor.Music.Database
 	public partial class MasterDBObject3 : IMasterDatabase2, IUSBDatabase2, IMasterDatabaseBase, IDisposable
 	{
 		#region Fields
-		protected uint _currentTergetID = 0U;
-		protected bool _bTargetSelected = false;
-
-		private EventHandler playlistsChangedHandler;
-		private EventHandler artistListChangedHandler;
-		private EventHandler albumListChangedHandler;
 		#endregion
 
 
@@ -244,9 +238,9 @@ namespace Zalnodor.Music.Database
 		{
 			this.fireChangeFilteredView();
 			this.fillArtist();
-			this.safeInvoke(this.artistListChangedHandler);
+			this.safeInvoke(this.ChangeArtistNames);
 			this.fillAlbum();
-			this.safeInvoke(this.albumListChangedHandler);
+			this.safeInvoke(this.ChangeAlbumNames);
 		}
 
 		public void SetSongAtt(string songID, int attID, int subID, IList<int> intValues, IList<string> strValues)
@@ -326,7 +320,7 @@ namespace Zalnodor.Music.Database
 			if ((targetID == this._currentTergetID) || (targetID == 0))
 			{
 				this._targetPlaylistNames = this.readPlaylists(targetID);
-				this.safeInvoke(this.playlistsChangedHandler);
+				this.safeInvoke(this.ChangeTargetPlaylistNames);
 			}
 		}
 
@@ -426,9 +420,9 @@ namespace Zalnodor.Music.Database
 			{
 				this.fireChangeFilteredView();
 				this.fillArtist();
-				this.safeInvoke(this.artistListChangedHandler);
+				this.safeInvoke(this.ChangeArtistNames);
 				this.fillAlbum();
-				this.safeInvoke(this.albumListChangedHandler);
+				this.safeInvoke(this.ChangeAlbumNames);
 			}
 
 			return bRet;
@@ -468,7 +462,7 @@ namespace Zalnodor.Music.Database
 					// Because of that revival, an ADD row is removed outright here since the
 					// device never had it; any other state becomes DELETE so a later
 					// synchronization can remove it from the device.
-					switch ((SyncAction)playlistView[index]["SYNC_ACTION"])
+					switch ((SyncAction)(int)playlistView[index]["SYNC_ACTION"])
 					{
 						case SyncAction.ADD:
 						{
@@ -554,7 +548,7 @@ namespace Zalnodor.Music.Database
 				}
 
 				this._targetPlaylistNames = this.readPlaylists(targetID);
-				this.safeInvoke(this.playlistsChangedHandler);
+				this.safeInvoke(this.ChangeTargetPlaylistNames);
 				if (this._currentTargetPlaylist != afterDefault)
 				{
 					TargetPlaylistName = afterDefault;
@@ -601,9 +595,9 @@ namespace Zalnodor.Music.Database
 				{
 					this.fireChangeFilteredView();
 					this.fillArtist();
-					this.safeInvoke(this.artistListChangedHandler);
+					this.safeInvoke(this.ChangeArtistNames);
 					this.fillAlbum();
-					this.safeInvoke(this.albumListChangedHandler);
+					this.safeInvoke(this.ChangeAlbumNames);
 				}
 				trans.Commit();
 			}
@@ -801,7 +795,7 @@ namespace Zalnodor.Music.Database
 					_currentPlaylist = newName;
 				}
 				_targetPlaylistNames = readPlaylists(targetID);
-				safeInvoke(playlistsChangedHandler);
+				safeInvoke(ChangeTargetPlaylistNames);
 				trans.Commit();
 			}
 		}
@@ -844,9 +838,9 @@ namespace Zalnodor.Music.Database
 				{
 					this.fireChangeFilteredView();
 					this.fillArtist();
-					this.safeInvoke(this.artistListChangedHandler);
+					this.safeInvoke(this.ChangeArtistNames);
 					this.fillAlbum();
-					this.safeInvoke(this.albumListChangedHandler);
+					this.safeInvoke(this.ChangeAlbumNames);
 				}
 				trans.Commit();
 			}
@@ -858,7 +852,7 @@ namespace Zalnodor.Music.Database
 			this.setPlaylistAttCore(targetID, playlistID, attID, subID, intValues, strValues);
 			if (targetID != 0)
 			{
-				this.safeInvoke(this.playlistsChangedHandler);
+				this.safeInvoke(this.ChangeTargetPlaylistNames);
 			}
 		}
 
@@ -905,7 +899,7 @@ namespace Zalnodor.Music.Database
 			if (_currentTergetID == toTarget)
 			{
 				_targetPlaylistNames = readPlaylists(toTarget);
-				safeInvoke(playlistsChangedHandler);
+				safeInvoke(ChangeTargetPlaylistNames);
 			}
 		}
 	}

@@ -965,6 +965,29 @@ namespace Zalnodor.Music.Database
         public event EventHandler ChangeArtistNames;
 
         /// <summary>
+        /// アーティスト名の一覧の変化を通知します。
+        /// </summary>
+        private void fireChangeArtist(object sender, EventArgs e)
+        {
+            safeInvoke(ChangeArtistNames);
+        }
+        /// <summary>
+        /// アルバム名の一覧の変化を通知します。
+        /// </summary>
+        private void fireChangeAlbum(object sender, EventArgs e)
+        {
+            safeInvoke(ChangeAlbumNames);
+        }
+
+        /// <summary>
+        /// ターゲット機器のプレイリストを選択します。
+        /// </summary>
+        public void SelectTargetPlaylist(string playlistName)
+        {
+            TargetPlaylistName = playlistName;
+        }
+
+        /// <summary>
         /// 選択するアルバム名を設定し、以前に選択されていたアルバム名を返します。
         /// </summary>
         public string[] SelectAlbums(string[] albumNames)
@@ -1166,12 +1189,12 @@ namespace Zalnodor.Music.Database
                 Dictionary<string, string> proced = new Dictionary<string, string>();
                 DataTable table = T_WATCHFOLDER.Table;
                 DataView view = table.DefaultView;
+                view.Sort = "FOLDER_PATH";
 
                 //追加
                 foreach (string p in watchFolders)
                 {
-                    // Find searches by the DefaultView's sort, so that sort must be on FOLDER_PATH
-                    // at this point.
+                    // Find searches by the DefaultView's sort on FOLDER_PATH, set above.
                     if (view.Find(p) < 0)
                     {
                         DataRow row = table.NewRow();
@@ -1206,6 +1229,85 @@ namespace Zalnodor.Music.Database
         public bool DeleteSyncFiles(ITargetDevice dev, ProgressDelegate progressCallback, FileSyncCallback problemCallback)
         {
             return true;
+        }
+
+        /// <summary>
+        /// OpenUSBDatabase で開いたターゲット機器
+        /// </summary>
+        internal ITargetDevice _usbTarget;
+
+        /// <summary>
+        /// ターゲット機器の名前
+        /// </summary>
+        public string DeviceName
+        {
+            get { return _usbTarget.TargetName; }
+        }
+
+        /// <summary>
+        /// ターゲット機器のボリュームシリアル
+        /// </summary>
+        public uint VolumeSerial
+        {
+            get { return _usbTarget.TargetFolder.VolumeSerial; }
+        }
+
+        /// <summary>
+        /// Empties the device database; with bDeleteMusicFile the synced song files are deleted
+        /// first, problems going to problemCallback (Cancel stops, Retry tries again).
+        /// </summary>
+        public bool CleanupTarget(bool bDeleteMusicFile, ProgressDelegate progressCallback, FileSyncCallback problemCallback)
+        {
+            ManagedPathContext ctx = ManagedPathContext.Create();
+            DataRow[] songs = _T_SONG_MASTER.Table.Select();
+            for (int i = 0; i < songs.Length; i++)
+            {
+                string path = ctx.GetRealPath2(new ManagedFilePath(_usbTarget.TargetFolder.ManagedPath
+                    + (string)songs[i]["TARGET_FOLDER"] + (string)songs[i]["FILE_NAME"]));
+                while (bDeleteMusicFile && System.IO.File.Exists(path))
+                {
+                    try
+                    {
+                        System.IO.File.Delete(path);
+                    }
+                    catch (Exception ex)
+                    {
+                        FileSyncAnswer ans = problemCallback(FileSyncProblem.FileDeleteError, "", path, ex);
+                        if (ans == FileSyncAnswer.Cancel) return false;
+                        if (ans != FileSyncAnswer.Retry) break;
+                    }
+                }
+                if (progressCallback != null && !progressCallback(i + 1, songs.Length)) return false;
+            }
+            using (IDbTransaction trans = BeginTrans())
+            {
+                foreach (ITableAccessor accessor in new ITableAccessor[] { _T_SONG_MASTER, T_SONGATT, T_PLAYLIST, T_PLAYLIST_SONG, T_PLAYLISTATT, T_PICT })
+                {
+                    foreach (DataRow row in accessor.Table.Select())
+                    {
+                        row.Delete();
+                    }
+                    accessor.Update();
+                }
+                trans.Commit();
+            }
+            if (bDeleteMusicFile)
+            {
+                deleteEmptySubFolder(ctx.GetRealPath2(_usbTarget.SongFolder));
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// 存在しない曲への参照を除き、データベースファイルを最適化します。
+        /// </summary>
+        public void CleanupDatabase(ManagedPathContext ctx)
+        {
+            using (Lock())
+            {
+                normalizeDatabaseRecords();
+                Vacuum();
+            }
         }
         #endregion
     }

@@ -18,7 +18,6 @@ namespace Zalnodor.Music.Database
 
 		#region Variables
 
-		protected uint _currentTergetID = 0; //ターゲットがない場合は0
 
 		protected System.Data.DataView _view_T_SONG_MASTER;
 
@@ -393,7 +392,7 @@ namespace Zalnodor.Music.Database
 			info.FILE_SIZE = r.FILE_SIZE;
 			info.GENRE_NAME = r.GENRE_NAME;
 			info.IS_PROTECTED = r.IS_PROTECTED;
-			info.IS_VBR = r.IS_PROTECTED;
+			info.IS_VBR = r.IS_VBR;
 			info.PICT_ID = findPicture(r.PICT_ID);
 			info.PUBLISHER = r.PUBLISHER;
 			info.SAMPLE_BIT = r.SAMPLE_BIT;
@@ -454,7 +453,7 @@ namespace Zalnodor.Music.Database
 				r.FILE_NAME = songInfo.FILE_NAME;
 				r.FILE_SIZE = songInfo.FILE_SIZE;
 				r.IS_PROTECTED = songInfo.IS_PROTECTED;
-				r.IS_VBR = songInfo.IS_PROTECTED;
+				r.IS_VBR = songInfo.IS_VBR;
 				r.PUBLISHER = songInfo.PUBLISHER;
 				r.SAMPLE_BIT = songInfo.SAMPLE_BIT;
 				r.SAMPLE_CH = songInfo.SAMPLE_CH;

@@ -16,7 +16,6 @@ namespace Zalnodor.Music.Database
     public partial class MasterDBObject3
     {
         private static readonly string[] EMPTY_STRINGS = new string[0];
-        protected DbConnection _conn;
 
         #region V20
 
@@ -472,6 +471,7 @@ namespace Zalnodor.Music.Database
             using (var cmd = this._conn.CreateCommand())
             {
                 cmd.Connection = this._conn;
+                cmd.Parameters.Add(TableUtilitiy.CreateParam("@targetId", DbType.Int32, (int)newVirtualTargetID));
 
                 bool bOpenConn = false;
                 this._conn.Open();
@@ -1012,7 +1012,8 @@ namespace Zalnodor.Music.Database
         /// Every song goes directly into "MyMusic/". The file name comes from the supplied map, and
         /// a song missing from the map gets an empty file name.
         /// </summary>
-        internal class V1_6SongFilePathTransrator : ISongFilePathTransrator
+        internal partial class V1_6SongFilePathTransrator
+ : ISongFilePathTransrator
         {
             private readonly IDictionary<string, string> _dictID2File;
 

@@ -11,7 +11,6 @@ using Zalnodor.Music.File;
 using Zalnodor.Music.Types;
 using Zalnodor.Music.Database.Properties;
 using Zalnodor.Utility;
-using Zalnodor.Utility.EnumerateCollections;
 
 namespace Zalnodor.Music.Database
 {
@@ -92,7 +91,7 @@ namespace Zalnodor.Music.Database
                         foreach (DataRowView drv in rowViews)
                         {
                             string songId = (string)drv["SONG_ID"];
-                            SyncAction act = (SyncAction)drv["SYNC_ACTION"];
+                            SyncAction act = (SyncAction)(int)drv["SYNC_ACTION"];
                             if (act == SyncAction.Delete)
                             {
                                 // Deleted songs still get an entry so that every SONG_ID in the

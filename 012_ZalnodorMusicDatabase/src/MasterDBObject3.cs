@@ -13,20 +13,12 @@ namespace Zalnodor.Music.Database
 {
 // ---------------------------------------------------------------------------------------------------
 
-	public partial class MasterDBObject3 : IDisposable, IMasterDatabase2, IUSBDatabase2, IMasterDatabaseBase
+	public partial class MasterDBObject3 : IDisposable, IMasterDatabase2, IUSBDatabase2, IMasterDatabaseBase, IDatabaseUtility
 	{
-        private const string _CurrentSchemaVersion = "0.8";
-
         public bool RecoverSync = false;
 				
 		//変数の整理
-		protected DbConnection            _conn;
 		protected DbTransaction           _trans;
-        private   Thread                        __tOpenedThread;
-
-		// Current Target
-		protected uint                          _currentTergetID;
-		protected bool                          _bTargetSelected;
 
 		// イベント
         private EventHandler        _preChangeMusicDataHandler;
@@ -35,10 +27,7 @@ namespace Zalnodor.Music.Database
 		private EventHandler        _errorOccurredHandler;
 
 		// view
-        protected DataView          _view_T_SONG_MASTER;
 		protected DataView          _view_T_SONG_TARGET;
-		protected DataView          _view_T_SONGATT;
-        protected DataView          _view_T_PLAYLISTATT;
 
         private static RowCompDelegate _rowCompare;
         private static SubDelegate _subDelegate;

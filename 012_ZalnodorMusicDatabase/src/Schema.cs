@@ -277,6 +277,19 @@ namespace Zalnodor.Music.Database
             return _adapter;
         }
         protected DbDataAdapter _adapter;
+        /// <summary>
+        /// テーブル定義から SELECT/INSERT/UPDATE/DELETE コマンドを持つアダプタを作る
+        /// </summary>
+        protected DbDataAdapter _createAdapter(DbConnection conn)
+        {
+            EasyTable table = (EasyTable)this.Table;
+            DbDataAdapter adapter = _Fact.CreateDataAdapter();
+            adapter.SelectCommand = table.SetupSelectCommand(conn.CreateCommand());
+            adapter.InsertCommand = table.SetupInsertCommand(conn.CreateCommand());
+            adapter.UpdateCommand = table.SetupUpdateCommand(conn.CreateCommand());
+            adapter.DeleteCommand = table.SetupDeleteCommand(conn.CreateCommand());
+            return adapter;
+        }
         private static TableAccessor<TDataTable> Create(DbConnection conn)
         {
             return new TableAccessor<TDataTable>(conn);

@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using SmartPlaylistDefines = Zalnodor.Music.Database.SmartPlaylistDefines;
-using Common = Zalnodor.Music.Types.Common;
 using System.Collections.Generic;
 using System.Data.SqlTypes;
 

@@ -9,7 +9,7 @@ namespace AxJCHARTLib {
     [System.ComponentModel.DefaultEvent("JChartEvent")]
     [System.ComponentModel.DesignTimeVisible(true)]
     [System.Windows.Forms.AxHost.ClsidAttribute("{1be5da52-f5bb-477a-be83-7f0b15d4f339}")]
-    public class AxJChart : System.Windows.Forms.AxHost {
+    public class AxJChart : JChartStandIn.JChartHost {
         
         /// <summary>
         /// Stays null until AttachInterfaces succeeds. It is null again whenever the underlying
@@ -19,7 +19,7 @@ namespace AxJCHARTLib {
         
         private AxJChartEventMulticaster eventMulticaster;
         
-        private System.Windows.Forms.AxHost.ConnectionPointCookie cookie;
+        private ConnectionPointCookie cookie;
         
         /// <summary>
         /// The string passed to the base must match the ClsidAttribute above, because AxHost uses
@@ -446,7 +446,7 @@ namespace AxJCHARTLib {
                 this.eventMulticaster = new AxJChartEventMulticaster(this);
                 // The cookie must be kept in a field. DetachSink disconnects through it, and
                 // dropping it would leave no handle to unsubscribe with.
-                this.cookie = new System.Windows.Forms.AxHost.ConnectionPointCookie(this.ocx, this.eventMulticaster, typeof(JCHARTLib._DJChartEvents));
+                this.cookie = new ConnectionPointCookie(this.ocx, this.eventMulticaster, typeof(JCHARTLib._DJChartEvents));
             }
             catch (System.Exception ) {
             }

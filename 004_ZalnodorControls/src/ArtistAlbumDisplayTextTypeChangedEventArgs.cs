@@ -1,0 +1,11 @@
+using System;
+
+namespace Zalnodor.Controls
+{
+    /// <summary>
+    /// Arguments of <see cref="ArtistAlbumDisplayTextTypeChangedEventHandlerDelegate"/>.
+    /// </summary>
+    public class ArtistAlbumDisplayTextTypeChangedEventArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,6 @@
+// Build-time view of Zalnodor.Music.File's DirectShow interop (never shipped): norsmanager.cs imports these
+// namespaces of other stand-ins without using any of their types.
+namespace Yeti.MMedia { }
+namespace WaveLib { }
+namespace QTOControlLib { }
+namespace QTOLibrary { }

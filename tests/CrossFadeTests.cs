@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using Xunit;
+using Yeti.WMFSdk;
+using Zalnodor.Music.File;
+
+namespace Zalnodor.Tests
+{
+	/// <summary>
+	/// Crossfaded playlist files as device sync makes them (CrossFadeFileBuilder, synchronous mode), rendered by the
+	/// DirectShow stand-in.
+	/// </summary>
+	public class CrossFadeTests
+	{
+		[Fact]
+		public void TwoTonesMakeOneFileAsLongAsBothLessTheOverlap()
+		{
+			string dir = TestMedia.NewFolder();
+			List<string> sources = new List<string>
+			{
+				TestMedia.Tone(Path.Combine(dir, "first.wma"), 8, 440),
+				TestMedia.Tone(Path.Combine(dir, "second.wav"), 6, 660)
+			};
+			string output = Path.Combine(dir, "out", "crossfade.wma");
+
+			CrossFadeFileBuilder builder = new CrossFadeFileBuilder();
+			Assert.True(builder.InitializeForSynchronization(sources, output, 2, WMProfileIds.WMProfile_V80_128StereoAudio));
+			Assert.True(builder.DoWorkForSynchronization(null));
+
+			Assert.InRange(Seconds(output), 12 - 0.15, 12 + 0.15);
+			Assert.True(builder.ComfirmCrossfadeFileAfterCreated());
+		}
+
+		private static double Seconds(string path)
+		{
+			var psi = new System.Diagnostics.ProcessStartInfo("ffprobe",
+				"-v error -show_entries format=duration -of default=noprint_wrappers=1:nokey=1 \"" + path + "\"")
+			{ UseShellExecute = false, RedirectStandardOutput = true };
+			using (var p = System.Diagnostics.Process.Start(psi))
+			{
+				string text = p.StandardOutput.ReadToEnd();
+				p.WaitForExit();
+				return double.Parse(text.Trim(), CultureInfo.InvariantCulture);
+			}
+		}
+	}
+}

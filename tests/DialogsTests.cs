@@ -1,0 +1,272 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+using Zalnodor.Common;
+using Zalnodor.Controls;
+using Zalnodor.DataManager;
+using Zalnodor.Music.Database;
+using Zalnodor.Music.File;
+using Zalnodor.Music.Types;
+
+namespace Zalnodor.Tests
+{
+	/// <summary>
+	/// The program's dialogs (005), each opened under Xvfb with what its opener in the main window
+	/// passes, laid out from its resources, driven through its own controls and closed.
+	/// </summary>
+	[Collection("Database")]
+	public class DialogsTests
+	{
+		const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+		static T F<T>(object o, string name)
+		{
+			return (T)o.GetType().GetField(name, Any).GetValue(o);
+		}
+
+		/// <summary>Runs body on a UI thread of its own and rethrows what it threw.</summary>
+		static void OnUiThread(Action body)
+		{
+			Exception error = null;
+			var thread = new Thread(() =>
+			{
+				try { body(); }
+				catch (Exception ex) { error = ex; }
+			});
+			thread.SetApartmentState(ApartmentState.STA);
+			thread.Start();
+			Assert.True(thread.Join(TimeSpan.FromMinutes(2)), "the dialog did not close");
+			if (error != null)
+				throw new Exception(error.GetType().Name + ": " + error.Message, error);
+		}
+
+		/// <summary>
+		/// Shows form modally; once shown, checks that it is usable and runs drive (which closes it
+		/// through its own buttons). Returns the dialog result.
+		/// </summary>
+		static DialogResult Show(Form form, Action<Form> drive)
+		{
+			Exception error = null;
+			form.Shown += (s, e) => form.BeginInvoke((MethodInvoker)delegate
+			{
+				try
+				{
+					AssertUsable(form);
+					if (Environment.GetEnvironmentVariable("DLG_SNAP") != null) { Application.DoEvents(); Thread.Sleep(300); Application.DoEvents(); using (var bmp = new Bitmap(form.Width, form.Height)) { using (var g = Graphics.FromImage(bmp)) g.CopyFromScreen(form.Location, Point.Empty, form.Size); bmp.Save(Path.Combine(Environment.GetEnvironmentVariable("DLG_SNAP"), form.GetType().Name + ".png")); } } //SNAP
+					drive(form);
+				}
+				catch (Exception ex) { error = ex; }
+				if (error != null)
+					form.DialogResult = DialogResult.Abort;
+			});
+			DialogResult result = form.ShowDialog();
+			if (error != null)
+				throw new Exception(form.GetType().Name + ": " + error.Message, error);
+			return result;
+		}
+
+		static void Click(Form form, string button)
+		{
+			object b = form.GetType().GetField(button, Any).GetValue(form);
+			if (b is Button)
+				((Button)b).PerformClick();
+			else
+				((IButtonControl)b).PerformClick();
+			Application.DoEvents();
+		}
+
+		/// <summary>
+		/// Every shown control has a size, lies inside its parent and does not cover a shown sibling;
+		/// shown buttons carry a text.
+		/// </summary>
+		static void AssertUsable(Control parent)
+		{
+			var shown = parent.Controls.Cast<Control>().Where(c => c.Visible).ToList();
+			foreach (Control c in shown)
+			{
+				string name = parent.FindForm().GetType().Name + "." + c.Name;
+				Assert.True(c.Width > 0 && c.Height > 0, name + " has no size");
+				if (!(parent is TabControl) && !(parent is ScrollableControl && ((ScrollableControl)parent).AutoScroll))
+				{
+					Rectangle r = parent.DisplayRectangle;
+					Assert.True(c.Left >= r.Left && c.Top >= r.Top && c.Right <= r.Right && c.Bottom <= r.Bottom,
+						name + " " + c.Bounds + " lies outside " + parent.Name + " " + r);
+					foreach (Control o in shown)
+						if (o != c && !(parent is TabControl))
+							Assert.False(c.Bounds.IntersectsWith(o.Bounds), name + " " + c.Bounds + " covers " + o.Name + " " + o.Bounds);
+				}
+				if (c is Button || c is RadioButton)
+					Assert.False(string.IsNullOrEmpty(c.Text), name + " has no text");
+				if (!(c is UserControl) && !(c is ListControl) && !(c is TextBoxBase))
+					AssertUsable(c);
+			}
+		}
+
+		static string Managed(string realFolder)
+		{
+			return "<//" + Environment.MachineName + ">" + realFolder.TrimEnd('/') + "/";
+		}
+
+		static ISongInfo Song(string folder, string file, string title, string artist)
+		{
+			SongInfo s = new SongInfo();
+			s.SONG_ID = Guid.NewGuid().ToString();
+			s.FILE_DIR = new ManagedFilePath(Managed(folder));
+			s.FILE_NAME = file;
+			s.SONG_NAME = title;
+			s.ARTIST_NAME = artist;
+			s.ALBUM_NAME = "Album";
+			s.ALBUM_TRACK = 1;
+			s.FILE_DATE = DateTime.Now;
+			return s;
+		}
+
+		/// <summary>A new library (the program creates it on first start) with the given songs.</summary>
+		static IMasterDatabase2 Library(params string[] titles)
+		{
+			string path = Path.Combine(TestMedia.NewFolder(), "zalnodor.db");
+			IMasterDatabase2 db = DatabaseObjectBuilder.CreateMasterDBObject2();
+			db.CreateDatabase(path);
+			db.OpenDatabase(path);
+			foreach (string t in titles)
+				db.AddSong_NoEvent(0, Song(TestMedia.NewFolder(), t + ".mp3", t, "Artist"), null);
+			db.RaiseAddSongEvent();
+			return db;
+		}
+
+		static ITargetDevice Device(IMasterDatabase2 db)
+		{
+			ITargetDevice dev = StandardTargetDevice.CreateUSBDevice("dev", new ManagedFilePath(Managed(TestMedia.NewFolder())), 0,
+				PictureContents.FromImage(new Bitmap(16, 16)), FileMask.All);
+			dev.TargetID = 0x1234;
+			db.AddDevice(dev);
+			return dev;
+		}
+
+		/// <summary>The main window's song grid showing the library, with the first rows selected.</summary>
+		static IxdavoDataGridView Grid(Form host, IMasterDatabase2 db, int selected)
+		{
+			var grid = new IxdavoDataGridView();
+			host.Controls.Add(grid);
+			grid.DataSource = db.FilteredView.ToTable();
+			host.CreateControl();
+			grid.ClearSelection();
+			for (int i = 0; i < selected; i++)
+				grid.Rows[i].Selected = true;
+			return grid;
+		}
+
+		/// <summary>Points the user's application-data folder at a new folder for the settings file.</summary>
+		static void NewSettingsFolder()
+		{
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", TestMedia.NewFolder());
+		}
+
+		[Fact]
+		public void ConfirmTargetRegistration_YesWithDatabaseOnly()
+		{
+			OnUiThread(() =>
+			{
+				using (var form = new ConfirmTargetRegistrationForm())
+				{
+					var result = Show(form, f =>
+					{
+						F<RadioButton>(f, "radioButtonCreateDataBaseOnly").Checked = true;
+						Click(f, "buttonYes");
+					});
+					Assert.Equal(DialogResult.Yes, result);
+					Assert.Equal(ConfirmNewTargetOperationMode.CreateDataBaseOnlyWithoutResistration, form.OperationMode);
+				}
+			});
+		}
+
+		[Fact]
+		public void DeleteCdFolder_AnswersNo()
+		{
+			OnUiThread(() =>
+			{
+				using (var form = new DeleteCdFolderForm())
+					Assert.Equal(DialogResult.No, Show(form, f => Click(f, "buttonNo")));
+			});
+		}
+
+		[Fact]
+		public void OverflowPlaylist_ReturnsChosenPlaylist()
+		{
+			OnUiThread(() =>
+			{
+				var list = new List<OverflowPlaylistForm.PlaylistInfo>();
+				foreach (string n in new[] { "One", "Two" })
+					list.Add(new OverflowPlaylistForm.PlaylistInfo { playlistId = n, text = n });
+				using (var form = new OverflowPlaylistForm(list))
+				{
+					var result = Show(form, f =>
+					{
+						F<ListBox>(f, "listBoxPlaylistName").SelectedIndex = 1;
+						Click(f, "buttonOk");
+					});
+					Assert.Equal(DialogResult.OK, result);
+					Assert.Equal("Two", form.SelectedPlaylistName);
+				}
+			});
+		}
+
+		[Fact]
+		public void ConfirmStartupFileImport_YesKeepsFileTypesForTheNextStart()
+		{
+			NewSettingsFolder();
+			OnUiThread(() =>
+			{
+				using (var form = new ConfirmStartupFileImportForm(new UserSettingAccesser()))
+				{
+					var result = Show(form, f =>
+					{
+						F<CheckBox>(f, "checkBoxFileTypeWAV").Checked = false;
+						Click(f, "buttonYes");
+					});
+					Assert.Equal(DialogResult.Yes, result);
+				}
+			});
+			var again = new UserSettingAccesser();
+			Assert.False(again.LoadFileSettingInfo().EnableWAV);
+			Assert.True(again.LoadFileSettingInfo().EnableMP3);
+			Assert.Equal(FileMask.MP3 | FileMask.WMA | FileMask.M4A, again.LoadFileSettingFileMask());
+		}
+
+		[Fact]
+		public void OptionSetting_OkSavesDisplayItemsAndTransferSetting()
+		{
+			NewSettingsFolder();
+			IMasterDatabase2 db = Library("Song A");
+			var setting = new UserSettingAccesser();
+			OnUiThread(() =>
+			{
+				using (var host = new Form())
+				using (var form = new OptionSettingForm(db, setting, new DataGridView(), (s, e) => { }, e => { }))
+				{
+					var result = Show(form, f =>
+					{
+						F<CheckBox>(f, "checkBoxDisplayItem_Artist").Checked = false;
+						F<RadioButton>(f, "radioButton_SameName_NotOverwrite").Checked = true;
+						Click(f, "okButton");
+					});
+					Assert.Equal(DialogResult.OK, result);
+				}
+			});
+			Assert.False(setting.Items.Single(i => i.itemId == DisplayItemId.ArtistName).visible);
+			Assert.Equal((int)TrnasSettingSameName.NotOverwrite, setting.SameNameSetting);
+			setting.Save();
+			var again = new UserSettingAccesser();
+			Assert.False(again.Items.Single(i => i.itemId == DisplayItemId.ArtistName).visible);
+			Assert.DoesNotContain(again.SelectedItems, i => i.itemId == DisplayItemId.ArtistName);
+			Assert.Equal((int)TrnasSettingSameName.NotOverwrite, again.SameNameSetting);
+		}
+	}
+}

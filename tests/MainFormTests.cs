@@ -1,0 +1,235 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+using Zalnodor.Music.Database;
+using Zalnodor.Music.File;
+using Zalnodor.Music.Types;
+
+namespace Zalnodor.Tests
+{
+	[CollectionDefinition("MainForm", DisableParallelization = true)]
+	public class MainFormCollection { }
+
+	/// <summary>
+	/// Starts the program's main window on a temporary data folder and drives it through its own
+	/// handlers (search bar, device playlist tree, background analysis, start and close).
+	/// </summary>
+	[Collection("MainForm")]
+	public class MainFormTests
+	{
+		const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+
+		static T Get<T>(object o, string name)
+		{
+			return (T)typeof(MainFrameForm).GetField(name, Any).GetValue(o);
+		}
+
+		static object Call(object o, string name, params object[] args)
+		{
+			MethodInfo m = typeof(MainFrameForm).GetMethods(Any).First(x => x.Name == name && x.GetParameters().Length == args.Length);
+			try
+			{
+				return m.Invoke(o, args);
+			}
+			catch (TargetInvocationException e)
+			{
+				throw e.InnerException;
+			}
+		}
+
+		/// <summary>
+		/// Runs the window on its own UI thread with LocalApplicationData pointing at dataDir; after
+		/// Shown, onShown runs on that thread and the window is closed. Modal prompts are answered
+		/// with answer(form). Returns the names of the prompts seen.
+		/// </summary>
+		static List<string> RunMainForm(string dataDir, Action<MainFrameForm> onShown, Func<Form, DialogResult> answer = null)
+		{
+			var prompts = new List<string>();
+			Exception error = null;
+			bool closed = false;
+			var thread = new Thread(() =>
+			{
+				string saved = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+				Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataDir);
+				try
+				{
+					var form = new MainFrameForm();
+					var timer = new System.Windows.Forms.Timer { Interval = 200 };
+					timer.Tick += (s, e) =>
+					{
+						foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+						{
+							if (f != form && f.Modal && f.Visible)
+							{
+								prompts.Add(f.GetType().Name);
+								f.DialogResult = answer != null ? answer(f) : DialogResult.No;
+							}
+						}
+					};
+					timer.Start();
+					form.Shown += (s, e) => form.BeginInvoke((MethodInvoker)delegate
+					{
+						try { onShown(form); }
+						catch (Exception ex) { error = ex; }
+						form.Close();
+					});
+					form.FormClosed += (s, e) => closed = true;
+					Application.Run(form);
+					timer.Dispose();
+					form.StopWorkerThreads();
+				}
+				catch (Exception ex)
+				{
+					error = error ?? ex;
+				}
+				finally
+				{
+					Environment.SetEnvironmentVariable("XDG_DATA_HOME", saved);
+				}
+			});
+			thread.SetApartmentState(ApartmentState.STA);
+			thread.Start();
+			Assert.True(thread.Join(TimeSpan.FromMinutes(3)), "the main window did not close");
+			if (error != null)
+				throw new Exception("main window: " + error.Message, error);
+			Assert.True(closed);
+			return prompts;
+		}
+
+		/// <summary>Adds a song file to the library the way the import form writes it.</summary>
+		static string AddSong(IMasterDatabase2 db, string path)
+		{
+			ISongInfo info = SongFinder.GetSongFile(path).readSongInfo();
+			string id = db.AddSong_NoEvent(0, info, delegate (ISongInfo o, ISongInfo n) { return true; });
+			db.SetSongAtt(id, 1001, 0, new int[] { 0, 0, 0, 0 }, null);
+			return id;
+		}
+
+		static int Rows(MainFrameForm form)
+		{
+			return Get<DataGridView>(form, "fileListDataGridView").Rows.Count;
+		}
+
+		[Fact]
+		public void FirstStartCreatesLibraryAndAsksForImport_NextStartOpensIt()
+		{
+			string data = TestMedia.NewFolder();
+			string music = TestMedia.Tone(Path.Combine(TestMedia.NewFolder(), "a.mp3"), 1, 440, "title", "Kept", "artist", "X");
+			int libraryNodes = 0;
+			var prompts = RunMainForm(data, form =>
+			{
+				libraryNodes = Get<TreeView>(form, "libraryTreeView").Nodes.Count;
+				AddSong(Get<IMasterDatabase2>(form, "_dbMaster"), music);
+			});
+			Assert.Equal(9, libraryNodes);
+			Assert.Contains("ConfirmStartupFileImportForm", prompts);
+			Assert.True(File.Exists(Path.Combine(data, "Zalnodor_Corporation", "zalnodor.db")));
+
+			int rows = -1;
+			prompts = RunMainForm(data, form => rows = Rows(form));
+			Assert.Equal(1, rows);
+			Assert.DoesNotContain("ConfirmStartupFileImportForm", prompts);
+		}
+
+		[Fact]
+		public void SearchBarFiltersByTextFieldAndRating()
+		{
+			string dir = TestMedia.NewFolder();
+			string a = TestMedia.Tone(Path.Combine(dir, "a.mp3"), 1, 440, "title", "Alpha Song", "artist", "Bravo");
+			string b = TestMedia.Tone(Path.Combine(dir, "b.mp3"), 1, 660, "title", "Charlie", "artist", "Alpha Band");
+			RunMainForm(TestMedia.NewFolder(), form =>
+			{
+				var db = Get<IMasterDatabase2>(form, "_dbMaster");
+				string idA = AddSong(db, a);
+				AddSong(db, b);
+				db.UpdateSongs(0, new[] { idA }, UpdateSongsMask.UserRating, new SongInfo { USER_RATING = 4 });
+				db.RefreshView();
+				Call(form, "RefreshViewWithoutTargetView", true);
+				Assert.Equal(2, Rows(form));
+
+				var text = Get<Zalnodor.Controls.IxdavoSearchTextBox>(form, "searchBar_SearchText");
+				text.Text = "Alpha";                           // all fields: both songs
+				Assert.Equal(2, Rows(form));
+				Call(form, "searchBar_Condition_Title_Click", form, EventArgs.Empty);
+				Assert.Equal(1, Rows(form));
+				Assert.True(Get<ToolStripMenuItem>(form, "searchBar_Condition_Title").Checked);
+				Call(form, "searchBar_Condition_Artist_Click", form, EventArgs.Empty);
+				Assert.Equal(1, Rows(form));
+				Assert.Equal("Charlie", Get<DataGridView>(form, "fileListDataGridView").Rows[0].Cells["SONG_NAME"].Value);
+
+				Call(form, "SearchBar_DeleteButton_Click_EventHandler", Get<object>(form, "buttonDeleteSearchText"), EventArgs.Empty);
+				Assert.Equal(2, Rows(form));
+
+				Call(form, "searchBar_Condition_Favorite_Click", form, EventArgs.Empty);
+				Get<Zalnodor.Controls.IxdavoStarRatingButton>(form, "searchBar_SearchFavoriteButton").SelectedStars = 3;
+				Call(form, "SearchBar_SearchFavoriteButton_SelectedChanged_EventHandler", form, EventArgs.Empty);
+				Assert.Equal(1, Rows(form));
+			});
+		}
+
+		[Fact]
+		public void DevicePlaylistIsCreatedRenamedAndDeletedThroughTheTree()
+		{
+			string deviceFolder = TestMedia.NewFolder();
+			RunMainForm(TestMedia.NewFolder(), form =>
+			{
+				var db = Get<IMasterDatabase2>(form, "_dbMaster");
+				var ctx = Get<ManagedPathContext>(form, "_managedPathContext");
+				ITargetDevice device = StandardTargetDevice.CreateCDRDevice("Stick", ctx.GetManagedPath(deviceFolder), 640, null, FileMask.All);
+				db.AddDevice(device);
+				var selector = Get<Zalnodor.Controls.IxdavoTargetSelector>(form, "ixdavoTargetSelector");
+				selector.AddTargetDeviceInfo(null, "Stick", new System.Drawing.Bitmap(16, 16), device.TargetID.ToString(), true);
+				selector.SelectTarget(device.TargetID, true);
+				var tree = Get<Zalnodor.Controls.IxdavoTreeView>(form, "targetTreeView");
+				tree.Focus();
+				Call(form, "TargetTreeView_Enter_EventHandler", tree, EventArgs.Empty);
+
+				Call(form, "targetContext_NewPalylist_Click", form, EventArgs.Empty);
+				Assert.Single(db.TargetPlaylistNames);
+				string created = db.TargetPlaylistNames[0];
+				Application.DoEvents();
+
+				TreeNode node = tree.Nodes.Cast<TreeNode>().First(n => n.Text == created);
+				Call(form, "TargetTreeView_AfterLabelEdit_EventHandler", tree, new NodeLabelEditEventArgs(node, "Road trip"));
+				Application.DoEvents();
+				Assert.Equal(new[] { "Road trip" }, db.TargetPlaylistNames.ToArray());
+				Assert.Contains(tree.Nodes.Cast<TreeNode>(), n => n.Text == "Road trip");
+
+				// an empty name is refused (its message box is answered by the harness)
+				node = tree.Nodes.Cast<TreeNode>().First(n => n.Text == "Road trip");
+				Call(form, "TargetTreeView_AfterLabelEdit_EventHandler", tree, new NodeLabelEditEventArgs(node, "  "));
+				Assert.Equal(new[] { "Road trip" }, db.TargetPlaylistNames.ToArray());
+
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().First(n => n.Text == "Road trip");
+				Call(form, "targetContext_Delete_Click", form, EventArgs.Empty);
+				Application.DoEvents();
+				Assert.Empty(db.TargetPlaylistNames);
+			}, f => DialogResult.OK);
+		}
+
+		[Fact]
+		public void AnalysisSettingMenuAppliesAndKeepsTheChoice()
+		{
+			string data = TestMedia.NewFolder();
+			RunMainForm(data, form =>
+			{
+				var module = Get<Zalnodor.Music.COM.BackgroundAnalyze>(form, "_backgroundAnalyzeModule");
+				Assert.False(module.IsStopped);
+				Call(form, "ContextMenuBackAnalysis_Click_EventHandler", Get<object>(form, "contextMenuBackAnalysis_Stop"), EventArgs.Empty);
+				Assert.True(module.IsStopped);
+				Call(form, "ContextMenuBackAnalysis_Opening_EventHandler", form, new System.ComponentModel.CancelEventArgs());
+				Assert.True(Get<ToolStripMenuItem>(form, "contextMenuBackAnalysis_Stop").Checked);
+				Assert.False(Get<ToolStripMenuItem>(form, "contextMenuBackAnalysis_Normal").Checked);
+			});
+			bool stoppedAtNextStart = false;
+			RunMainForm(data, form => stoppedAtNextStart = Get<Zalnodor.Music.COM.BackgroundAnalyze>(form, "_backgroundAnalyzeModule").IsStopped);
+			Assert.True(stoppedAtNextStart);
+		}
+	}
+}
