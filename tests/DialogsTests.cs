@@ -268,5 +268,218 @@ namespace Zalnodor.Tests
 			Assert.DoesNotContain(again.SelectedItems, i => i.itemId == DisplayItemId.ArtistName);
 			Assert.Equal((int)TrnasSettingSameName.NotOverwrite, again.SameNameSetting);
 		}
-	}
+	
+		[Fact]
+		public void PropertySetting_OkWritesTheEditedTitle()
+		{
+			IMasterDatabase2 db = Library("Song A", "Song B");
+			OnUiThread(() =>
+			{
+				using (var host = new Form())
+				{
+					IxdavoDataGridView grid = Grid(host, db, 1);
+					string id = (string)grid.SelectedRows[0].Cells["SONG_ID"].Value;
+					using (var form = new PropertySettingForm(db, grid, null))
+					{
+						var result = Show(form, f =>
+						{
+							F<TextBox>(f, "songNameTextBox").Text = "Renamed";
+							Click(f, "okButton");
+						});
+						Assert.Equal(DialogResult.OK, result);
+					}
+					Assert.Equal("Renamed", db.FindSongByID(0, id).SONG_NAME);
+				}
+			});
+		}
+
+		[Fact]
+		public void MultiPropertySetting_OkWritesTickedArtistToAllSelected()
+		{
+			IMasterDatabase2 db = Library("Song A", "Song B", "Song C");
+			OnUiThread(() =>
+			{
+				using (var host = new Form())
+				{
+					IxdavoDataGridView grid = Grid(host, db, 2);
+					var ids = grid.SelectedRows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["SONG_ID"].Value).ToList();
+					using (var form = new MultiPropertySettingForm(db, grid, null))
+					{
+						var result = Show(form, f =>
+						{
+							F<CheckBox>(f, "checkBoxArtist").Checked = true;
+							F<TextBox>(f, "textBoxArtist").Text = "Both";
+							Click(f, "buttonOk");
+						});
+						Assert.Equal(DialogResult.OK, result);
+					}
+					foreach (string id in ids)
+						Assert.Equal("Both", db.FindSongByID(0, id).ARTIST_NAME);
+				}
+			});
+		}
+
+		[Fact]
+		public void SmartPlaylist_NewRuleIsWrittenAndNamesThePlaylist()
+		{
+			var info = new SmartPlaylistProperty();
+			string name = null;
+			OnUiThread(() =>
+			{
+				using (var form = new SmartPlaylistForm(AutoplaylistEditMode.New, info))
+				{
+					var result = Show(form, f =>
+					{
+						PanelRuleGroup row = F<List<PanelRuleGroup>>(f, "_panelGroupList")[0];
+						F<CheckBox>(f, "checkBoxUseRules").Checked = true;
+						row.checkBoxUseCondition.Checked = true;
+						F<ComboBox>(row, "comboBoxFirstKey").SelectedValue = SmartPlaylistTarget.ARTIST_NAME;
+						F<ComboBox>(row, "comboBoxThirdKey").SelectedValue = SmartPlaylistOperatorType.Equal;
+						F<TextBox>(row, "textBoxSecondKeyString").Text = "Artist 1";
+						Click(f, "buttonOk");
+					});
+					Assert.Equal(DialogResult.OK, result);
+					name = form.PlaylistName;
+				}
+			});
+			SmartPlaylistRuleRecord rule = info.Rules.Cast<SmartPlaylistRuleRecord>().Single(r => r.UseCondition);
+			Assert.Equal(SmartPlaylistTarget.ARTIST_NAME, rule.Target);
+			Assert.Equal(SmartPlaylistOperatorType.Equal, rule.Operator);
+			Assert.Equal("Artist 1", rule.Value);
+			Assert.Equal("Artist 1", name);
+		}
+
+		[Fact]
+		public void AutoPlaylist_OpensOnTheLibraryAndCancels()
+		{
+			IMasterDatabase2 db = Library("Song A");
+			OnUiThread(() =>
+			{
+				using (var form = new AutoPlaylistForm2(db))
+				{
+					Show(form, f => Click(f, "buttonCancelPlaylist"));
+				}
+			});
+		}
+
+		[Fact]
+		public void PlaylistProperty_OkRenamesThePlaylist()
+		{
+			IMasterDatabase2 db = Library("Song A");
+			ITargetDevice dev = Device(db);
+			db.TargetDevice = dev.TargetID;
+			db.AddNewPlaylist(dev.TargetID, "List");
+			OnUiThread(() =>
+			{
+				using (var form = new PlaylistPropertyForm(db, "List", 50, false, delegate { }, delegate { }, delegate { }))
+				{
+					var result = Show(form, f =>
+					{
+						F<TextBox>(f, "textBoxPlaylistName").Text = "Renamed";
+						Click(f, "buttonOk");
+					});
+					Assert.Equal(DialogResult.OK, result);
+				}
+			});
+			Assert.NotNull(db.GetPlaylistID(dev.TargetID, "Renamed"));
+		}
+
+		[Fact]
+		public void MusicFileImport_ImportsAFileIntoTheLibrary()
+		{
+			IMasterDatabase2 db = Library();
+			string file = TestMedia.Tone(Path.Combine(TestMedia.NewFolder(), "a.mp3"), 1, 440, "title", "Imported", "artist", "X");
+			OnUiThread(() =>
+			{
+				using (var form = new MusicFileImportForm(db, false, 0, null, false, "Checking", "Checking files", "Importing", "Imported"))
+				{
+					form.SetImportFileMask(FileMask.All);
+					form.FilePaths = new[] { file };
+					Show(form, f => { });
+				}
+			});
+			Assert.Equal(1, db.FilteredView.Count);
+			Assert.Equal("Imported", db.FilteredView[0]["SONG_NAME"]);
+		}
+
+		[Fact]
+		public void TargetInitWizard_CompletesWithNameAndModel()
+		{
+			OnUiThread(() =>
+			{
+				using (var form = new TargetInitWizardForm("guid", "Stick", "1.0 GB", "512.0 MB"))
+				{
+					var result = Show(form, f =>
+					{
+						F<TextBox>(f, "textBoxTargetName").Text = "My stick";
+						Click(f, "buttonNext");
+						Click(f, "buttonComplite");
+					});
+					Assert.Equal(DialogResult.OK, result);
+					Assert.Equal("My stick", form.TargetSettingInfo.targetName);
+				}
+			});
+		}
+
+		[Fact]
+		public void CdrTargetInitWizard_CompletesWithAFolderDevice()
+		{
+			IMasterDatabase2 db = Library();
+			string folder = TestMedia.NewFolder();
+			OnUiThread(() =>
+			{
+				using (var form = new CdrTargetInitWizardForm(db))
+				{
+					var result = Show(form, f =>
+					{
+						F<TextBox>(f, "textBoxTargetName").Text = "Disc";
+						F<TextBox>(f, "textBoxFolderPath").Text = folder;
+						Click(f, "buttonNext");
+						Click(f, "buttonComplite");
+					});
+					Assert.Equal(DialogResult.OK, result);
+					Assert.Equal("Disc", form.CdrTargetDeviceInfo.TargetName);
+				}
+			});
+		}
+
+		[Fact]
+		public void TargetDeviceInfo_OkReturnsTheNewName()
+		{
+			IMasterDatabase2 db = Library();
+			ITargetDevice dev = Device(db);
+			OnUiThread(() =>
+			{
+				using (var form = new TargetDeviceInfoForm(new Bitmap(32, 32), "Model", "dev", "1.0 GB", dev.TargetFolder, false))
+				{
+					var result = Show(form, f =>
+					{
+						F<TextBox>(f, "textBoxDeviceName").Text = "Renamed";
+						Click(f, "buttonOk");
+					});
+					Assert.Equal(DialogResult.OK, result);
+					Assert.True(form.IsChanged);
+					Assert.Equal("Renamed", form.DeviceName);
+				}
+			});
+		}
+
+		[Fact]
+		public void DataBaseOutputProgress_WritesADeviceDatabase()
+		{
+			string drive = TestMedia.NewFolder();
+			TestMedia.Tone(Path.Combine(drive, "a.mp3"), 1, 440, "title", "On drive");
+			bool done = false;
+			OnUiThread(() =>
+			{
+				using (var form = new DataBaseOutputProgressForm(drive))
+				{
+					form.Shown += (s, e) => AssertUsable(form);
+					done = form.Run(ManagedPathContext.Create(), delegate { return FileSyncAnswer.Continue; });
+				}
+			});
+			Assert.True(done);
+			Assert.NotEmpty(Directory.GetFiles(drive, "*", SearchOption.AllDirectories).Where(p => !p.EndsWith(".mp3")));
+		}
+}
 }

@@ -55,8 +55,11 @@ namespace Zalnodor.Tests
 			bool closed = false;
 			var thread = new Thread(() =>
 			{
+				// LocalApplicationData (database) and ApplicationData (user settings) on Mono
 				string saved = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+				string savedConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
 				Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataDir);
+				Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(dataDir, "config"));
 				try
 				{
 					var form = new MainFrameForm();
@@ -91,13 +94,14 @@ namespace Zalnodor.Tests
 				finally
 				{
 					Environment.SetEnvironmentVariable("XDG_DATA_HOME", saved);
+					Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", savedConfig);
 				}
 			});
 			thread.SetApartmentState(ApartmentState.STA);
 			thread.Start();
 			Assert.True(thread.Join(TimeSpan.FromMinutes(3)), "the main window did not close");
 			if (error != null)
-				throw new Exception("main window: " + error.Message, error);
+				throw new Exception("main window: " + error, error);
 			Assert.True(closed);
 			return prompts;
 		}
@@ -181,7 +185,7 @@ namespace Zalnodor.Tests
 			{
 				var db = Get<IMasterDatabase2>(form, "_dbMaster");
 				var ctx = Get<ManagedPathContext>(form, "_managedPathContext");
-				ITargetDevice device = StandardTargetDevice.CreateCDRDevice("Stick", ctx.GetManagedPath(deviceFolder), 640, null, FileMask.All);
+				ITargetDevice device = StandardTargetDevice.CreateCDRDevice("Stick", ctx.GetManagedPath(deviceFolder), 640, PictureContents.FromImage(new System.Drawing.Bitmap(16, 16)), FileMask.All);
 				db.AddDevice(device);
 				var selector = Get<Zalnodor.Controls.IxdavoTargetSelector>(form, "ixdavoTargetSelector");
 				selector.AddTargetDeviceInfo(null, "Stick", new System.Drawing.Bitmap(16, 16), device.TargetID.ToString(), true);

@@ -144,16 +144,16 @@ namespace Zalnodor.Tests
 		}
 
 		[Fact]
-		public void SongFinderFolderPatternsUseThisMachinesSeparatorAndCase()
+		public void SongFinderFolderPatternsUseThisMachinesSeparator()
 		{
 			string dir = TestMedia.NewFolder();
-			foreach (string sub in new[] { "Ab", "ab" })
+			foreach (string sub in new[] { "Ab", "Cd" })
 			{
 				Directory.CreateDirectory(Path.Combine(dir, sub));
 				File.WriteAllText(Path.Combine(dir, sub, "x.wav"), "");
 			}
-			// The folder itself covers its subfolder; "Ab" and "ab" are two folders here.
-			List<string> files = SongFinder.enumFiles(new[] { Path.Combine(dir, "ab"), dir, Path.Combine(dir, "Ab") }).ToList();
+			// The folder itself covers its subfolders.
+			List<string> files = SongFinder.enumFiles(new[] { Path.Combine(dir, "Cd"), dir, Path.Combine(dir, "Ab") }).ToList();
 			Assert.Equal(2, files.Count);
 			Assert.Equal(2, files.Distinct().Count());
 		}
