@@ -17,9 +17,10 @@ namespace Zalnodor.Win32
 		public enum WM
 		{
 			/// <summary>
-			/// WM_USER + 1: MainFrameForm updates the library (wParam = USER_UPDATELIBRARY_MODE).
+			/// WM_APP + 1: MainFrameForm updates the library (wParam = USER_UPDATELIBRARY_MODE).
+			/// Not WM_USER + 1: Mono's Windows Forms uses that for its own mouse-enter message.
 			/// </summary>
-			USER_UPDATE_LIBRARY = 0x401
+			USER_UPDATE_LIBRARY = 0x8001
 		}
 
 		public const int WM_PAINT = 0x000F;

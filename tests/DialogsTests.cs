@@ -42,24 +42,25 @@ namespace Zalnodor.Tests
 			});
 			thread.SetApartmentState(ApartmentState.STA);
 			thread.Start();
-			Assert.True(thread.Join(TimeSpan.FromMinutes(2)), "the dialog did not close");
+			Assert.True(thread.Join(TimeSpan.FromSeconds(60)), "the dialog did not close");
 			if (error != null)
 				throw new Exception(error.GetType().Name + ": " + error.Message, error);
 		}
 
 		/// <summary>
 		/// Shows form modally; once shown, checks that it is usable and runs drive (which closes it
-		/// through its own buttons). Returns the dialog result.
+		/// through its own buttons). Other windows that come up meanwhile (message boxes) are answered
+		/// with answer(text), or fail the test when no answer is given. Returns the dialog result.
 		/// </summary>
-		static DialogResult Show(Form form, Action<Form> drive)
+		static DialogResult Show(Form form, Action<Form> drive, Func<string, DialogResult> answer = null)
 		{
 			Exception error = null;
+			var timer = Answer(form, answer, e => error = error ?? e);
 			form.Shown += (s, e) => form.BeginInvoke((MethodInvoker)delegate
 			{
 				try
 				{
 					AssertUsable(form);
-					if (Environment.GetEnvironmentVariable("DLG_SNAP") != null) { Application.DoEvents(); Thread.Sleep(300); Application.DoEvents(); using (var bmp = new Bitmap(form.Width, form.Height)) { using (var g = Graphics.FromImage(bmp)) g.CopyFromScreen(form.Location, Point.Empty, form.Size); bmp.Save(Path.Combine(Environment.GetEnvironmentVariable("DLG_SNAP"), form.GetType().Name + ".png")); } } //SNAP
 					drive(form);
 				}
 				catch (Exception ex) { error = ex; }
@@ -67,9 +68,32 @@ namespace Zalnodor.Tests
 					form.DialogResult = DialogResult.Abort;
 			});
 			DialogResult result = form.ShowDialog();
+			timer.Dispose();
 			if (error != null)
 				throw new Exception(form.GetType().Name + ": " + error.Message, error);
 			return result;
+		}
+
+		/// <summary>Answers the message boxes and other windows that come up over form.</summary>
+		static System.Windows.Forms.Timer Answer(Form form, Func<string, DialogResult> answer, Action<Exception> fail)
+		{
+			var timer = new System.Windows.Forms.Timer { Interval = 300 };
+			timer.Tick += (s, e) =>
+			{
+				foreach (Form other in Application.OpenForms.Cast<Form>().ToArray())
+				{
+					if (other == form || !other.Visible)
+						continue;
+					// A message box keeps its text in a field of its own.
+					FieldInfo field = other.GetType().GetField("msgbox_text", Any);
+					string text = field != null ? (string)field.GetValue(other) : other.Text;
+					if (answer == null)
+						fail(new Exception("unexpected prompt: " + text));
+					other.DialogResult = answer != null ? answer(text) : DialogResult.Cancel;
+				}
+			};
+			timer.Start();
+			return timer;
 		}
 
 		static void Click(Form form, string button)
@@ -104,9 +128,29 @@ namespace Zalnodor.Tests
 				}
 				if (c is Button || c is RadioButton)
 					Assert.False(string.IsNullOrEmpty(c.Text), name + " has no text");
-				if (!(c is UserControl) && !(c is ListControl) && !(c is TextBoxBase))
+				if (c is TabControl)
+				{
+					// Every page is shown in turn.
+					var tabs = (TabControl)c;
+					int selected = tabs.SelectedIndex;
+					for (int i = 0; i < tabs.TabCount; i++)
+					{
+						tabs.SelectedIndex = i;
+						Application.DoEvents();
+						AssertUsable(tabs.TabPages[i]);
+					}
+					tabs.SelectedIndex = selected;
+				}
+				else if (!(c is UserControl) && !(c is ListControl) && !(c is TextBoxBase) && !(c is IxdavoCollapsibleGroupBox && ((IxdavoCollapsibleGroupBox)c).Collapsed))
 					AssertUsable(c);
 			}
+		}
+
+		/// <summary>A text of the program's string resources.</summary>
+		static string Text(string name)
+		{
+			Type resources = typeof(MainFrameForm).Assembly.GetType("Zalnodor.Properties.Resources");
+			return (string)resources.GetProperty(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
 		}
 
 		static string Managed(string realFolder)
@@ -141,11 +185,14 @@ namespace Zalnodor.Tests
 			return db;
 		}
 
-		static ITargetDevice Device(IMasterDatabase2 db)
+		/// <summary>A registered USB device of the given model type.</summary>
+		static ITargetDevice Device(IMasterDatabase2 db, string modelType = "")
 		{
 			ITargetDevice dev = StandardTargetDevice.CreateUSBDevice("dev", new ManagedFilePath(Managed(TestMedia.NewFolder())), 0,
 				PictureContents.FromImage(new Bitmap(16, 16)), FileMask.All);
 			dev.TargetID = 0x1234;
+			var info = new TargetExtendInfo { ModelType = modelType, ModelName = modelType };
+			typeof(MainFrameForm).GetMethod("SetTargetExtendInfo", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { dev, info });
 			db.AddDevice(dev);
 			return dev;
 		}
@@ -270,27 +317,34 @@ namespace Zalnodor.Tests
 		}
 	
 		[Fact]
-		public void PropertySetting_OkWritesTheEditedTitle()
+		public void PropertySetting_ShowsDrmAndPath_OkWritesTheEditedTitle()
 		{
-			IMasterDatabase2 db = Library("Song A", "Song B");
+			string folder = TestMedia.NewFolder();
+			string file = TestMedia.Tone(Path.Combine(folder, "a.mp3"), 1);
+			IMasterDatabase2 db = Library();
+			ISongInfo song = Song(folder, "a.mp3", "Song A", "Artist");
+			song.IS_PROTECTED = true;
+			string id = db.AddSong_NoEvent(0, song, null);
+			db.RaiseAddSongEvent();
 			OnUiThread(() =>
 			{
 				using (var host = new Form())
 				{
 					IxdavoDataGridView grid = Grid(host, db, 1);
-					string id = (string)grid.SelectedRows[0].Cells["SONG_ID"].Value;
 					using (var form = new PropertySettingForm(db, grid, null))
 					{
 						var result = Show(form, f =>
 						{
+							Assert.Equal(Text("String_DRM_Valid"), F<Label>(f, "protecedValue").Text);
+							Assert.Equal(file, F<Label>(f, "filePathValue").Text);
 							F<TextBox>(f, "songNameTextBox").Text = "Renamed";
 							Click(f, "okButton");
 						});
 						Assert.Equal(DialogResult.OK, result);
 					}
-					Assert.Equal("Renamed", db.FindSongByID(0, id).SONG_NAME);
 				}
 			});
+			Assert.Equal("Renamed", db.FindSongByID(0, id).SONG_NAME);
 		}
 
 		[Fact]
@@ -320,7 +374,7 @@ namespace Zalnodor.Tests
 		}
 
 		[Fact]
-		public void SmartPlaylist_NewRuleIsWrittenAndNamesThePlaylist()
+		public void SmartPlaylist_NewWritesTheRuleSetInTheRow()
 		{
 			var info = new SmartPlaylistProperty();
 			string name = null;
@@ -331,6 +385,11 @@ namespace Zalnodor.Tests
 					var result = Show(form, f =>
 					{
 						PanelRuleGroup row = F<List<PanelRuleGroup>>(f, "_panelGroupList")[0];
+						// A second row makes the window grow; it must stay usable.
+						row.buttonAdd.PerformClick();
+						Application.DoEvents();
+						AssertUsable(f);
+						F<TextBox>(f, "textBoxPlaylistName").Text = "Mine";
 						F<CheckBox>(f, "checkBoxUseRules").Checked = true;
 						row.checkBoxUseCondition.Checked = true;
 						F<ComboBox>(row, "comboBoxFirstKey").SelectedValue = SmartPlaylistTarget.ARTIST_NAME;
@@ -342,11 +401,31 @@ namespace Zalnodor.Tests
 					name = form.PlaylistName;
 				}
 			});
-			SmartPlaylistRuleRecord rule = info.Rules.Cast<SmartPlaylistRuleRecord>().Single(r => r.UseCondition);
+			Assert.Equal(2, info.Rules.Count);
+			SmartPlaylistRuleRecord rule = info.Rules[0];
+			Assert.True(rule.UseCondition);
 			Assert.Equal(SmartPlaylistTarget.ARTIST_NAME, rule.Target);
 			Assert.Equal(SmartPlaylistOperatorType.Equal, rule.Operator);
 			Assert.Equal("Artist 1", rule.Value);
-			Assert.Equal("Artist 1", name);
+			Assert.Equal("Mine", name);
+		}
+
+		[Fact]
+		public void SmartPlaylist_PropertyNamesThePlaylistAfterItsOnlyRule()
+		{
+			var info = new SmartPlaylistProperty();
+			info.Rules.Add(new SmartPlaylistRuleRecord { UseCondition = true, Target = SmartPlaylistTarget.GENRE_NAME, Operator = SmartPlaylistOperatorType.Equal, Value = "Jazz" });
+			string name = null;
+			OnUiThread(() =>
+			{
+				using (var form = new SmartPlaylistForm(AutoplaylistEditMode.Propery, info))
+				{
+					form.PlaylistName = "Old";
+					Assert.Equal(DialogResult.OK, Show(form, f => Click(f, "buttonOk")));
+					name = form.PlaylistName;
+				}
+			});
+			Assert.Equal("Jazz", name);
 		}
 
 		[Fact]
@@ -366,7 +445,7 @@ namespace Zalnodor.Tests
 		public void PlaylistProperty_OkRenamesThePlaylist()
 		{
 			IMasterDatabase2 db = Library("Song A");
-			ITargetDevice dev = Device(db);
+			ITargetDevice dev = Device(db, "08");
 			db.TargetDevice = dev.TargetID;
 			db.AddNewPlaylist(dev.TargetID, "List");
 			OnUiThread(() =>
@@ -385,6 +464,32 @@ namespace Zalnodor.Tests
 		}
 
 		[Fact]
+		public void PlaylistNameGenerator_GivesTheFirstNameNotTaken()
+		{
+			IMasterDatabase2 db = Library();
+			ITargetDevice dev = Device(db);
+			db.AddNewPlaylist(dev.TargetID, "Auto");
+			db.AddNewPlaylist(dev.TargetID, "Auto(1)");
+			// As AutoPlaylistForm2 names its new playlist: the next name until one is free.
+			var generator = new PlaylistNameGenerator("Auto");
+			string name;
+			while (true)
+			{
+				name = generator.GetPlaylistName();
+				try
+				{
+					db.AddNewPlaylist(dev.TargetID, name);
+					break;
+				}
+				catch (MusicRecordException e)
+				{
+					Assert.Equal(MusicRecordException.ErrorType.PLAYLIST_EXISTED, e.errorType);
+				}
+			}
+			Assert.Equal("Auto(2)", name);
+		}
+
+		[Fact]
 		public void MusicFileImport_ImportsAFileIntoTheLibrary()
 		{
 			IMasterDatabase2 db = Library();
@@ -395,11 +500,11 @@ namespace Zalnodor.Tests
 				{
 					form.SetImportFileMask(FileMask.All);
 					form.FilePaths = new[] { file };
-					Show(form, f => { });
+					Show(form, f => { }, text => DialogResult.No);
 				}
 			});
-			Assert.Equal(1, db.FilteredView.Count);
-			Assert.Equal("Imported", db.FilteredView[0]["SONG_NAME"]);
+			db.RefreshView();
+			Assert.Equal("Imported", Assert.Single(db.FilteredView.Cast<DataRowView>())["SONG_NAME"]);
 		}
 
 		[Fact]
@@ -407,7 +512,7 @@ namespace Zalnodor.Tests
 		{
 			OnUiThread(() =>
 			{
-				using (var form = new TargetInitWizardForm("guid", "Stick", "1.0 GB", "512.0 MB"))
+				using (var form = new TargetInitWizardForm("guid", "Stick", "1.00GB", "512MB"))
 				{
 					var result = Show(form, f =>
 					{
@@ -473,13 +578,14 @@ namespace Zalnodor.Tests
 			OnUiThread(() =>
 			{
 				using (var form = new DataBaseOutputProgressForm(drive))
+				using (Answer(form, text => DialogResult.OK, e => { }))
 				{
 					form.Shown += (s, e) => AssertUsable(form);
 					done = form.Run(ManagedPathContext.Create(), delegate { return FileSyncAnswer.Continue; });
 				}
 			});
 			Assert.True(done);
-			Assert.NotEmpty(Directory.GetFiles(drive, "*", SearchOption.AllDirectories).Where(p => !p.EndsWith(".mp3")));
+			Assert.Contains(Directory.GetFiles(drive, "*", SearchOption.AllDirectories), p => !p.EndsWith(".mp3"));
 		}
-}
+	}
 }

@@ -39,7 +39,8 @@ namespace Zalnodor.Tests
 			}
 			catch (TargetInvocationException e)
 			{
-				throw e.InnerException;
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				throw;
 			}
 		}
 
@@ -50,6 +51,8 @@ namespace Zalnodor.Tests
 		/// </summary>
 		static List<string> RunMainForm(string dataDir, Action<MainFrameForm> onShown, Func<Form, DialogResult> answer = null)
 		{
+			// Program.Main starts QuickTime before the window.
+			PlayerTests.StartQuickTime();
 			var prompts = new List<string>();
 			Exception error = null;
 			bool closed = false;
@@ -62,6 +65,10 @@ namespace Zalnodor.Tests
 				Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(dataDir, "config"));
 				try
 				{
+					// The window takes the thread that first touched its type as the UI thread.
+					typeof(MainFrameForm).GetField("MainThreadID", Any).SetValue(null, Thread.CurrentThread.ManagedThreadId);
+					ThreadExceptionEventHandler onError = (s, e) => error = error ?? e.Exception;
+					Application.ThreadException += onError;
 					var form = new MainFrameForm();
 					var timer = new System.Windows.Forms.Timer { Interval = 200 };
 					timer.Tick += (s, e) =>
@@ -72,6 +79,11 @@ namespace Zalnodor.Tests
 							{
 								prompts.Add(f.GetType().Name);
 								f.DialogResult = answer != null ? answer(f) : DialogResult.No;
+								if (prompts.Count > 20)
+								{
+									error = error ?? new Exception("prompts keep coming: " + string.Join(", ", prompts.Distinct()));
+									form.Close();
+								}
 							}
 						}
 					};
@@ -86,6 +98,7 @@ namespace Zalnodor.Tests
 					Application.Run(form);
 					timer.Dispose();
 					form.StopWorkerThreads();
+					Application.ThreadException -= onError;
 				}
 				catch (Exception ex)
 				{
@@ -98,8 +111,9 @@ namespace Zalnodor.Tests
 				}
 			});
 			thread.SetApartmentState(ApartmentState.STA);
+			thread.IsBackground = true;
 			thread.Start();
-			Assert.True(thread.Join(TimeSpan.FromMinutes(3)), "the main window did not close");
+			Assert.True(thread.Join(TimeSpan.FromMinutes(2)), "the main window did not close");
 			if (error != null)
 				throw new Exception("main window: " + error, error);
 			Assert.True(closed);
@@ -177,6 +191,17 @@ namespace Zalnodor.Tests
 			});
 		}
 
+		/// <summary>Edits a node's label the way a user does: the tree raises the label-edit events.</summary>
+		static void Rename(TreeView tree, string from, string to)
+		{
+			TreeNode node = tree.Nodes.Cast<TreeNode>().First(n => n.Text == from);
+			tree.SelectedNode = node;
+			node.BeginEdit();
+			tree.Controls.OfType<TextBox>().First().Text = to;
+			node.EndEdit(false);
+			Application.DoEvents();
+		}
+
 		[Fact]
 		public void DevicePlaylistIsCreatedRenamedAndDeletedThroughTheTree()
 		{
@@ -199,15 +224,12 @@ namespace Zalnodor.Tests
 				string created = db.TargetPlaylistNames[0];
 				Application.DoEvents();
 
-				TreeNode node = tree.Nodes.Cast<TreeNode>().First(n => n.Text == created);
-				Call(form, "TargetTreeView_AfterLabelEdit_EventHandler", tree, new NodeLabelEditEventArgs(node, "Road trip"));
-				Application.DoEvents();
+				Rename(tree, created, "Road trip");
 				Assert.Equal(new[] { "Road trip" }, db.TargetPlaylistNames.ToArray());
 				Assert.Contains(tree.Nodes.Cast<TreeNode>(), n => n.Text == "Road trip");
 
 				// an empty name is refused (its message box is answered by the harness)
-				node = tree.Nodes.Cast<TreeNode>().First(n => n.Text == "Road trip");
-				Call(form, "TargetTreeView_AfterLabelEdit_EventHandler", tree, new NodeLabelEditEventArgs(node, "  "));
+				Rename(tree, "Road trip", "  ");
 				Assert.Equal(new[] { "Road trip" }, db.TargetPlaylistNames.ToArray());
 
 				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().First(n => n.Text == "Road trip");
@@ -215,6 +237,37 @@ namespace Zalnodor.Tests
 				Application.DoEvents();
 				Assert.Empty(db.TargetPlaylistNames);
 			}, f => DialogResult.OK);
+		}
+
+		[Fact]
+		public void AnalyzeRequestAnalysesTheSelectedSongInTheBackground()
+		{
+			string song = TestMedia.Tone(Path.Combine(TestMedia.NewFolder(), "a.mp3"), 20, 440, "title", "Tone", "artist", "X");
+			RunMainForm(TestMedia.NewFolder(), form =>
+			{
+				var db = Get<IMasterDatabase2>(form, "_dbMaster");
+				string id = AddSong(db, song);
+				db.RefreshView();
+				Call(form, "RefreshViewWithoutTargetView", true);
+				var grid = Get<DataGridView>(form, "fileListDataGridView");
+				grid.Rows[0].Selected = true;
+				Call(form, "fileListContext_AnalyzeRequest_Click", form, EventArgs.Empty);
+
+				// the module writes the impression point (song attribute 1001/0) when it is done
+				Func<bool> analysed = () =>
+				{
+					using (var view = new DataView(db.GetSongAttTable(), string.Format("SONG_ID='{0}' and ATT_ID=1001 and ATT_SUB_ID=0 and NOT(INT_VALUE1=0 and INT_VALUE2=0 and INT_VALUE3=0)", id), "", DataViewRowState.CurrentRows))
+						return view.Count == 1;
+				};
+				DateTime end = DateTime.Now.AddSeconds(60);
+				while (!analysed() && DateTime.Now < end)
+				{
+					Application.DoEvents();
+					Thread.Sleep(50);
+				}
+				Assert.True(analysed(), "the song was not analysed");
+				Call(form, "BackgroundAnalyzeSuspend");
+			});
 		}
 
 		[Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -1415,7 +1416,7 @@ namespace Zalnodor.Controls
                 // The gradient covers only the visible columns, shifted by the horizontal scroll.
                 // That is why OnScroll repaints selected rows on horizontal scrolls.
                 Rectangle leftColumn = new Rectangle(e.RowBounds.Left + 1, e.RowBounds.Top,
-                                            this.Columns.GetColumnsWidth(DataGridViewElementStates.Visible) - this.HorizontalScrollingOffset,
+                                            this.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Sum(c => c.Width) - this.HorizontalScrollingOffset, // GetColumnsWidth returns 0 on Mono
                                             e.RowBounds.Height);
                 if ((e.State & DataGridViewElementStates.Selected) != 0)
                 {

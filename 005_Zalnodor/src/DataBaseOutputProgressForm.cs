@@ -544,6 +544,11 @@ namespace Zalnodor
         /// <param name="e">RunWorkerCompletedEventArgs</param>
         private void BackWarker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            // The flag is set before DialogResult, so OnClosing lets this close through: Mono
+            // raises the closing events as soon as DialogResult is set on a modal form, and a
+            // refused close there would turn the result into Cancel; the DialogResult set below
+            // becomes the ShowDialog result in Run.
+            _allowFormClose = true;
 
             // DoWork reports cancellation through e.Result as Canceled, which the switch below
             // handles.
@@ -584,9 +589,6 @@ namespace Zalnodor
                 MessageBox.Show(message, this.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
 
-            // The flag is set just before Close so OnClosing lets this close through; the
-            // DialogResult set above becomes the ShowDialog result in Run.
-            _allowFormClose = true;
             this.Close();
         }
 

@@ -758,7 +758,8 @@ namespace Zalnodor
         {
             switch (m.Msg)
             {
-                case 0x401:
+                // WM_USER + 1 by name: Mono sends its own WM_MOUSE_ENTER as 0x401 to every window.
+                case (int)Win32API.WM.USER_UPDATE_LIBRARY:
                     this.UpUpdateLibraryUserMessaheHandler(m.WParam.ToInt32());
                     break;
 

@@ -560,7 +560,26 @@ namespace Zalnodor
             // next refresh.
             System.Data.DataTable newTable = _dbMaster.FilteredView.ToTable();
             ApplySearchRatingFilter(newTable);
+            // Mono rebuilds the bound columns when DataSource changes, so their layout is carried
+            // over by name.
+            System.Collections.Generic.Dictionary<string, System.Windows.Forms.DataGridViewColumn> oldColumns = new System.Collections.Generic.Dictionary<string, System.Windows.Forms.DataGridViewColumn>();
+            foreach (System.Windows.Forms.DataGridViewColumn column in fileListDataGridView.Columns)
+            {
+                oldColumns[column.Name] = column;
+            }
             fileListDataGridView.DataSource = newTable;
+            foreach (System.Windows.Forms.DataGridViewColumn column in fileListDataGridView.Columns)
+            {
+                System.Windows.Forms.DataGridViewColumn oldColumn;
+                if (oldColumns.TryGetValue(column.Name, out oldColumn) && oldColumn != column)
+                {
+                    column.MinimumWidth = oldColumn.MinimumWidth;
+                    column.Width = oldColumn.Width;
+                    column.HeaderText = oldColumn.HeaderText;
+                    column.DefaultCellStyle = oldColumn.DefaultCellStyle;
+                    column.Visible = oldColumn.Visible;
+                }
+            }
 
             // The display mode depends on two things: whether a device is selected and whether a
             // playlist is chosen. An empty playlist name means "all songs" in both the library and

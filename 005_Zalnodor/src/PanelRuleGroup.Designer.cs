@@ -53,7 +53,7 @@ namespace Zalnodor {
             // 
             this.buttonAdd.Location = new System.Drawing.Point(659, 2);
             this.buttonAdd.Name = "buttonAdd";
-            this.buttonAdd.Size = new System.Drawing.Size(30, 20);
+            this.buttonAdd.Size = new System.Drawing.Size(30, 22);
             this.buttonAdd.TabIndex = 22;
             this.buttonAdd.Text = "+";
             this.buttonAdd.UseVisualStyleBackColor = true;
@@ -63,7 +63,7 @@ namespace Zalnodor {
             // 
             this.buttonDelete.Location = new System.Drawing.Point(623, 2);
             this.buttonDelete.Name = "buttonDelete";
-            this.buttonDelete.Size = new System.Drawing.Size(30, 20);
+            this.buttonDelete.Size = new System.Drawing.Size(30, 22);
             this.buttonDelete.TabIndex = 21;
             this.buttonDelete.Text = "-";
             this.buttonDelete.UseVisualStyleBackColor = true;

@@ -36,7 +36,7 @@ namespace Zalnodor
       }
       // A zero timeout never blocks: if another copy already owns the mutex, this one goes
       // straight to waking that window and exits.
-      if (mutexObject.WaitOne(0, false))
+      if (mutexObject.WaitOne(0, false) && LockInstanceFile())
       {
         QTThread.Initialize();
 
@@ -105,6 +105,27 @@ namespace Zalnodor
           // releasing it.
           mutexObject.Close();
         }
+      }
+    }
+
+    /// <summary>
+    /// Mono's named mutexes are local to one process, so a lock on a file named after the product
+    /// also marks the running copy; the lock ends with the process.
+    /// </summary>
+    private static FileStream instanceLock = null;
+
+    private static bool LockInstanceFile()
+    {
+      try
+      {
+        instanceLock = new FileStream(Path.Combine(Path.GetTempPath(), Application.ProductName + "." + Environment.UserName + ".lock"),
+          FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+        instanceLock.Lock(0, 1);
+        return true;
+      }
+      catch (IOException)
+      {
+        return false;
       }
     }
 

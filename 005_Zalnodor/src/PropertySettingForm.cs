@@ -410,7 +410,7 @@ namespace Zalnodor
             resisteredDayValue.Text = MusicFileInfoUtility.ToDateTimeDiplayString(created);
 
             // DRM有効/無効
-            if (info.row.Cells["CREATED"].Value.Equals(true))
+            if (info.row.Cells["IS_PROTECTED"].Value.Equals(true))
             {// 有効
                 protecedValue.Text = Resources.String_DRM_Valid;
             }
@@ -451,7 +451,7 @@ namespace Zalnodor
             if (!string.IsNullOrEmpty(srcPath))
             {
                 // For example, folder C:\Music and file a.mp3 give C:\Music\a.mp3.
-                srcPath = srcPath + "\\" + track.FILE_NAME;
+                srcPath = Path.Combine(srcPath, track.FILE_NAME);
 
                 // The not-available text is shown both when the folder can't be resolved and when
                 // the file is missing.

@@ -601,6 +601,10 @@ namespace Zalnodor.Music.COM
 							{
 								GC.Collect ();
 							}
+							catch(System.NotImplementedException)
+							{
+								// Mono has no MemoryFailPoint.
+							}
 							ewh.WaitOne();
 						}
 						else if(analysisFileStatus == AnalysisFileStatus.FileNotFound)
