@@ -27,10 +27,6 @@ namespace Zalnodor.Tests
 				{
 					QTThread.Initialize();
 					Assert.True(QTThread._IsAvailable);
-					// Initialize returns before the player thread has made its control, which
-					// NonstopQTControl's static fields read once; the program starts its main form
-					// in between.
-					Thread.Sleep(1000);
 					_started = true;
 				}
 			}

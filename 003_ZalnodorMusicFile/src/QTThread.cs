@@ -36,6 +36,14 @@ namespace Zalnodor.Music.File
 		{
 			// The second thread is the player thread, which also polls the movie time while idle.
 			_threads = new QTThread[] { new QTThread(), new QTThread( true ) };
+			// NonstopQTControl reads the player thread's control once, so the contexts must exist first.
+			foreach ( QTThread thread in _threads )
+			{
+				while ( thread._qt == null )
+				{
+					Thread.Sleep( 10 );
+				}
+			}
 			try
 			{
 				// Both wrappers are initialized here; a missing QuickTime DLL is swallowed,
