@@ -142,12 +142,14 @@ namespace Zalnodor.Win32
 		}
 
 		/// <summary>
-		/// True when the window is a minimized Form of this process.
+		/// True when the window is a minimized Form of this process, or an iconic window of another one.
 		/// </summary>
 		public static bool IsIconic(IntPtr hWnd)
 		{
 			Form f = Control.FromHandle(hWnd) as Form;
-			return f != null && f.WindowState == FormWindowState.Minimized;
+			if (f == null)
+				return X11.Run(hWnd, delegate(IntPtr d, IntPtr w) { return X11.WmState(d, w) == 3; });
+			return f.WindowState == FormWindowState.Minimized;
 		}
 
 		/// <summary>
@@ -157,7 +159,9 @@ namespace Zalnodor.Win32
 		public static bool ShowWindowAsync(IntPtr hWnd, int nCmdShow)
 		{
 			Form f = Control.FromHandle(hWnd) as Form;
-			if (f == null || f.IsDisposed)
+			if (f == null)
+				return nCmdShow != 0 && X11.Run(hWnd, delegate(IntPtr d, IntPtr w) { return X11.XMapRaised(d, w) != 0; });
+			if (f.IsDisposed)
 				return false;
 			f.BeginInvoke(new MethodInvoker(delegate
 			{
@@ -185,12 +189,14 @@ namespace Zalnodor.Win32
 		}
 
 		/// <summary>
-		/// Brings a Form of this process to the front and activates it.
+		/// Brings a Form of this process (or another process's window) to the front and activates it.
 		/// </summary>
 		public static bool SetForegroundWindow(IntPtr hWnd)
 		{
 			Form f = Control.FromHandle(hWnd) as Form;
-			if (f == null || f.IsDisposed)
+			if (f == null)
+				return X11.Run(hWnd, delegate(IntPtr d, IntPtr w) { return X11.XMapRaised(d, w) != 0; });
+			if (f.IsDisposed)
 				return false;
 			f.BeginInvoke(new MethodInvoker(delegate
 			{
@@ -198,6 +204,68 @@ namespace Zalnodor.Win32
 				f.Activate();
 			}));
 			return true;
+		}
+
+		/// <summary>
+		/// A window of another process (the copy started first) is reached through the X server:
+		/// the handle is Mono's client window, its top-level is the ancestor the window manager
+		/// marks with WM_STATE, or the child of the root where none runs. Mapping it raised also
+		/// brings an iconified window back (the window manager restores it on the map request).
+		/// </summary>
+		private static class X11
+		{
+			[DllImport("libX11.so.6")] static extern IntPtr XOpenDisplay(IntPtr name);
+			[DllImport("libX11.so.6")] static extern int XCloseDisplay(IntPtr d);
+			[DllImport("libX11.so.6")] static extern int XFlush(IntPtr d);
+			[DllImport("libX11.so.6")] static extern int XFree(IntPtr data);
+			[DllImport("libX11.so.6")] static extern IntPtr XInternAtom(IntPtr d, string name, bool onlyIfExists);
+			[DllImport("libX11.so.6")] static extern int XQueryTree(IntPtr d, IntPtr w, out IntPtr root, out IntPtr parent, out IntPtr children, out int count);
+			[DllImport("libX11.so.6")] static extern int XGetWindowProperty(IntPtr d, IntPtr w, IntPtr property, IntPtr offset, IntPtr length, bool delete,
+				IntPtr reqType, out IntPtr actualType, out int actualFormat, out IntPtr items, out IntPtr bytesAfter, out IntPtr prop);
+			[DllImport("libX11.so.6")] public static extern int XMapRaised(IntPtr d, IntPtr w);
+
+			public static bool Run(IntPtr hWnd, Func<IntPtr, IntPtr, bool> action)
+			{
+				IntPtr d = XOpenDisplay(IntPtr.Zero);
+				if (d == IntPtr.Zero)
+					return false;
+				try
+				{
+					IntPtr w = hWnd, root, parent, children;
+					int count;
+					while (WmState(d, w) < 0 && XQueryTree(d, w, out root, out parent, out children, out count) != 0)
+					{
+						if (children != IntPtr.Zero)
+							XFree(children);
+						if (parent == root)
+							break;
+						w = parent;
+					}
+					bool result = action(d, w);
+					XFlush(d);
+					return result;
+				}
+				finally
+				{
+					XCloseDisplay(d);
+				}
+			}
+
+			/// <summary>
+			/// WM_STATE of the window (1 normal, 3 iconic), -1 when it has none.
+			/// </summary>
+			public static int WmState(IntPtr d, IntPtr w)
+			{
+				IntPtr atom = XInternAtom(d, "WM_STATE", false), type, items, after, prop;
+				int format, state = -1;
+				if (XGetWindowProperty(d, w, atom, IntPtr.Zero, (IntPtr)2, false, atom, out type, out format, out items, out after, out prop) == 0 && prop != IntPtr.Zero)
+				{
+					if ((long)items > 0)
+						state = Marshal.ReadInt32(prop);
+					XFree(prop);
+				}
+				return state;
+			}
 		}
 
 		/// <summary>

@@ -240,6 +240,51 @@ namespace Zalnodor.Tests
 		}
 
 		[Fact]
+		public void LibraryTreeHasItsMenuAndDeletingAMoodListIsSafe()
+		{
+			RunMainForm(TestMedia.NewFolder(), form =>
+			{
+				var tree = Get<Zalnodor.Controls.IxdavoTreeView>(form, "libraryTreeView");
+				Assert.Same(Get<ContextMenuStrip>(form, "libraryViewContextMenu"), tree.ContextMenuStrip);
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().First(n => n.Text == "Picnic");
+				Call(form, "libraryContext_DeletePlaylist_Click", form, EventArgs.Empty);
+				Application.DoEvents();
+			}, f => DialogResult.OK);
+		}
+
+		[Fact]
+		public void SongsDroppedOnADevicePlaylistNodeAreAdded()
+		{
+			string song = TestMedia.Tone(Path.Combine(TestMedia.NewFolder(), "a.mp3"), 1, 440, "title", "Dropped", "artist", "X");
+			RunMainForm(TestMedia.NewFolder(), form =>
+			{
+				var db = Get<IMasterDatabase2>(form, "_dbMaster");
+				var ctx = Get<ManagedPathContext>(form, "_managedPathContext");
+				string id = AddSong(db, song);
+				ITargetDevice device = StandardTargetDevice.CreateCDRDevice("Stick", ctx.GetManagedPath(TestMedia.NewFolder()), 640, PictureContents.FromImage(new System.Drawing.Bitmap(16, 16)), FileMask.All);
+				db.AddDevice(device);
+				var selector = Get<Zalnodor.Controls.IxdavoTargetSelector>(form, "ixdavoTargetSelector");
+				selector.AddTargetDeviceInfo(null, "Stick", new System.Drawing.Bitmap(16, 16), device.TargetID.ToString(), true);
+				selector.SelectTarget(device.TargetID, true);
+				var tree = Get<Zalnodor.Controls.IxdavoTreeView>(form, "targetTreeView");
+				tree.Focus();
+				Call(form, "TargetTreeView_Enter_EventHandler", tree, EventArgs.Empty);
+				Call(form, "targetContext_NewPalylist_Click", form, EventArgs.Empty);
+				Application.DoEvents();
+				string name = db.TargetPlaylistNames[0];
+
+				// the song list's drag data, dropped at the playlist node's screen position
+				var data = new DataObject();
+				data.SetData("KMM_SONG_ID", new[] { id });
+				data.SetData("SOLBETOR_TARGET_ID", 0u);
+				TreeNode node = tree.Nodes.Cast<TreeNode>().First(n => n.Text == name);
+				var at = tree.PointToScreen(new System.Drawing.Point(node.Bounds.X + 2, node.Bounds.Y + node.Bounds.Height / 2));
+				Call(form, "TargetTreeView_DragDrop_EventHandler", tree, new DragEventArgs(data, 0, at.X, at.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+				Assert.Equal(new[] { id }, db.ReadPlaylistSong(device.TargetID, name).ToArray());
+			}, f => DialogResult.OK);
+		}
+
+		[Fact]
 		public void AnalyzeRequestAnalysesTheSelectedSongInTheBackground()
 		{
 			string song = TestMedia.Tone(Path.Combine(TestMedia.NewFolder(), "a.mp3"), 20, 440, "title", "Tone", "artist", "X");

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Xunit;
 using Zalnodor.Win32;
@@ -80,6 +81,33 @@ namespace Zalnodor.Tests
 				};
 				Application.Run(form);
 				Assert.True(after > before, "no paint ran");
+			}
+		}
+
+		[DllImport("libX11.so.6")] static extern IntPtr XOpenDisplay(IntPtr name);
+		[DllImport("libX11.so.6")] static extern int XCloseDisplay(IntPtr d);
+		[DllImport("libX11.so.6")] static extern IntPtr XInternAtom(IntPtr d, string name, bool onlyIfExists);
+		[DllImport("libX11.so.6")] static extern int XQueryTree(IntPtr d, IntPtr w, out IntPtr root, out IntPtr parent, out IntPtr children, out int count);
+		[DllImport("libX11.so.6")] static extern int XChangeProperty(IntPtr d, IntPtr w, IntPtr property, IntPtr type, int format, int mode, long[] data, int count);
+
+		[Fact]
+		public void IconicWindowOfAnotherProcessIsSeenAndRestored()
+		{
+			using (var form = new Form())
+			{
+				form.Show();
+				Application.DoEvents();
+				// The form's X top-level is not a Control of this process, as the first copy's window
+				// is not one of the second copy's; a window manager marks it iconic in WM_STATE.
+				IntPtr d = XOpenDisplay(IntPtr.Zero), root, topLevel, children;
+				int count;
+				XQueryTree(d, form.Handle, out root, out topLevel, out children, out count);
+				Assert.False(Win32API.IsIconic(topLevel));
+				IntPtr wmState = XInternAtom(d, "WM_STATE", false);
+				XChangeProperty(d, topLevel, wmState, wmState, 32, 0, new long[] { 3, 0 }, 2);
+				XCloseDisplay(d);
+				Assert.True(Win32API.IsIconic(topLevel));
+				Assert.True(Win32API.ShowWindowAsync(topLevel, 9));
 			}
 		}
 	}

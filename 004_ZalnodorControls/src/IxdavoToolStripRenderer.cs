@@ -259,6 +259,15 @@ namespace Zalnodor.Controls
 			base.OnRenderItemText(e);
 		}
 
+		protected override void OnRenderItemCheck(ToolStripItemImageRenderEventArgs e)
+		{
+			// ToolStripRenderer draws no check mark of its own on Mono.
+			if (e.Image == null)
+				ControlPaint.DrawMenuGlyph(e.Graphics, e.ImageRectangle, MenuGlyph.Checkmark);
+			else
+				base.OnRenderItemCheck(e);
+		}
+
 		protected override void OnRenderSeparator(ToolStripSeparatorRenderEventArgs e)
 		{
 			// Half of the item height

@@ -31,7 +31,12 @@ namespace Zalnodor.Controls
                 throw new ArgumentException("Target DisplayName or IconImage is null");
             }
 
-            if (driveLetter != null)
+            if (driveLetter != null && System.IO.Path.DirectorySeparatorChar == '/')
+            {
+                // Here a drive is named by its mount point, such as "/media/stick", kept as it is.
+                _driveLetter = driveLetter;
+            }
+            else if (driveLetter != null)
             {
                 // A colon is appended only if none is present. "e" becomes "E:", and "e:\" stays
                 // "E:\" after upper-casing.

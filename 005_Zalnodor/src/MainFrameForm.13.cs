@@ -42,8 +42,6 @@ namespace Zalnodor
 
             this.libraryTreeView.Initialize("AllSongs", Properties.Resources.String_AllSongs, viewIndex);
             this.libraryTreeView.ContextMenuStrip = this.libraryViewContextMenu;
-            this.libraryTreeView.BeforeLabelEdit += new NodeLabelEditEventHandler(this.LibraryTreeView_BeforeLabelEdit_EventHandler);
-            this.libraryTreeView.AfterLabelEdit += new NodeLabelEditEventHandler(this.LibraryTreeView_AfterLabelEdit_EventHandler);
 
 			// プレイリストを追加していく
 			this.libraryTreeView.AddPlaylist("Picnic", Properties.Resources.String_Keyword_Picnic, ++viewIndex, "13277d3f-fbe8-4158-9907-da61c85b99d9");
@@ -431,52 +429,6 @@ namespace Zalnodor
 
         private void libraryContext_ChangePlaylistName_Click(object sender, EventArgs e)
         {
-            this.libraryTreeView.Focus();
-            this.libraryTreeView.BeginLabelEdit();
-        }
-
-        private void LibraryTreeView_BeforeLabelEdit_EventHandler(object sender, NodeLabelEditEventArgs e)
-        {
-            // The "AllSongs" root keeps its name.
-            if (e.Node == null || !this.libraryTreeView.IsPlaylistNode(e.Node))
-            {
-                e.CancelEdit = true;
-            }
-        }
-
-        /// <summary>
-        /// Renames the library playlist (target 0) with the same refusals as the device tree; the
-        /// node keeps the new label only when the database took the new name.
-        /// </summary>
-        private void LibraryTreeView_AfterLabelEdit_EventHandler(object sender, NodeLabelEditEventArgs e)
-        {
-            if (e.Label == null)
-            {
-                return;
-            }
-
-            string oldName = e.Node.Text;
-            string newName = e.Label.Trim();
-            if (newName.Length == 0 || newName == oldName || this.libraryTreeView.IsSamePlaylistName(newName))
-            {
-                e.CancelEdit = true;
-                if (newName != oldName)
-                {
-                    this.PostLabelEditError(newName.Length == 0 ? Zalnodor.Properties.Resources.String_NoTargetName : Zalnodor.Properties.Resources.String_SamePlaylistNameError);
-                }
-                return;
-            }
-
-            try
-            {
-                this._dbMaster.RenamePlaylist(0u, oldName, newName);
-                this.PlaybackPlaylistNameChanged(0u, newName, oldName);
-            }
-            catch (MusicRecordException ex)
-            {
-                e.CancelEdit = true;
-                this.PostLabelEditError(ex.errorType == MusicRecordException.ErrorType.PlaylistSameName ? Zalnodor.Properties.Resources.String_SamePlaylistNameError : ex.Message);
-            }
         }
 
         private void libraryContext_AddNewPlaylist_Click(object sender, EventArgs e)

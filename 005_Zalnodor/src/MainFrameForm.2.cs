@@ -798,7 +798,7 @@ namespace Zalnodor
                         coumn = fileListDataGridView.GetStarImageColumn();
                         coumn.HeaderText = info.columnHeaderText;
                         coumn.Width = info.width;
-                        coumn.DisplayIndex = info.position;
+                        SetColumnDisplayIndex(coumn, info.position);
                         if (info.visible.Equals(true))
                         {
                             coumn.Visible = true;
@@ -811,7 +811,7 @@ namespace Zalnodor
                     {
                         coumn.HeaderText = info.columnHeaderText;
                         coumn.Width = info.width;
-                        coumn.DisplayIndex = info.position;
+                        SetColumnDisplayIndex(coumn, info.position);
                         if (info.visible.Equals(true))
                         {
                             coumn.Visible = true;

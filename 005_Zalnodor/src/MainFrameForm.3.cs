@@ -444,11 +444,31 @@ namespace Zalnodor
                 try
                 {
                     DataGridViewColumn column = this.fileListDataGridView.Columns[info.columnName];
-                    column.DisplayIndex = info.position;
+                    this.SetColumnDisplayIndex(column, info.position);
                 }
                 catch (Exception exception)
                 {
                     throw exception;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Mono puts a column moved onto one of lower index just after it; that one is then moved
+        /// on past it, so the column takes its place.
+        /// </summary>
+        private void SetColumnDisplayIndex(DataGridViewColumn column, int position)
+        {
+            column.DisplayIndex = position;
+            if (column.DisplayIndex != position && column.DisplayIndex + 1 < this.fileListDataGridView.Columns.Count)
+            {
+                foreach (DataGridViewColumn other in this.fileListDataGridView.Columns)
+                {
+                    if (other.DisplayIndex == position)
+                    {
+                        other.DisplayIndex = column.DisplayIndex + 1;
+                        break;
+                    }
                 }
             }
         }

@@ -47,6 +47,7 @@ namespace Zalnodor
         try
         {
           mainFrameForm = new MainFrameForm();
+          RecordMainWindowHandle(mainFrameForm.Handle);
           Application.Run(mainFrameForm);
         }
         catch (Exception ex)
@@ -89,14 +90,22 @@ namespace Zalnodor
         {
           // 同じプロセスが立ち上がっているか確認
           Process previousProcess = GetPreviousProcess();
+          IntPtr hWnd = IntPtr.Zero;
           if (previousProcess != null)
           {
             // 起動済みのプロセスが発見できた
-            if (previousProcess.MainWindowHandle != IntPtr.Zero)
-            {
-              // 起動済みプロセスのメインウィンドウを前面に持ってくる
-              WakeupAlreadyStartedWindow(previousProcess.MainWindowHandle);
-            }
+            hWnd = previousProcess.MainWindowHandle;
+          }
+          // Mono names other copies "mono-sgen" and gives no main window handle for another
+          // process, so the handle the first copy recorded is used.
+          if (hWnd == IntPtr.Zero)
+          {
+            hWnd = ReadMainWindowHandle();
+          }
+          if (hWnd != IntPtr.Zero)
+          {
+            // 起動済みプロセスのメインウィンドウを前面に持ってくる
+            WakeupAlreadyStartedWindow(hWnd);
           }
         }
         finally
@@ -114,18 +123,46 @@ namespace Zalnodor
     /// </summary>
     private static FileStream instanceLock = null;
 
+    private static string InstanceLockPath
+    {
+      get { return Path.Combine(Path.GetTempPath(), Application.ProductName + "." + Environment.UserName + ".lock"); }
+    }
+
     private static bool LockInstanceFile()
     {
       try
       {
-        instanceLock = new FileStream(Path.Combine(Path.GetTempPath(), Application.ProductName + "." + Environment.UserName + ".lock"),
-          FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+        instanceLock = new FileStream(InstanceLockPath, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
         instanceLock.Lock(0, 1);
+        // A handle left by an earlier run names no window until this run records its own.
+        RecordMainWindowHandle(IntPtr.Zero);
         return true;
       }
       catch (IOException)
       {
         return false;
+      }
+    }
+
+    /// <summary>
+    /// The main window's handle is kept after the locked first byte of the instance file, where a
+    /// second copy can read it.
+    /// </summary>
+    private static void RecordMainWindowHandle(IntPtr hWnd)
+    {
+      byte[] bytes = BitConverter.GetBytes(hWnd.ToInt64());
+      instanceLock.Position = 1;
+      instanceLock.Write(bytes, 0, bytes.Length);
+      instanceLock.Flush();
+    }
+
+    private static IntPtr ReadMainWindowHandle()
+    {
+      using (FileStream stream = new FileStream(InstanceLockPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+      {
+        byte[] bytes = new byte[8];
+        stream.Position = 1;
+        return stream.Read(bytes, 0, bytes.Length) == bytes.Length ? new IntPtr(BitConverter.ToInt64(bytes, 0)) : IntPtr.Zero;
       }
     }
 

@@ -388,7 +388,7 @@ namespace Zalnodor
             // decide whether the picture changed.
             albumArtPictureBox.IsAlbumArtChanged = false;
 
-            // 演奏時間(DBはミリ秒)
+            // 演奏時間(DBは秒)
             int duration = (int)info.row.Cells["DURATION"].Value;
             // This cast and the ones below need the cell to box exactly an int. A boxed long or
             // DBNull throws InvalidCastException.

@@ -23,11 +23,11 @@ namespace Zalnodor.Utility
 		}
 
 		///<summary>
-		///Milliseconds to "m:ss", or "h:mm:ss" from one hour up.
+		///Seconds (as the database keeps them) to "m:ss", or "h:mm:ss" from one hour up.
 		///</summary>
-		public static string ToDurationDisplayString( int durationMS )
+		public static string ToDurationDisplayString( int durationSec )
 		{
-			TimeSpan ts = TimeSpan.FromMilliseconds( durationMS );
+			TimeSpan ts = TimeSpan.FromSeconds( durationSec );
 			if ( ts.TotalHours >= 1 )
 				return string.Format( "{0}:{1:d2}:{2:d2}", (int)ts.TotalHours, ts.Minutes, ts.Seconds );
 			return string.Format( "{0}:{1:d2}", ts.Minutes, ts.Seconds );
