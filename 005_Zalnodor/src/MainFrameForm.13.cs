@@ -659,14 +659,7 @@ namespace Zalnodor
 
         private void TargetTreeView_DragOver_EventHandler(object sender, DragEventArgs e)
         {
-            if (IsAccesptedDropOnTargetView(e))
-            {
-                e.Effect = DragDropEffects.Copy;
-            }
-            else
-            {
-                e.Effect = DragDropEffects.None;
-            }
+            TargetTreeView_DragEnter_EventHandler(sender, e);
         }
 
         private void TargetTreeView_DragDrop_EventHandler(object sender, DragEventArgs e)
