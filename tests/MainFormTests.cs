@@ -240,13 +240,19 @@ namespace Zalnodor.Tests
 		}
 
 		[Fact]
-		public void LibraryTreeHasItsMenuAndDeletingAMoodListIsSafe()
+		public void LibraryTreeHasItsMenuRenamesAMoodListAndDeletingItIsSafe()
 		{
 			RunMainForm(TestMedia.NewFolder(), form =>
 			{
 				var tree = Get<Zalnodor.Controls.IxdavoTreeView>(form, "libraryTreeView");
 				Assert.Same(Get<ContextMenuStrip>(form, "libraryViewContextMenu"), tree.ContextMenuStrip);
-				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().First(n => n.Text == "Picnic");
+				TreeNode picnic = tree.Nodes.Cast<TreeNode>().First(n => n.Text == "Picnic");
+				tree.SelectedNode = picnic;
+				Call(form, "libraryContext_ChangePlaylistName_Click", form, EventArgs.Empty);
+				Assert.True(picnic.IsEditing);
+				tree.Controls.OfType<TextBox>().First().Text = "Outdoors";
+				picnic.EndEdit(false);
+				Assert.Equal("Outdoors", picnic.Text);
 				Call(form, "libraryContext_DeletePlaylist_Click", form, EventArgs.Empty);
 				Application.DoEvents();
 			}, f => DialogResult.OK);

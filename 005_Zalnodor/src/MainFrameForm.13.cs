@@ -429,6 +429,8 @@ namespace Zalnodor
 
         private void libraryContext_ChangePlaylistName_Click(object sender, EventArgs e)
         {
+            this.libraryTreeView.Focus();
+            this.libraryTreeView.BeginLabelEdit();
         }
 
         private void libraryContext_AddNewPlaylist_Click(object sender, EventArgs e)
