@@ -113,7 +113,7 @@ namespace Zalnodor.Tests
 			thread.SetApartmentState(ApartmentState.STA);
 			thread.IsBackground = true;
 			thread.Start();
-			Assert.True(thread.Join(TimeSpan.FromMinutes(2)), "the main window did not close");
+			Assert.True(thread.Join(TimeSpan.FromMinutes(2)), "the main window did not close: " + error);
 			if (error != null)
 				throw new Exception("main window: " + error, error);
 			Assert.True(closed);
