@@ -156,6 +156,21 @@ namespace Zalnodor.Tests
 		}
 
 		[Fact]
+		public void DoubleClickOnASongRowPlaysIt()
+		{
+			string song = TestMedia.Tone(Path.Combine(TestMedia.NewFolder(), "a.mp3"), 5, 440, "title", "Played", "artist", "X");
+			RunMainForm(TestMedia.NewFolder(), form =>
+			{
+				var db = Get<IMasterDatabase2>(form, "_dbMaster");
+				AddSong(db, song);
+				db.RefreshView();
+				Call(form, "RefreshViewWithoutTargetView", true);
+				Call(form, "FileListDataGridView_CellDoubleClick_EventHandler", form, new DataGridViewCellEventArgs(0, 0));
+				Assert.Equal(Zalnodor.Music.Player.PlayState.Playing, Get<Zalnodor.Music.Player.MusicPlayer>(form, "_musicPlayer").PlayState);
+			});
+		}
+
+		[Fact]
 		public void SearchBarFiltersByTextFieldAndRating()
 		{
 			string dir = TestMedia.NewFolder();

@@ -55,8 +55,8 @@ namespace Zalnodor.Controls
             FileNotFount = NotFound,
             /// <summary>ファイル無し。</summary>
             NOT_EXIST = NotFound,
-            /// <summary>一時停止。</summary>
-            PauseOrStop = Pause,
+            /// <summary>プレイ(再生中の曲)。</summary>
+            PauseOrStop = Play,
             /// <summary>一時停止(一時停止中の曲)。</summary>
             Playgin = Pause,
             /// <summary>停止中の読み込み済みの曲(再生を続ける曲)。一時停止と同じ表示。</summary>

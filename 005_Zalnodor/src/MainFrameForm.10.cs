@@ -24,7 +24,7 @@ namespace Zalnodor
 		private enum PlaybackSongReady
 		{
 			Ok,
-			Yes,
+			Yes = Ok,
 			NoSong,
 			FileNotFount,
 		}

@@ -50,10 +50,11 @@ namespace Zalnodor.Music.Types {
 		ReCreate = OtherFileInfo,
 		ALL = ForReCreate, All = ForReCreate,
 		/// <summary>
-		/// Bits of their own for the import's clear-impression and delete-thumbnail steps.
+		/// A bit of its own for the import's clear-impression step; its delete-thumbnail step is the
+		/// picture bit, which the import clears to keep the song's picture when the file has none.
 		/// </summary>
 		ClearImpression = 0x00000200,
-		DeleteTNFile = 0x00000400
+		DeleteTNFile = PICT_ID
 	}
 
 }
