@@ -1421,6 +1421,9 @@ namespace Zalnodor.Controls
                 if ((e.State & DataGridViewElementStates.Selected) != 0)
                 {
                     e.Handled = false;
+                    // CellPainting draws selected cells without background; with the Background part
+                    // Mono's row fills each cell white first, over the gradient.
+                    e.PaintParts &= ~DataGridViewPaintParts.Background;
 
                     using (Brush backgroundBrush = new SolidBrush(this.BackColor))
                     {
