@@ -23,13 +23,26 @@ namespace Zalnodor.Tests
 				TestMedia.Tone(Path.Combine(dir, "first.wma"), 8, 440),
 				TestMedia.Tone(Path.Combine(dir, "second.wav"), 6, 660)
 			};
-			string output = Path.Combine(dir, "out", "crossfade.wma");
+			// Sync names the file under LocalApplicationData, joined with backslashes.
+			string saved = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+			Environment.SetEnvironmentVariable("XDG_DATA_HOME", dir);
+			string output;
+			try
+			{
+				output = CrossFadeFileBuilder.GetNewCrossFadeFileName();
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("XDG_DATA_HOME", saved);
+			}
 
 			CrossFadeFileBuilder builder = new CrossFadeFileBuilder();
 			Assert.True(builder.InitializeForSynchronization(sources, output, 2, WMProfileIds.WMProfile_V80_128StereoAudio));
 			Assert.True(builder.DoWorkForSynchronization(null));
 
-			Assert.InRange(Seconds(output), 12 - 0.15, 12 + 0.15);
+			string written = Path.Combine(dir, "Zalnodor_Corporation", "SolbetorCrossFade", Path.GetFileName(output));
+			Assert.True(File.Exists(written));
+			Assert.InRange(Seconds(written), 12 - 0.15, 12 + 0.15);
 			Assert.True(builder.ComfirmCrossfadeFileAfterCreated());
 		}
 

@@ -67,7 +67,7 @@ namespace Zalnodor.Music.File
 		{
 			if (pType != MEDIASUBTYPE_Asf)
 				throw new COMException("Only ASF output is supported.", unchecked((int)0x80004001));
-			_graph.Writer = new AsfWriterFilter(lpstrFile);
+			_graph.Writer = new AsfWriterFilter(AMTimelineClass.FilePath(lpstrFile));
 			ppf = _graph.Writer;
 		}
 

@@ -1,5 +1,6 @@
 // Stand-in for DirectShow Editing Services' timeline (AMTimeline) and XML reader (Xml2Dex): an XTL file becomes
-// audio groups of clips (source, timeline start/stop, media start) with Volume-effect envelopes.
+// audio groups of clips (source, timeline start/stop, media start) with Volume-effect envelopes. File names are
+// taken as Windows takes them, with backslashes as folder separators.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -93,6 +94,12 @@ namespace Zalnodor.Music.File
 			return new NotSupportedException("Not part of the DirectShow stand-in.");
 		}
 
+		/// <summary>A file name as Windows takes it: a backslash separates folders as a slash does.</summary>
+		internal static string FilePath(string name)
+		{
+			return name.Replace('\\', System.IO.Path.DirectorySeparatorChar);
+		}
+
 		#region IAMTimeline members the program does not call
 		void IAMTimeline.CreateEmptyNode(out IAMTimelineObj ppObj, TIMELINE_MAJOR_TYPE type) { throw NotCalled(); }
 		void IAMTimeline.AddGroup(IAMTimelineObj pGroup) { throw NotCalled(); }
@@ -135,7 +142,7 @@ namespace Zalnodor.Music.File
 				throw new InvalidCastException("Not a timeline.");
 			XmlDocument doc = new XmlDocument();
 			doc.XmlResolver = null;
-			doc.Load(XMLName);
+			doc.Load(AMTimelineClass.FilePath(XMLName));
 			foreach (XmlElement g in doc.SelectNodes("timeline/group"))
 			{
 				if (g.GetAttribute("type") != "audio")
@@ -146,7 +153,7 @@ namespace Zalnodor.Music.File
 				foreach (XmlElement c in g.SelectNodes("track/clip"))
 				{
 					TimelineClip clip = new TimelineClip();
-					clip.Source = c.GetAttribute("src");
+					clip.Source = AMTimelineClass.FilePath(c.GetAttribute("src"));
 					clip.Start = Time(c.GetAttribute("start"));
 					clip.Stop = Time(c.GetAttribute("stop"));
 					clip.MediaStart = c.HasAttribute("mstart") ? Time(c.GetAttribute("mstart")) : 0;

@@ -52,6 +52,8 @@ namespace Yeti.WMFSdk
 		{
 			if (_file != null)
 				throw new COMException("Already open", NS_E_INVALID_REQUEST);
+			// As on Windows, a backslash in the name separates folders.
+			pwszFilename = pwszFilename.Replace('\\', Path.DirectorySeparatorChar);
 			_file = TagLib.File.Create(pwszFilename);
 			_attrs = new List<Attr>();
 			_changed = new HashSet<string>();
