@@ -1433,7 +1433,7 @@ namespace Zalnodor.Music.File
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(10);
             }
-            while (peekUserCancel == null || peekUserCancel());
+            while (peekUserCancel == null || !peekUserCancel());
 
             // One extra pump lets any completion callbacks that are still queued run before the
             // converter is stopped.
