@@ -15,13 +15,14 @@ namespace Zalnodor.Tests
 	public class CrossFadeTests
 	{
 		[Fact]
-		public void TwoTonesMakeOneFileAsLongAsBothLessTheOverlap()
+		public void TonesMakeOneFileAsLongAsAllLessTheOverlaps()
 		{
 			string dir = TestMedia.NewFolder();
 			List<string> sources = new List<string>
 			{
 				TestMedia.Tone(Path.Combine(dir, "first.wma"), 8, 440),
-				TestMedia.Tone(Path.Combine(dir, "second.wav"), 6, 660)
+				TestMedia.Tone(Path.Combine(dir, "second.wav"), 6, 660),
+				TestMedia.Tone(Path.Combine(dir, "third.m4a"), 6, 880)
 			};
 			// Sync names the file under LocalApplicationData, joined with backslashes.
 			string saved = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
@@ -38,11 +39,12 @@ namespace Zalnodor.Tests
 
 			CrossFadeFileBuilder builder = new CrossFadeFileBuilder();
 			Assert.True(builder.InitializeForSynchronization(sources, output, 2, WMProfileIds.WMProfile_V80_128StereoAudio));
-			Assert.True(builder.DoWorkForSynchronization(null));
+			// Sync asks whether the user has cancelled while the m4a is converted.
+			Assert.True(builder.DoWorkForSynchronization(() => false));
 
 			string written = Path.Combine(dir, "Zalnodor_Corporation", "SolbetorCrossFade", Path.GetFileName(output));
 			Assert.True(File.Exists(written));
-			Assert.InRange(Seconds(written), 12 - 0.15, 12 + 0.15);
+			Assert.InRange(Seconds(written), 16 - 0.15, 16 + 0.15);
 			Assert.True(builder.ComfirmCrossfadeFileAfterCreated());
 		}
 
