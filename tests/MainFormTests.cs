@@ -4,6 +4,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -258,8 +259,88 @@ namespace Zalnodor.Tests
 			}, f => DialogResult.OK);
 		}
 
+		[StructLayout(LayoutKind.Sequential, Size = 192)]
+		struct XButtonEvent
+		{
+			public int type;
+			public IntPtr serial;
+			public int send_event;
+			public IntPtr display, window, root, subwindow, time;
+			public int x, y, x_root, y_root;
+			public uint state, button;
+			public int same_screen;
+		}
+
+		[DllImport("libX11.so.6")] static extern IntPtr XOpenDisplay(IntPtr name);
+		[DllImport("libX11.so.6")] static extern int XCloseDisplay(IntPtr d);
+		[DllImport("libX11.so.6")] static extern IntPtr XDefaultRootWindow(IntPtr d);
+		[DllImport("libX11.so.6")] static extern int XWarpPointer(IntPtr d, IntPtr src, IntPtr dest, int srcX, int srcY, uint srcWidth, uint srcHeight, int x, int y);
+		[DllImport("libX11.so.6")] static extern int XSendEvent(IntPtr d, IntPtr w, bool propagate, IntPtr mask, ref XButtonEvent e);
+		[DllImport("libX11.so.6")] static extern int XFlush(IntPtr d);
+
+		/// <summary>
+		/// Drags with the left button as X delivers a mouse to the program: the button goes down on
+		/// source at from, the pointer moves to to in steps of 4 pixels, the button comes up (screen points).
+		/// Another X connection does it while this UI thread runs its messages. Returns how many more
+		/// releases it took until the UI thread came back from the drag: 0 when the release ended it.
+		/// </summary>
+		static int MouseDrag(Control source, System.Drawing.Point from, System.Drawing.Point to)
+		{
+			IntPtr window = source.Handle;
+			System.Drawing.Point origin = source.PointToScreen(System.Drawing.Point.Empty);
+			bool released = false, back = false;
+			int extra = 0;
+			var mouse = new Thread(() =>
+			{
+				IntPtr d = XOpenDisplay(IntPtr.Zero), root = XDefaultRootWindow(d);
+				Action<int, System.Drawing.Point> button = (type, at) =>
+				{
+					var e = new XButtonEvent { type = type, display = d, window = window, root = root, x = at.X - origin.X, y = at.Y - origin.Y, x_root = at.X, y_root = at.Y, state = type == 5 ? 0x100u : 0, button = 1, same_screen = 1 };
+					XSendEvent(d, window, false, IntPtr.Zero, ref e);
+					XFlush(d);
+				};
+				XWarpPointer(d, IntPtr.Zero, root, 0, 0, 0, 0, from.X, from.Y);
+				button(4, from);
+				int steps = Math.Max(Math.Abs(to.X - from.X), Math.Abs(to.Y - from.Y)) / 4 + 1;
+				for (int i = 1; i <= steps; i++)
+				{
+					Thread.Sleep(50);
+					XWarpPointer(d, IntPtr.Zero, root, 0, 0, 0, 0, from.X + (to.X - from.X) * i / steps, from.Y + (to.Y - from.Y) * i / steps);
+					XFlush(d);
+				}
+				Thread.Sleep(300);
+				button(5, to);
+				Volatile.Write(ref released, true);
+				for (int i = 0; i < 100 && !Volatile.Read(ref back); i++)
+					Thread.Sleep(50);
+				// a drag still running waits for a release that will not come: end it
+				for (; extra < 20 && !Volatile.Read(ref back); extra++)
+				{
+					button(5, to);
+					Thread.Sleep(500);
+				}
+				XCloseDisplay(d);
+			});
+			mouse.Start();
+			while (mouse.IsAlive)
+			{
+				bool after = Volatile.Read(ref released);
+				Application.DoEvents();
+				if (after)
+					Volatile.Write(ref back, true);
+				Thread.Sleep(20);
+			}
+			Application.DoEvents();
+			return extra;
+		}
+
+		static System.Drawing.Point Centre(Control c, System.Drawing.Rectangle r)
+		{
+			return c.PointToScreen(new System.Drawing.Point(r.X + r.Width / 2, r.Y + r.Height / 2));
+		}
+
 		[Fact]
-		public void SongsDroppedOnADevicePlaylistNodeAreAdded()
+		public void MouseDragsAddSongsToADevicePlaylistOnceAndCopyALibraryPlaylistThere()
 		{
 			string song = TestMedia.Tone(Path.Combine(TestMedia.NewFolder(), "a.mp3"), 1, 440, "title", "Dropped", "artist", "X");
 			RunMainForm(TestMedia.NewFolder(), form =>
@@ -276,17 +357,26 @@ namespace Zalnodor.Tests
 				tree.Focus();
 				Call(form, "TargetTreeView_Enter_EventHandler", tree, EventArgs.Empty);
 				Call(form, "targetContext_NewPalylist_Click", form, EventArgs.Empty);
-				Application.DoEvents();
 				string name = db.TargetPlaylistNames[0];
+				var library = Get<Zalnodor.Controls.IxdavoTreeView>(form, "libraryTreeView");
+				library.Focus();
+				Call(form, "LibraryTreeView_Enter_EventHandler", library, EventArgs.Empty);
+				db.RefreshView();
+				Call(form, "RefreshViewWithoutTargetView", true);
+				Application.DoEvents();
 
-				// the song list's drag data, dropped at the playlist node's screen position
-				var data = new DataObject();
-				data.SetData("KMM_SONG_ID", new[] { id });
-				data.SetData("SOLBETOR_TARGET_ID", 0u);
+				// the song list's selected song onto the playlist node
+				var grid = Get<DataGridView>(form, "fileListDataGridView");
+				grid.Rows[0].Selected = true;
+				int column = grid.Columns["SONG_NAME"].Index;
 				TreeNode node = tree.Nodes.Cast<TreeNode>().First(n => n.Text == name);
-				var at = tree.PointToScreen(new System.Drawing.Point(node.Bounds.X + 2, node.Bounds.Y + node.Bounds.Height / 2));
-				Call(form, "TargetTreeView_DragDrop_EventHandler", tree, new DragEventArgs(data, 0, at.X, at.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+				Assert.Equal(0, MouseDrag(grid, Centre(grid, grid.GetCellDisplayRectangle(column, 0, true)), Centre(tree, node.Bounds)));
 				Assert.Equal(new[] { id }, db.ReadPlaylistSong(device.TargetID, name).ToArray());
+
+				// a library playlist onto the device tree
+				TreeNode party = library.Nodes.Cast<TreeNode>().First(n => n.Text == "Party");
+				Assert.Equal(0, MouseDrag(library, Centre(library, party.Bounds), Centre(tree, new System.Drawing.Rectangle(0, tree.Height - 20, tree.Width, 10))));
+				Assert.Contains("Party", db.TargetPlaylistNames);
 			}, f => DialogResult.OK);
 		}
 

@@ -302,6 +302,10 @@ namespace Zalnodor.Controls
 
                 if (!dragRect.Contains(e.X, e.Y))  //ドラグ動作開始位置矩形外か
                 {
+                    // Cleared before DoDragDrop: Mono's drag loop still sends mouse moves here,
+                    // and each one would start another drag inside this one.
+                    this.mouseDownPoint = Point.Empty;   //ドラグ開始位置クリア
+
                     if (SelectedRows.Count > 0)
                     {
                         DataObject dragData = new DataObject();
@@ -321,7 +325,6 @@ namespace Zalnodor.Controls
                     //選択曲ドラグが終わり
                     this._rowOver = -1;        //移動先行インジケータクリア
                     this.EraseDropLine();      //移動中インジケータ描画クリア
-                    this.mouseDownPoint = Point.Empty;   //ドラグ開始位置クリア
                 }
             }
 
