@@ -31,6 +31,7 @@ namespace Zalnodor.Controls
         private bool _dragEnter = false;//--- アイテム入力情報を受け入れるコントロールにマウスポインタがドラグしてきているか
         private Int32 _dragPos = -1;    //--- ドラグしてきているアイテムの位置
         private Int32 _dragPosOld = -1; //--- ドラグしてきているアイテムの最終位置
+        private TreeNode _mouseDownNode;  //--- マウスボタンを押したノード
 
         /// <summary>
         /// Sets up user painting and installs a one-image placeholder list so the control always
@@ -640,6 +641,22 @@ namespace Zalnodor.Controls
             {
                 _iconImageList = value;
             }
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            _mouseDownNode = GetNodeAt(e.Location);
+            base.OnMouseDown(e);
+        }
+
+        /// <summary>
+        /// The node pressed is the one dragged. Mono raises ItemDrag with the node under the
+        /// pointer at the first move it handles past the drag threshold, which is the next node
+        /// when the press was slow to be handled (the tree taking the focus) and the mouse moved on.
+        /// </summary>
+        protected override void OnItemDrag(ItemDragEventArgs e)
+        {
+            base.OnItemDrag(_mouseDownNode != null ? new ItemDragEventArgs(e.Button, _mouseDownNode) : e);
         }
 
         /// <summary>
