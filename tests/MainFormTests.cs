@@ -291,6 +291,44 @@ namespace Zalnodor.Tests
 		}
 
 		[Fact]
+		public void SongsCopiedFromTheLibraryArePastedIntoADevicePlaylist()
+		{
+			string song = TestMedia.Tone(Path.Combine(TestMedia.NewFolder(), "a.mp3"), 1, 440, "title", "Copied", "artist", "X");
+			RunMainForm(TestMedia.NewFolder(), form =>
+			{
+				var db = Get<IMasterDatabase2>(form, "_dbMaster");
+				var ctx = Get<ManagedPathContext>(form, "_managedPathContext");
+				string id = AddSong(db, song);
+				db.RefreshView();
+				Call(form, "RefreshViewWithoutTargetView", true);
+				var grid = Get<DataGridView>(form, "fileListDataGridView");
+				grid.Rows[0].Selected = true;
+				grid.Focus();
+				Call(form, "mainMenu_EditMenu_Copy_Click", form, EventArgs.Empty);
+				Application.DoEvents();
+
+				ITargetDevice device = StandardTargetDevice.CreateCDRDevice("Stick", ctx.GetManagedPath(TestMedia.NewFolder()), 640, PictureContents.FromImage(new System.Drawing.Bitmap(16, 16)), FileMask.All);
+				db.AddDevice(device);
+				var selector = Get<Zalnodor.Controls.IxdavoTargetSelector>(form, "ixdavoTargetSelector");
+				selector.AddTargetDeviceInfo(null, "Stick", new System.Drawing.Bitmap(16, 16), device.TargetID.ToString(), true);
+				selector.SelectTarget(device.TargetID, true);
+				var tree = Get<Zalnodor.Controls.IxdavoTreeView>(form, "targetTreeView");
+				tree.Focus();
+				Call(form, "TargetTreeView_Enter_EventHandler", tree, EventArgs.Empty);
+				Call(form, "targetContext_NewPalylist_Click", form, EventArgs.Empty);
+				Application.DoEvents();
+				string name = db.TargetPlaylistNames[0];
+				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().First(n => n.Text == name);
+				tree.Focus();
+				Application.DoEvents();
+
+				Assert.True((bool)typeof(MainFrameForm).GetProperty("IsPasteMenuAvialable", Any).GetValue(form));
+				Call(form, "mainMenu_EditMenu_Paste_Click", form, EventArgs.Empty);
+				Assert.Equal(new[] { id }, db.ReadPlaylistSong(device.TargetID, name).ToArray());
+			}, f => DialogResult.OK);
+		}
+
+		[Fact]
 		public void AnalyzeRequestAnalysesTheSelectedSongInTheBackground()
 		{
 			string song = TestMedia.Tone(Path.Combine(TestMedia.NewFolder(), "a.mp3"), 20, 440, "title", "Tone", "artist", "X");

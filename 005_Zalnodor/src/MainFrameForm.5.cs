@@ -951,7 +951,8 @@ namespace Zalnodor
                         return false;
                     }
 
-                    IDataObject clip = Clipboard.GetDataObject();
+                    // Mono returns null for an empty clipboard, where Windows returns an empty data object.
+                    IDataObject clip = Clipboard.GetDataObject() ?? new DataObject();
 
                     // 有効フォーマット？
                     if (!clip.GetDataPresent("SOLBETOR_TARGET_ID"))

@@ -1064,6 +1064,13 @@ namespace Zalnodor
 
 		private void Application_Idle(object sender, System.EventArgs e)
 		{
+			// Mono raises Application.Idle on every thread that runs a message loop (the QuickTime
+			// threads too) and again each time a loop wakes, about 60 times a second. The checks below
+			// read the X clipboard, which breaks when another thread reads it meanwhile, so they run on
+			// the form's thread once after its messages, as Windows raises Idle.
+			if(this.InvokeRequired || !_messageBeforeIdle) return;
+			_messageBeforeIdle = false;
+
 			//Listボックスの再描画
 			if(IsUpdateNumberOfFilesDisplay==true)
 			{

@@ -3,6 +3,8 @@ namespace Zalnodor
     public partial class MainFrameForm : System.Windows.Forms.Form, System.Windows.Forms.IMessageFilter
     {
         private const int WM_MOUSEWHEEL = 0x020A;
+        private const int WM_ENTERIDLE = 0x0121;
+        private bool _messageBeforeIdle;
 
         /// <summary>
         /// Targets without a matching column, such as Year or Rating, stay None and receive an
@@ -438,6 +440,12 @@ namespace Zalnodor
         /// </summary>
         public System.Boolean PreFilterMessage (ref System.Windows.Forms.Message m)
         {
+            // Mono hands its idle loop a WM_ENTERIDLE each time it wakes; any other message of the
+            // form's thread lets Application_Idle run once.
+            if (m.Msg != WM_ENTERIDLE && !this.InvokeRequired)
+            {
+                _messageBeforeIdle = true;
+            }
             if (m.Msg != WM_MOUSEWHEEL)
             {
                 return false;
