@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -151,6 +152,61 @@ namespace Zalnodor.Tests
 
 			Assert.Equal(new[] { CrossfadePreviewPlayState.Ready, CrossfadePreviewPlayState.Playing, CrossfadePreviewPlayState.Stop }, states.ToArray());
 			Assert.InRange(positions[positions.Count - 1], 10, 12);
+		}
+
+		[DllImport("libX11")]
+		private static extern IntPtr XOpenDisplay(IntPtr name);
+		[DllImport("libX11")]
+		private static extern int XSendEvent(IntPtr display, IntPtr window, bool propagate, IntPtr mask, long[] xevent);
+		[DllImport("libX11")]
+		private static extern int XFlush(IntPtr display);
+		[DllImport("libX11")]
+		private static extern int XCloseDisplay(IntPtr display);
+
+		/// <summary>
+		/// A scroll waits for the X server's NoExpose on the display connection that all threads
+		/// share; while the QuickTime threads run, a UI thread scrolls a bar 3000 times. A scroll whose
+		/// event another thread took never returns: the watchdog ends the loop, sends such an event
+		/// from a second connection until the thread is free, and fails.
+		/// </summary>
+		[Fact]
+		public void ScrollsDoNotHangWhileQuickTimeThreadsRun()
+		{
+			StartQuickTime();
+			HScrollBar bar = null;
+			bool stop = false;
+			Thread ui = new Thread(() =>
+			{
+				using (Form form = new Form())
+				{
+					bar = new HScrollBar { Dock = DockStyle.Top, Maximum = 100 };
+					form.Controls.Add(bar);
+					form.Show();
+					for (int i = 0; i < 3000 && !Volatile.Read(ref stop); i++)
+					{
+						bar.Value = i % 2 * 10;
+						Application.DoEvents();
+					}
+				}
+			});
+			ui.IsBackground = true;
+			ui.SetApartmentState(ApartmentState.STA);
+			ui.Start();
+			if (ui.Join(30000))
+				return;
+			Volatile.Write(ref stop, true);
+			IntPtr display = XOpenDisplay(IntPtr.Zero);
+			long[] noExpose = new long[24];
+			noExpose[0] = 14;
+			noExpose[4] = bar.Handle.ToInt64();
+			for (int i = 0; i < 20 && ui.IsAlive; i++)
+			{
+				XSendEvent(display, bar.Handle, false, IntPtr.Zero, noExpose);
+				XFlush(display);
+				ui.Join(500);
+			}
+			XCloseDisplay(display);
+			Assert.Fail("a scroll waited for an X event that another thread took");
 		}
 	}
 }

@@ -23,9 +23,6 @@ namespace Zalnodor.Music.File
 			// context usable but unavailable instead of failing construction.
 			try
 			{
-				// QTThread marshals GetAnnotations_URL onto this control's thread, which needs a
-				// handle.
-				this.CreateHandle();
 				ctlQT = new AxQTControl();
 				ctlQT.BeginInit();
 				this.Controls.Add(ctlQT);

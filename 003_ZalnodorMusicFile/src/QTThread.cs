@@ -106,10 +106,10 @@ namespace Zalnodor.Music.File
 			_aThread = new Thread( ThreadFunc );
 			_instanceLock = _aThread;
 
-			// The ActiveX control needs an STA thread with a message loop, which Application.Run
-			// supplies.
+			// The ActiveX control needs an STA thread; its stand-in needs no message loop (see
+			// ThreadFunc).
 			_aThread.SetApartmentState( ApartmentState.STA );
-			// A foreground thread keeps the process alive until Terminate exits its message loop.
+			// A foreground thread keeps the process alive until Terminate ends it.
 			_aThread.IsBackground = false;
 
 			_bPlayer = bPlayer;
@@ -122,8 +122,8 @@ namespace Zalnodor.Music.File
 			if ( _aThread.IsAlive )
 			{
                 _appCtx.ExitThread();
-				// On Mono ExitThread called from another thread does not end that thread's message
-				// loop (nor does an interrupt); an abort does, and ThreadFunc ends on it.
+				// The thread waits in ThreadFunc, not in a message loop, so ExitThread does not end
+				// it; an abort does.
 				_aThread.Abort();
 			}
 		}
@@ -131,11 +131,13 @@ namespace Zalnodor.Music.File
 		private static void ThreadFunc( Object o )
 		{
 			QTThread me = (QTThread)o;
+			// Run by the thread's wait below, in place of the Application.Idle of a message loop.
+			EventHandler idle = null;
 
 			if ( me._bPlayer )
 			{
 				int lastTick = 0;
-				Application.Idle += ( object sender, EventArgs args ) =>
+				idle = ( object sender, EventArgs args ) =>
 				{
 					// Polls at most every 10 ms; TickCount wraps after about 24.9 days, so the
 					// comparison can then misbehave.
@@ -173,8 +175,8 @@ namespace Zalnodor.Music.File
 			bool bLoop = true;
 			while ( bLoop )
 			{
-				// If the message loop fails with an ordinary exception, the context is rebuilt and
-				// the loop restarted; aborts and interrupts end it.
+				// If the wait fails with an ordinary exception, the context is rebuilt and
+				// the wait restarted; aborts and interrupts end it.
 				me._qt = new QTContext();
 				try
 				{
@@ -202,8 +204,16 @@ namespace Zalnodor.Music.File
 					}
 					try
 					{
-						Application.Run( me._appCtx );
-						bLoop = false;
+						// No Application.Run here: on Mono every message loop reads the X connection
+						// that all threads share and drops the GraphicsExpose/NoExpose events it takes,
+						// and a scroll on the UI thread then waits for them for ever. The context's
+						// calls run on the caller's thread (GetAnnotations, NonstopQTControl).
+						while ( idle != null )
+						{
+							Thread.Sleep( 10 );
+							idle( null, EventArgs.Empty );
+						}
+						Thread.Sleep( Timeout.Infinite );
 					}
 					catch ( ThreadAbortException )
 					{
@@ -286,12 +296,9 @@ namespace Zalnodor.Music.File
 				_bBusy = true;
 				try
 				{
-					// The target is the QTContext control, so the call is marshalled onto its STA
-					// thread and waited for synchronously.
-					ISynchronizeInvoke inv = _getAnnotation.Target as ISynchronizeInvoke;
-					IAsyncResult ars = inv.BeginInvoke( _getAnnotation, new object[] { _url } );
-					object res = inv.EndInvoke( ars );
-					result = (IAnnotationDictionary)res;
+					// The QuickTime stand-in's context has no window and its thread no message loop
+					// (see ThreadFunc), so the call runs on this thread, under the instance lock.
+					result = _getAnnotation( _url );
 				}
 				finally
 				{

@@ -1,5 +1,7 @@
 // Stand-in for the QuickTime ActiveX control's wrapper (AxQTOControlLib.AxQTControl). Mono cannot host
-// ActiveX, so this is a plain Control; its movie comes from QTOLibrary's stand-in.
+// ActiveX, so this is a plain Control; its movie comes from QTOLibrary's stand-in. It creates no window:
+// the QuickTime threads that own it run no message loop (see QTThread), so its calls run on the caller's
+// thread.
 using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
@@ -39,16 +41,18 @@ namespace AxQTOControlLib
 		{
 		}
 
-		/// <summary>
-		/// As AxHost.EndInit: the parent's window is created, and with it this control's, so Invoke
-		/// works on both from this thread.
-		/// </summary>
+		/// <summary>Creates no window (see the top of the file).</summary>
 		public void EndInit()
 		{
-			if (Parent != null)
-				Parent.CreateControl();
-			if (!IsHandleCreated)
-				CreateHandle();
+		}
+
+		/// <summary>
+		/// Runs the call on the caller's thread: Control.Invoke needs a window, and the owning thread
+		/// runs no loop to take the call.
+		/// </summary>
+		public new object Invoke(Delegate method, params object[] args)
+		{
+			return method.DynamicInvoke(args);
 		}
 
 		public int QuickTimeInitialize()
@@ -91,7 +95,11 @@ namespace AxQTOControlLib
 			get { return 0x07000000; }
 		}
 
-		/// <summary>Events are raised on the control's own thread, as the ActiveX control does.</summary>
+		/// <summary>
+		/// Events are raised on the control's own thread when it has a window, as the ActiveX control
+		/// does; without one (QTThread's controls), on the clock's thread, and NonstopQTControl posts
+		/// them on to its own window's thread.
+		/// </summary>
 		private void RaiseQTEvent(int eventID)
 		{
 			_IQTControlEvents_QTEventEvent e = new _IQTControlEvents_QTEventEvent(eventID);
