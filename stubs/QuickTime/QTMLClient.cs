@@ -305,8 +305,15 @@ namespace Zalnodor.Music.File
 				return paramErr;
 			if (s.Decoder != null)
 			{
-				if (!s.Decoder.HasExited)
-					s.Decoder.Kill();
+				try
+				{
+					if (!s.Decoder.HasExited)
+						s.Decoder.Kill();
+				}
+				catch (System.ComponentModel.Win32Exception)
+				{
+					// ffmpeg ended between the check and the kill.
+				}
 				s.Decoder.Dispose();
 			}
 			FreeRef(session);
