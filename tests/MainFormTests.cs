@@ -135,6 +135,24 @@ namespace Zalnodor.Tests
 			return Get<DataGridView>(form, "fileListDataGridView").Rows.Count;
 		}
 
+		/// <summary>Registers a device on a new folder, selects it and makes a playlist through the device tree's menu; returns its name.</summary>
+		static string NewDevicePlaylist(MainFrameForm form, out ITargetDevice device)
+		{
+			var db = Get<IMasterDatabase2>(form, "_dbMaster");
+			var ctx = Get<ManagedPathContext>(form, "_managedPathContext");
+			device = StandardTargetDevice.CreateCDRDevice("Stick", ctx.GetManagedPath(TestMedia.NewFolder()), 640, PictureContents.FromImage(new System.Drawing.Bitmap(16, 16)), FileMask.All);
+			db.AddDevice(device);
+			var selector = Get<Zalnodor.Controls.IxdavoTargetSelector>(form, "ixdavoTargetSelector");
+			selector.AddTargetDeviceInfo(null, "Stick", new System.Drawing.Bitmap(16, 16), device.TargetID.ToString(), true);
+			selector.SelectTarget(device.TargetID, true);
+			var tree = Get<Zalnodor.Controls.IxdavoTreeView>(form, "targetTreeView");
+			tree.Focus();
+			Call(form, "TargetTreeView_Enter_EventHandler", tree, EventArgs.Empty);
+			Call(form, "targetContext_NewPalylist_Click", form, EventArgs.Empty);
+			Application.DoEvents();
+			return db.TargetPlaylistNames[0];
+		}
+
 		[Fact]
 		public void FirstStartCreatesLibraryAndAsksForImport_NextStartOpensIt()
 		{
@@ -221,24 +239,13 @@ namespace Zalnodor.Tests
 		[Fact]
 		public void DevicePlaylistIsCreatedRenamedAndDeletedThroughTheTree()
 		{
-			string deviceFolder = TestMedia.NewFolder();
 			RunMainForm(TestMedia.NewFolder(), form =>
 			{
 				var db = Get<IMasterDatabase2>(form, "_dbMaster");
-				var ctx = Get<ManagedPathContext>(form, "_managedPathContext");
-				ITargetDevice device = StandardTargetDevice.CreateCDRDevice("Stick", ctx.GetManagedPath(deviceFolder), 640, PictureContents.FromImage(new System.Drawing.Bitmap(16, 16)), FileMask.All);
-				db.AddDevice(device);
-				var selector = Get<Zalnodor.Controls.IxdavoTargetSelector>(form, "ixdavoTargetSelector");
-				selector.AddTargetDeviceInfo(null, "Stick", new System.Drawing.Bitmap(16, 16), device.TargetID.ToString(), true);
-				selector.SelectTarget(device.TargetID, true);
-				var tree = Get<Zalnodor.Controls.IxdavoTreeView>(form, "targetTreeView");
-				tree.Focus();
-				Call(form, "TargetTreeView_Enter_EventHandler", tree, EventArgs.Empty);
-
-				Call(form, "targetContext_NewPalylist_Click", form, EventArgs.Empty);
+				ITargetDevice device;
+				string created = NewDevicePlaylist(form, out device);
 				Assert.Single(db.TargetPlaylistNames);
-				string created = db.TargetPlaylistNames[0];
-				Application.DoEvents();
+				var tree = Get<Zalnodor.Controls.IxdavoTreeView>(form, "targetTreeView");
 
 				Rename(tree, created, "Road trip");
 				Assert.Equal(new[] { "Road trip" }, db.TargetPlaylistNames.ToArray());
@@ -361,18 +368,10 @@ namespace Zalnodor.Tests
 			RunMainForm(TestMedia.NewFolder(), form =>
 			{
 				var db = Get<IMasterDatabase2>(form, "_dbMaster");
-				var ctx = Get<ManagedPathContext>(form, "_managedPathContext");
 				string id = AddSong(db, song);
-				ITargetDevice device = StandardTargetDevice.CreateCDRDevice("Stick", ctx.GetManagedPath(TestMedia.NewFolder()), 640, PictureContents.FromImage(new System.Drawing.Bitmap(16, 16)), FileMask.All);
-				db.AddDevice(device);
-				var selector = Get<Zalnodor.Controls.IxdavoTargetSelector>(form, "ixdavoTargetSelector");
-				selector.AddTargetDeviceInfo(null, "Stick", new System.Drawing.Bitmap(16, 16), device.TargetID.ToString(), true);
-				selector.SelectTarget(device.TargetID, true);
+				ITargetDevice device;
+				string name = NewDevicePlaylist(form, out device);
 				var tree = Get<Zalnodor.Controls.IxdavoTreeView>(form, "targetTreeView");
-				tree.Focus();
-				Call(form, "TargetTreeView_Enter_EventHandler", tree, EventArgs.Empty);
-				Call(form, "targetContext_NewPalylist_Click", form, EventArgs.Empty);
-				string name = db.TargetPlaylistNames[0];
 				var library = Get<Zalnodor.Controls.IxdavoTreeView>(form, "libraryTreeView");
 				library.Focus();
 				Call(form, "LibraryTreeView_Enter_EventHandler", library, EventArgs.Empty);
@@ -402,7 +401,6 @@ namespace Zalnodor.Tests
 			RunMainForm(TestMedia.NewFolder(), form =>
 			{
 				var db = Get<IMasterDatabase2>(form, "_dbMaster");
-				var ctx = Get<ManagedPathContext>(form, "_managedPathContext");
 				string id = AddSong(db, song);
 				db.RefreshView();
 				Call(form, "RefreshViewWithoutTargetView", true);
@@ -412,17 +410,9 @@ namespace Zalnodor.Tests
 				Call(form, "mainMenu_EditMenu_Copy_Click", form, EventArgs.Empty);
 				Application.DoEvents();
 
-				ITargetDevice device = StandardTargetDevice.CreateCDRDevice("Stick", ctx.GetManagedPath(TestMedia.NewFolder()), 640, PictureContents.FromImage(new System.Drawing.Bitmap(16, 16)), FileMask.All);
-				db.AddDevice(device);
-				var selector = Get<Zalnodor.Controls.IxdavoTargetSelector>(form, "ixdavoTargetSelector");
-				selector.AddTargetDeviceInfo(null, "Stick", new System.Drawing.Bitmap(16, 16), device.TargetID.ToString(), true);
-				selector.SelectTarget(device.TargetID, true);
+				ITargetDevice device;
+				string name = NewDevicePlaylist(form, out device);
 				var tree = Get<Zalnodor.Controls.IxdavoTreeView>(form, "targetTreeView");
-				tree.Focus();
-				Call(form, "TargetTreeView_Enter_EventHandler", tree, EventArgs.Empty);
-				Call(form, "targetContext_NewPalylist_Click", form, EventArgs.Empty);
-				Application.DoEvents();
-				string name = db.TargetPlaylistNames[0];
 				tree.SelectedNode = tree.Nodes.Cast<TreeNode>().First(n => n.Text == name);
 				tree.Focus();
 				Application.DoEvents();
