@@ -135,6 +135,16 @@ namespace Zalnodor.Tests
 			return Get<DataGridView>(form, "fileListDataGridView").Rows.Count;
 		}
 
+		/// <summary>Lists the library's songs in the song list and selects the first row.</summary>
+		static DataGridView ShowSongs(MainFrameForm form)
+		{
+			Get<IMasterDatabase2>(form, "_dbMaster").RefreshView();
+			Call(form, "RefreshViewWithoutTargetView", true);
+			var grid = Get<DataGridView>(form, "fileListDataGridView");
+			grid.Rows[0].Selected = true;
+			return grid;
+		}
+
 		/// <summary>Registers a device on a new folder, selects it and makes a playlist through the device tree's menu; returns its name.</summary>
 		static string NewDevicePlaylist(MainFrameForm form, out ITargetDevice device)
 		{
@@ -182,8 +192,7 @@ namespace Zalnodor.Tests
 			{
 				var db = Get<IMasterDatabase2>(form, "_dbMaster");
 				AddSong(db, song);
-				db.RefreshView();
-				Call(form, "RefreshViewWithoutTargetView", true);
+				ShowSongs(form);
 				Call(form, "FileListDataGridView_CellDoubleClick_EventHandler", form, new DataGridViewCellEventArgs(0, 0));
 				Assert.Equal(Zalnodor.Music.Player.PlayState.Playing, Get<Zalnodor.Music.Player.MusicPlayer>(form, "_musicPlayer").PlayState);
 			});
@@ -375,13 +384,9 @@ namespace Zalnodor.Tests
 				var library = Get<Zalnodor.Controls.IxdavoTreeView>(form, "libraryTreeView");
 				library.Focus();
 				Call(form, "LibraryTreeView_Enter_EventHandler", library, EventArgs.Empty);
-				db.RefreshView();
-				Call(form, "RefreshViewWithoutTargetView", true);
-				Application.DoEvents();
-
 				// the song list's selected song onto the playlist node
-				var grid = Get<DataGridView>(form, "fileListDataGridView");
-				grid.Rows[0].Selected = true;
+				var grid = ShowSongs(form);
+				Application.DoEvents();
 				int column = grid.Columns["SONG_NAME"].Index;
 				TreeNode node = tree.Nodes.Cast<TreeNode>().First(n => n.Text == name);
 				Assert.Equal(0, MouseDrag(grid, Centre(grid, grid.GetCellDisplayRectangle(column, 0, true)), Centre(tree, node.Bounds)));
@@ -402,10 +407,7 @@ namespace Zalnodor.Tests
 			{
 				var db = Get<IMasterDatabase2>(form, "_dbMaster");
 				string id = AddSong(db, song);
-				db.RefreshView();
-				Call(form, "RefreshViewWithoutTargetView", true);
-				var grid = Get<DataGridView>(form, "fileListDataGridView");
-				grid.Rows[0].Selected = true;
+				var grid = ShowSongs(form);
 				grid.Focus();
 				Call(form, "mainMenu_EditMenu_Copy_Click", form, EventArgs.Empty);
 				Application.DoEvents();
@@ -431,10 +433,7 @@ namespace Zalnodor.Tests
 			{
 				var db = Get<IMasterDatabase2>(form, "_dbMaster");
 				string id = AddSong(db, song);
-				db.RefreshView();
-				Call(form, "RefreshViewWithoutTargetView", true);
-				var grid = Get<DataGridView>(form, "fileListDataGridView");
-				grid.Rows[0].Selected = true;
+				var grid = ShowSongs(form);
 				Call(form, "fileListContext_AnalyzeRequest_Click", form, EventArgs.Empty);
 
 				// the module writes the impression point (song attribute 1001/0) when it is done
