@@ -60,6 +60,10 @@ namespace Zalnodor.Music.File
 				catch (InvalidOperationException)
 				{
 				}
+				catch (System.ComponentModel.Win32Exception)
+				{
+					// ffmpeg ended between the check and the kill.
+				}
 				_ffmpeg.Dispose();
 			}
 		}
@@ -130,8 +134,15 @@ namespace Zalnodor.Music.File
 			{
 				foreach (ClipReader clip in active)
 					clip.Dispose();
-				if (!encoder.HasExited)
-					encoder.Kill();
+				try
+				{
+					if (!encoder.HasExited)
+						encoder.Kill();
+				}
+				catch (System.ComponentModel.Win32Exception)
+				{
+					// ffmpeg ended between the check and the kill.
+				}
 				encoder.Dispose();
 			}
 		}
