@@ -441,6 +441,77 @@ namespace Zalnodor.Tests
 			});
 		}
 
+		/// <summary>
+		/// Runs the program's Main in a domain of its own, where no thread has made a control yet; once
+		/// the main window shows, opens the auto playlist dialog on its library and returns the songs on the map.
+		/// </summary>
+		public class ProgramRunner : MarshalByRefObject
+		{
+			public int AutoPlaylistPoints(int songs)
+			{
+				int points = -1;
+				var watcher = new Thread(() =>
+				{
+					Form main = null;
+					while (main == null || !main.IsHandleCreated || !main.Visible)
+					{
+						Thread.Sleep(100);
+						main = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is MainFrameForm);
+					}
+					main.BeginInvoke((MethodInvoker)delegate
+					{
+						using (var form = new AutoPlaylistForm2(F<IMasterDatabase2>(main, "_dbMaster")))
+						{
+							form.Show(main);
+							var map = F<System.Collections.IDictionary>(form, "_impressionValueList");
+							for (DateTime end = DateTime.Now.AddSeconds(20); map.Count < songs && DateTime.Now < end; Thread.Sleep(20))
+								Application.DoEvents();
+							points = map.Count;
+						}
+						main.Close();
+					});
+				});
+				watcher.IsBackground = true;
+				watcher.Start();
+				var ui = new Thread(() => typeof(MainFrameForm).Assembly.EntryPoint.Invoke(null, null));
+				ui.SetApartmentState(ApartmentState.STA);
+				ui.Start();
+				Assert.True(ui.Join(TimeSpan.FromMinutes(1)), "the program did not end");
+				return points;
+			}
+		}
+
+		[Fact]
+		public void AutoPlaylist_MapShowsEveryAnalysedSongWhenMainStartsQuickTime()
+		{
+			string data = TestMedia.NewFolder();
+			IMasterDatabase2 db = DatabaseObjectBuilder.CreateMasterDBObject2();
+			string path = Path.Combine(data, "Zalnodor_Corporation", "zalnodor.db");
+			Directory.CreateDirectory(Path.GetDirectoryName(path));
+			db.CreateDatabase(path);
+			db.OpenDatabase(path);
+			for (int i = 1; i <= 3; i++)
+				db.SetSongAtt(db.AddSong_NoEvent(0, Song(TestMedia.NewFolder(), "s.mp3", "Song " + i, "Artist"), null), 1001, 0, new[] { 10 * i, 20 * i, 30, 0 }, null);
+			db.CloseDatabase();
+			string[] names = { "XDG_DATA_HOME", "XDG_CONFIG_HOME", "TMPDIR" };
+			string[] saved = names.Select(Environment.GetEnvironmentVariable).ToArray();
+			Environment.SetEnvironmentVariable("XDG_DATA_HOME", data);
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", TestMedia.NewFolder());
+			Environment.SetEnvironmentVariable("TMPDIR", TestMedia.NewFolder());
+			AppDomain domain = AppDomain.CreateDomain("Program", null, AppDomain.CurrentDomain.SetupInformation);
+			try
+			{
+				var runner = (ProgramRunner)domain.CreateInstanceAndUnwrap(typeof(ProgramRunner).Assembly.FullName, typeof(ProgramRunner).FullName);
+				Assert.Equal(3, runner.AutoPlaylistPoints(3));
+			}
+			finally
+			{
+				AppDomain.Unload(domain);
+				for (int i = 0; i < names.Length; i++)
+					Environment.SetEnvironmentVariable(names[i], saved[i]);
+			}
+		}
+
 		[Fact]
 		public void PlaylistProperty_OkRenamesThePlaylist()
 		{

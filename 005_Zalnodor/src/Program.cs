@@ -38,6 +38,9 @@ namespace Zalnodor
       // straight to waking that window and exits.
       if (mutexObject.WaitOne(0, false) && LockInstanceFile())
       {
+        // Mono posts every BackgroundWorker report through one control that the first thread to make
+        // a control creates: that is this thread, not a QuickTime thread, whose wait reads no messages.
+        SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
         QTThread.Initialize();
 
         Application.EnableVisualStyles();
