@@ -308,14 +308,16 @@ namespace Zalnodor.Tests
 		[DllImport("libX11.so.6")] static extern int XWarpPointer(IntPtr d, IntPtr src, IntPtr dest, int srcX, int srcY, uint srcWidth, uint srcHeight, int x, int y);
 		[DllImport("libX11.so.6")] static extern int XSendEvent(IntPtr d, IntPtr w, bool propagate, IntPtr mask, ref XButtonEvent e);
 		[DllImport("libX11.so.6")] static extern int XFlush(IntPtr d);
+		[DllImport("libX11.so.6")] static extern byte XKeysymToKeycode(IntPtr d, IntPtr keysym);
 
 		/// <summary>
 		/// Drags with the left button as X delivers a mouse to the program: the button goes down on
 		/// source at from, the pointer moves to to in steps of 4 pixels, the button comes up (screen points).
 		/// Another X connection does it while this UI thread runs its messages. Returns how many more
 		/// releases it took until the UI thread came back from the drag: 0 when the release ended it.
+		/// From == to is a click; with ctrl the Control key is held down around it.
 		/// </summary>
-		static int MouseDrag(Control source, System.Drawing.Point from, System.Drawing.Point to)
+		static int MouseDrag(Control source, System.Drawing.Point from, System.Drawing.Point to, bool ctrl = false)
 		{
 			IntPtr window = source.Handle;
 			System.Drawing.Point origin = source.PointToScreen(System.Drawing.Point.Empty);
@@ -324,13 +326,18 @@ namespace Zalnodor.Tests
 			var mouse = new Thread(() =>
 			{
 				IntPtr d = XOpenDisplay(IntPtr.Zero), root = XDefaultRootWindow(d);
-				Action<int, System.Drawing.Point> button = (type, at) =>
+				// a key event has the button event's layout, with the keycode in place of the button
+				Action<int, System.Drawing.Point, uint> send = (type, at, detail) =>
 				{
-					var e = new XButtonEvent { type = type, display = d, window = window, root = root, x = at.X - origin.X, y = at.Y - origin.Y, x_root = at.X, y_root = at.Y, state = type == 5 ? 0x100u : 0, button = 1, same_screen = 1 };
+					var e = new XButtonEvent { type = type, display = d, window = window, root = root, x = at.X - origin.X, y = at.Y - origin.Y, x_root = at.X, y_root = at.Y, state = (type == 5 ? 0x100u : 0) | (ctrl ? 4u : 0), button = detail, same_screen = 1 };
 					XSendEvent(d, window, false, IntPtr.Zero, ref e);
 					XFlush(d);
 				};
+				Action<int, System.Drawing.Point> button = (type, at) => send(type, at, 1);
+				uint control = XKeysymToKeycode(d, (IntPtr)0xffe3);  // Control_L
 				XWarpPointer(d, IntPtr.Zero, root, 0, 0, 0, 0, from.X, from.Y);
+				if (ctrl)
+					send(2, from, control);
 				button(4, from);
 				int steps = Math.Max(Math.Abs(to.X - from.X), Math.Abs(to.Y - from.Y)) / 4 + 1;
 				for (int i = 1; i <= steps; i++)
@@ -344,6 +351,9 @@ namespace Zalnodor.Tests
 				Volatile.Write(ref released, true);
 				for (int i = 0; i < 100 && !Volatile.Read(ref back); i++)
 					Thread.Sleep(50);
+				// Mono reads the key state when it takes an event off the X queue: Control comes up once the release is handled
+				if (ctrl)
+					send(3, to, control);
 				// a drag still running waits for a release that will not come: end it
 				for (; extra < 20 && !Volatile.Read(ref back); extra++)
 				{
@@ -397,6 +407,29 @@ namespace Zalnodor.Tests
 				Assert.Equal(0, MouseDrag(library, Centre(library, party.Bounds), Centre(tree, new System.Drawing.Rectangle(0, tree.Height - 20, tree.Width, 10))));
 				Assert.Contains("Party", db.TargetPlaylistNames);
 			}, f => DialogResult.OK);
+		}
+
+		[Fact]
+		public void CtrlClicksInTheSongListAddRowsToTheSelectionAndTakeThemOut()
+		{
+			string dir = TestMedia.NewFolder();
+			string[] songs = Enumerable.Range(1, 5).Select(i => TestMedia.Tone(Path.Combine(dir, i + ".mp3"), 1, 220 * i, "title", "Song " + i, "artist", "X")).ToArray();
+			RunMainForm(TestMedia.NewFolder(), form =>
+			{
+				var db = Get<IMasterDatabase2>(form, "_dbMaster");
+				foreach (string song in songs)
+					AddSong(db, song);
+				var grid = ShowSongs(form);
+				Application.DoEvents();
+				Func<int, System.Drawing.Point> row = i => Centre(grid, grid.GetCellDisplayRectangle(grid.Columns["SONG_NAME"].Index, i, true));
+				Func<int[]> selected = () => grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index).OrderBy(i => i).ToArray();
+				MouseDrag(grid, row(1), row(1));
+				MouseDrag(grid, row(2), row(2), true);
+				MouseDrag(grid, row(4), row(4), true);
+				Assert.Equal(new[] { 1, 2, 4 }, selected());
+				MouseDrag(grid, row(2), row(2), true);
+				Assert.Equal(new[] { 1, 4 }, selected());
+			});
 		}
 
 		[Fact]

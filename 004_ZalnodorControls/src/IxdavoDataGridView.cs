@@ -364,6 +364,28 @@ namespace Zalnodor.Controls
         }
 
         /// <summary>
+        /// 現在のセル位置を設定する
+        /// </summary>
+        protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick)
+        {
+            // Mono moves the binding position with the current cell and answers that move by
+            // selecting the new row alone. For a Ctrl+click the selection from before the move is
+            // put back, so that the click then toggles only its own row.
+            bool ctrlClick = throughMouseClick && (Control.ModifierKeys & Keys.Control) == Keys.Control;
+            List<DataGridViewRow> selectedRows = ctrlClick ? this.SelectedRows.Cast<DataGridViewRow>().ToList() : null;
+
+            bool result = base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
+
+            if (ctrlClick)
+            {
+                selectedRows.ForEach(row => row.Selected = true);
+                this.Rows[rowIndex].Selected = selectedRows.Contains(this.Rows[rowIndex]);
+            }
+
+            return result;
+        }
+
+        /// <summary>
         /// ドロップ完了時
         /// </summary>
         /// <param name="drgevent"></param>
