@@ -139,6 +139,9 @@ namespace Zalnodor.Music.File
 					if (!encoder.HasExited)
 						encoder.Kill();
 				}
+				catch (InvalidOperationException)
+				{
+				}
 				catch (System.ComponentModel.Win32Exception)
 				{
 					// ffmpeg ended between the check and the kill.

@@ -310,6 +310,9 @@ namespace Zalnodor.Music.File
 					if (!s.Decoder.HasExited)
 						s.Decoder.Kill();
 				}
+				catch (InvalidOperationException)
+				{
+				}
 				catch (System.ComponentModel.Win32Exception)
 				{
 					// ffmpeg ended between the check and the kill.
