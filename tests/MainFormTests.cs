@@ -467,6 +467,10 @@ namespace Zalnodor.Tests
 				var db = Get<IMasterDatabase2>(form, "_dbMaster");
 				string id = AddSong(db, song);
 				var grid = ShowSongs(form);
+				// the auto playlist dialog, opened before and closed, is kept and shows the song once analysed
+				Call(form, "AutoPlaylistDialog", new object[] { null });
+				var dialog = Get<AutoPlaylistForm2>(form, "_autoPlaylistForm");
+				dialog.Close();
 				Call(form, "fileListContext_AnalyzeRequest_Click", form, EventArgs.Empty);
 
 				// the module writes the impression point (song attribute 1001/0) when it is done
@@ -482,6 +486,10 @@ namespace Zalnodor.Tests
 					Thread.Sleep(50);
 				}
 				Assert.True(analysed(), "the song was not analysed");
+				var map = (System.Collections.IDictionary)typeof(AutoPlaylistForm2).GetField("_impressionValueList", Any).GetValue(dialog);
+				for (end = DateTime.Now.AddSeconds(5); map.Count == 0 && DateTime.Now < end; Thread.Sleep(20))
+					Application.DoEvents();
+				Assert.Equal(1, map.Count);
 				Call(form, "BackgroundAnalyzeSuspend");
 			});
 		}

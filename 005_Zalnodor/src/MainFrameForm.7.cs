@@ -676,6 +676,11 @@ namespace Zalnodor
 	            UpdatePlayerPanelInfoByPropertySetting();
 	            UpdateChartMap();
 	        }
+	        // The auto playlist dialog is kept between opens, so a library song analysed meanwhile is put on its map.
+	        if(e.Result == Zalnodor.Music.COM.BackAnalyisResult.Successed && e.targetID == 0 && _autoPlaylistForm != null)
+	        {
+	            _autoPlaylistForm.AddImpressionPointForBackgroundAnalyzing(e.SongId, e.SongName, e.ImpressionValueX, e.ImpressionValueY);
+	        }
 	    }
 
 	    private void BackgroundAnalyze_OnAnalyzeCompleted(object sender, System.EventArgs e)
