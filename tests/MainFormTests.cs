@@ -309,15 +309,28 @@ namespace Zalnodor.Tests
 		[DllImport("libX11.so.6")] static extern int XSendEvent(IntPtr d, IntPtr w, bool propagate, IntPtr mask, ref XButtonEvent e);
 		[DllImport("libX11.so.6")] static extern int XFlush(IntPtr d);
 		[DllImport("libX11.so.6")] static extern byte XKeysymToKeycode(IntPtr d, IntPtr keysym);
+		[DllImport("libX11.so.6")] static extern IntPtr XInternAtom(IntPtr d, string name, bool onlyIfExists);
+		[DllImport("libX11.so.6")] static extern int XChangeProperty(IntPtr d, IntPtr w, IntPtr property, IntPtr type, int format, int mode, ref IntPtr data, int elements);
+
+		/// <summary>Makes form the active window as a window manager does; none runs under xvfb-run.</summary>
+		static void Activate(Form form)
+		{
+			IntPtr d = XOpenDisplay(IntPtr.Zero), window = form.Handle;
+			XChangeProperty(d, XDefaultRootWindow(d), XInternAtom(d, "_NET_ACTIVE_WINDOW", false), (IntPtr)33, 32, 0, ref window, 1);
+			XCloseDisplay(d);
+			for (DateTime end = DateTime.Now.AddSeconds(5); Form.ActiveForm != form && DateTime.Now < end; Thread.Sleep(20))
+				Application.DoEvents();
+		}
 
 		/// <summary>
 		/// Drags with the left button as X delivers a mouse to the program: the button goes down on
 		/// source at from, the pointer moves to to in steps of 4 pixels, the button comes up (screen points).
 		/// Another X connection does it while this UI thread runs its messages. Returns how many more
 		/// releases it took until the UI thread came back from the drag: 0 when the release ended it.
-		/// From == to is a click; with ctrl the Control key is held down around it.
+		/// From == to is a click; with ctrl the Control key is held down around it. Pressed 4 or 5 turns
+		/// the wheel a notch up or down.
 		/// </summary>
-		static int MouseDrag(Control source, System.Drawing.Point from, System.Drawing.Point to, bool ctrl = false)
+		static int MouseDrag(Control source, System.Drawing.Point from, System.Drawing.Point to, bool ctrl = false, uint pressed = 1)
 		{
 			IntPtr window = source.Handle;
 			System.Drawing.Point origin = source.PointToScreen(System.Drawing.Point.Empty);
@@ -333,7 +346,7 @@ namespace Zalnodor.Tests
 					XSendEvent(d, window, false, IntPtr.Zero, ref e);
 					XFlush(d);
 				};
-				Action<int, System.Drawing.Point> button = (type, at) => send(type, at, 1);
+				Action<int, System.Drawing.Point> button = (type, at) => send(type, at, pressed);
 				uint control = XKeysymToKeycode(d, (IntPtr)0xffe3);  // Control_L
 				XWarpPointer(d, IntPtr.Zero, root, 0, 0, 0, 0, from.X, from.Y);
 				if (ctrl)
@@ -429,6 +442,33 @@ namespace Zalnodor.Tests
 				Assert.Equal(new[] { 1, 2, 4 }, selected());
 				MouseDrag(grid, row(2), row(2), true);
 				Assert.Equal(new[] { 1, 4 }, selected());
+			});
+		}
+
+		[Fact]
+		public void TheWheelScrollsTheListUnderThePointer()
+		{
+			string dir = TestMedia.NewFolder();
+			string[] songs = Enumerable.Range(1, 40).Select(i => TestMedia.Tone(Path.Combine(dir, i + ".mp3"), 1, 220 + i, "title", "Song " + i, "artist", "Artist " + i)).ToArray();
+			RunMainForm(TestMedia.NewFolder(), form =>
+			{
+				var db = Get<IMasterDatabase2>(form, "_dbMaster");
+				foreach (string song in songs)
+					AddSong(db, song);
+				var grid = ShowSongs(form);
+				Activate(form);
+				grid.Focus();
+				Application.DoEvents();
+				System.Drawing.Point row = Centre(grid, grid.GetCellDisplayRectangle(grid.Columns["SONG_NAME"].Index, 2, true));
+				for (int i = 0; i < 3; i++)
+					MouseDrag(grid, row, row, false, 5);
+				Assert.True(grid.VerticalScrollingOffset > 0, "the song list did not scroll");
+				// the artist list under the pointer scrolls while the song list keeps the focus
+				var artists = Get<ListBox>(form, "artistListBox");
+				System.Drawing.Point artist = Centre(artists, artists.GetItemRectangle(1));
+				for (int i = 0; i < 3; i++)
+					MouseDrag(artists, artist, artist, false, 5);
+				Assert.True(artists.TopIndex > 0, "the artist list did not scroll");
 			});
 		}
 

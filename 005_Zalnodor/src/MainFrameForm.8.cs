@@ -460,11 +460,10 @@ namespace Zalnodor
                 return false;
             }
 
-            // For WM_MOUSEWHEEL the lParam holds the cursor position in screen coordinates, x in
-            // the low word and y in the high word. Point(int) unpacks it the same way, so
-            // screenPoint stays in screen space and is converted to client space separately for
-            // each level of the walk.
-            System.Drawing.Point screenPoint = new System.Drawing.Point(m.LParam.ToInt32());
+            // The cursor position in screen coordinates, converted to client space separately for
+            // each level of the walk. It is read from the cursor, not from lParam: Mono's
+            // WM_MOUSEWHEEL carries the point relative to the window under the cursor.
+            System.Drawing.Point screenPoint = System.Windows.Forms.Control.MousePosition;
             System.Windows.Forms.Control target = this;
             System.Drawing.Point clientPoint = this.PointToClient(screenPoint);
             System.Windows.Forms.Control child;
