@@ -5,7 +5,9 @@
  * loudness (RMS of the mono mix) and brightness (the frequency a sine with the same ratio of
  * first-difference energy to energy would have) and maps them onto the impression map (-4..4):
  * Y from quiet (-4, -40 dBFS) to active (+4, -5 dBFS), X from hard/bright (-4, 8 kHz) to
- * soft/dull (+4, 100 Hz). The climax (ZapPos, seconds) is the start of the loudest whole second.
+ * soft/dull (+4, 100 Hz), drawn in to just inside the map's disc of radius 4 (the auto
+ * playlist's "All" bubble, which takes the points strictly inside it). The climax (ZapPos,
+ * seconds) is the start of the loudest whole second.
  * Built by Zalnodor.Music.COM.csproj with gcc as libmirssom.so and mapped by its .dll.config.
  */
 #include <stdint.h>
@@ -127,6 +129,12 @@ int32_t som1PtAnalysis(void *h, float *x, float *y, float *zapSec)
     ratio = s->sum_sq > 0 ? sqrt(s->sum_diff_sq / s->sum_sq) / 2 : 0;
     freq = s->fs / M_PI * asin(ratio > 1 ? 1 : ratio);
     *x = freq > 0 ? clamp4(4 - 8 * (log2(freq) - log2(100.0)) / (log2(8000.0) - log2(100.0))) : 0;
+    if (hypot(*x, *y) > 3.99)
+    {
+        double scale = 3.99 / hypot(*x, *y);
+        *x = (float)(*x * scale);
+        *y = (float)(*y * scale);
+    }
 
     for (i = 1; i < s->seconds; i++)
         if (s->loudness[i] > s->loudness[loudest])
