@@ -442,6 +442,10 @@ namespace Zalnodor.Tests
 				Assert.Equal(new[] { 1, 2, 4 }, selected());
 				MouseDrag(grid, row(2), row(2), true);
 				Assert.Equal(new[] { 1, 4 }, selected());
+				// the context menu acts on the selection it is opened on
+				MouseDrag(grid, row(4), row(4), false, 3);
+				Get<ContextMenuStrip>(form, "fileListContext").Close();
+				Assert.Equal(new[] { 1, 4 }, selected());
 			});
 		}
 

@@ -280,6 +280,17 @@ namespace Zalnodor.Controls
             {
                 this.Focus();  //右クリック発生のコントロールにフォーカスを設定する。
                                //コンテキストメニューのイベントにフォーカスが必要なアイテムがあるのでこの処理を追加。
+
+                // Mono's base selects the clicked row alone on a right click too. A selection that
+                // holds the clicked row is put back, as the context menu acts on it.
+                List<DataGridViewRow> selectedRows = this.SelectedRows.Cast<DataGridViewRow>().ToList();
+                base.OnMouseDown(e);
+                DataGridView.HitTestInfo hitTestInfo = this.HitTest(e.X, e.Y);
+                if (hitTestInfo.RowIndex >= 0 && selectedRows.Contains(this.Rows[hitTestInfo.RowIndex]))
+                {
+                    selectedRows.ForEach(row => row.Selected = true);
+                }
+                return;
             }
 
             base.OnMouseDown(e);
