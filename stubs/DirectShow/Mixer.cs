@@ -52,19 +52,7 @@ namespace Zalnodor.Music.File
 
 			public void Dispose()
 			{
-				try
-				{
-					if (!_ffmpeg.HasExited)
-						_ffmpeg.Kill();
-				}
-				catch (InvalidOperationException)
-				{
-				}
-				catch (System.ComponentModel.Win32Exception)
-				{
-					// ffmpeg ended between the check and the kill.
-				}
-				_ffmpeg.Dispose();
+				Stop(_ffmpeg);
 			}
 		}
 
@@ -134,20 +122,26 @@ namespace Zalnodor.Music.File
 			{
 				foreach (ClipReader clip in active)
 					clip.Dispose();
-				try
-				{
-					if (!encoder.HasExited)
-						encoder.Kill();
-				}
-				catch (InvalidOperationException)
-				{
-				}
-				catch (System.ComponentModel.Win32Exception)
-				{
-					// ffmpeg ended between the check and the kill.
-				}
-				encoder.Dispose();
+				Stop(encoder);
 			}
+		}
+
+		/// <summary>Ends an ffmpeg that still runs and frees it.</summary>
+		private static void Stop(Process ffmpeg)
+		{
+			try
+			{
+				if (!ffmpeg.HasExited)
+					ffmpeg.Kill();
+			}
+			catch (InvalidOperationException)
+			{
+			}
+			catch (System.ComponentModel.Win32Exception)
+			{
+				// ffmpeg ended between the check and the kill.
+			}
+			ffmpeg.Dispose();
 		}
 
 		private static Process Start(string args, bool input)
