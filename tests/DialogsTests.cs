@@ -535,6 +535,37 @@ namespace Zalnodor.Tests
 		}
 
 		[Fact]
+		public void PlaylistProperty_AClickOnTheDisabledPreviousButtonLeavesThePreviewOpen()
+		{
+			IMasterDatabase2 db = Library();
+			ITargetDevice dev = Device(db, "08");
+			db.TargetDevice = dev.TargetID;
+			db.AddNewPlaylist(dev.TargetID, "List");
+			ISongInfo a = Song(TestMedia.NewFolder(), "a.mp3", "Song A", "Artist"), b = Song(TestMedia.NewFolder(), "b.mp3", "Song B", "Artist");
+			db.AddSong_NoEvent(0, a, null);
+			db.AddSong_NoEvent(0, b, null);
+			db.ReplacePlaylistSong(dev.TargetID, "List", new[] { a.SONG_ID, b.SONG_ID });
+			db.PlaylistName = "List";
+			OnUiThread(() =>
+			{
+				using (var form = new PlaylistPropertyForm(db, "List", 50, false, delegate { }, delegate { }, delegate { }))
+				{
+					Show(form, f =>
+					{
+						F<CheckBox>(f, "checkBoxCrossfade").Checked = true;
+						var preview = F<IxdavoCollapsibleGroupBox>(f, "groupBoxPreview");
+						var previous = F<Control>(f, "preview_ButtonBackward");
+						Assert.False(previous.Enabled);
+						System.Drawing.Point centre = previous.PointToScreen(new System.Drawing.Point(previous.Width / 2, previous.Height / 2));
+						MainFormTests.MouseDrag(previous, centre, centre);
+						Assert.False(preview.Collapsed, "the preview collapsed");
+						Click(f, "buttonCancel");
+					});
+				}
+			});
+		}
+
+		[Fact]
 		public void PlaylistNameGenerator_GivesTheFirstNameNotTaken()
 		{
 			IMasterDatabase2 db = Library();

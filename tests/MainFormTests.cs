@@ -330,7 +330,7 @@ namespace Zalnodor.Tests
 		/// From == to is a click; with ctrl the Control key is held down around it. Pressed 4 or 5 turns
 		/// the wheel a notch up or down.
 		/// </summary>
-		static int MouseDrag(Control source, System.Drawing.Point from, System.Drawing.Point to, bool ctrl = false, uint pressed = 1)
+		internal static int MouseDrag(Control source, System.Drawing.Point from, System.Drawing.Point to, bool ctrl = false, uint pressed = 1)
 		{
 			IntPtr window = source.Handle;
 			System.Drawing.Point origin = source.PointToScreen(System.Drawing.Point.Empty);

@@ -154,7 +154,9 @@ namespace Zalnodor.Controls {
 		protected override void OnMouseDown (MouseEventArgs e)
 		{
 			if (e.Button == MouseButtons.Left && _drawButtunRect != Rectangle.Empty) {
-				if (_drawButtunRect.Contains(e.Location)) {
+				// Mono hands a click on a disabled child to this box in the child's coordinates:
+				// the pointer's own position tells whether the +,- button was hit.
+				if (_drawButtunRect.Contains(this.PointToClient(Control.MousePosition))) {
 					// Toggling goes through the full Collapsed setter, which resizes the box,
 					// changes the children's Enabled state and raises CollapseChanged.
 					this.Collapsed = !this.Collapsed;
