@@ -423,7 +423,7 @@ namespace Zalnodor.Tests
 		}
 
 		[Fact]
-		public void CtrlClicksInTheSongListAddRowsToTheSelectionAndTakeThemOut()
+		public void CtrlClicksInTheSongListAddRowsToTheSelectionAndTakeThemOut_ARefreshSelectsOnlyThoseAgain()
 		{
 			string dir = TestMedia.NewFolder();
 			string[] songs = Enumerable.Range(1, 5).Select(i => TestMedia.Tone(Path.Combine(dir, i + ".mp3"), 1, 220 * i, "title", "Song " + i, "artist", "X")).ToArray();
@@ -445,6 +445,9 @@ namespace Zalnodor.Tests
 				// the context menu acts on the selection it is opened on
 				MouseDrag(grid, row(4), row(4), false, 3);
 				Get<ContextMenuStrip>(form, "fileListContext").Close();
+				Assert.Equal(new[] { 1, 4 }, selected());
+				// a refresh (after Properties or an import) selects the rows selected before it, and no others
+				Call(form, "RefreshFileListView");
 				Assert.Equal(new[] { 1, 4 }, selected());
 			});
 		}

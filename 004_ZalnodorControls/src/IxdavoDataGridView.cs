@@ -3267,8 +3267,15 @@ namespace Zalnodor.Controls
             {
                 if (rowIndex >= 0)
                 {
-                    this.AddRowSelectionChangingState(this.Rows[rowIndex]);
+                    this.AddRowSelectionChangingState(this.Rows[rowIndex], false);
                 }
+            }
+            // Mono passes the row's whole new state, not the one flag that changed, so there a
+            // deselection is a state without Selected. It is recorded only for a row whose
+            // selection was recorded, so the other changes (Displayed while scrolling) add nothing.
+            else if (e.Row.Index >= 0 && e.StateChanged == e.Row.State)
+            {
+                this.AddRowSelectionChangingState(e.Row, true);
             }
 
             base.OnRowStateChanged(rowIndex, e);
@@ -3305,7 +3312,8 @@ namespace Zalnodor.Controls
         /// グリッド選択状態を記録する
         /// </summary>
         /// <param name="row"></param>
-        private void AddRowSelectionChangingState(DataGridViewRow row)
+        /// <param name="onlyRecorded">記録済みの行のときだけ記録する</param>
+        private void AddRowSelectionChangingState(DataGridViewRow row, bool onlyRecorded)
         {
             if (!this._lockRowSelectionChangingState)  //ロックされているときは記録しない
             {
@@ -3324,7 +3332,10 @@ namespace Zalnodor.Controls
 
                     if (!this._rowSelectionChangingStateList.TryGetValue(key, out selected))  //見つからないキーなら
                     {
-                        this._rowSelectionChangingStateList.Add(key, row.Selected);
+                        if (!onlyRecorded || this._holdRowSelectionStateList.Contains(key))
+                        {
+                            this._rowSelectionChangingStateList.Add(key, row.Selected);
+                        }
                     }
                     else
                     {
