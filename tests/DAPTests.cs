@@ -68,5 +68,18 @@ namespace Zalnodor.Tests
 			Assert.Empty(Directory.GetFiles(folder, "*.kad"));
 			Assert.True(File.Exists(Path.Combine(folder, "musiclib.db")));
 		}
+
+		[Fact]
+		public void RunWritesANameOutsideTheBasicPlaneAsItsTwoUtf16Units()
+		{
+			string root;
+			ITargetDevice dev = DatabaseTests.SyncedDevice(out root, "P\U0001F3B5");
+			using (IUSBDatabase2 usb = DatabaseObjectBuilder.OpenUSBDatabase(dev, false))
+			{
+				Assert.True(new DAPTransferor().Run(usb, dev, delegate(int n, int total) { return true; }, new Version(1, 2, 3, 4)));
+			}
+			string data = Encoding.Unicode.GetString(File.ReadAllBytes(Path.Combine(root, "zalnodor.dap", "zalnodor.dap")));
+			Assert.Contains("P\U0001F3B5\0", data);
+		}
 	}
 }

@@ -202,7 +202,7 @@ namespace Zalnodor.Tests
 		/// A library whose songs a.mp3, b.mp3 have files, copied to a device with playlist "P1" (b, a)
 		/// and synchronized; returns the device.
 		/// </summary>
-		internal static ITargetDevice SyncedDevice(out string deviceRoot)
+		internal static ITargetDevice SyncedDevice(out string deviceRoot, string playlist = "P1")
 		{
 			string path = LibraryPath();
 			string src = Path.Combine(Path.GetDirectoryName(path), "src");
@@ -215,8 +215,8 @@ namespace Zalnodor.Tests
 			{
 				ITargetDevice dev = AddDevice(db, deviceRoot);
 				db.CopyMasterSongsToTarget(DeviceId, new[] { ids[0], ids[1] }, null);
-				db.AddNewPlaylist(DeviceId, "P1");
-				db.ReplacePlaylistSong(DeviceId, "P1", new[] { ids[1], ids[0] });
+				db.AddNewPlaylist(DeviceId, playlist);
+				db.ReplacePlaylistSong(DeviceId, playlist, new[] { ids[1], ids[0] });
 				int lastPhase = 0;
 				using (IUSBDatabase2 usb = DatabaseObjectBuilder.OpenUSBDatabase(dev, true))
 				{
@@ -255,5 +255,6 @@ namespace Zalnodor.Tests
 				Assert.Equal(1, tmp.GetPlaylistAttTable().Rows.Count);
 			}
 		}
+
 	}
 }

@@ -94,7 +94,7 @@ namespace Zalnodor.Music.Database.DAP{
 			{
 				// Each char is written as one UTF-16 code unit, so a surrogate pair goes out as
 				// two units; an empty string yields only the two-byte terminator.
-				_bw.Write(ch);
+				_bw.Write((UInt16)ch);
 			}
 			// The terminator is a two-byte zero char, so "AB" takes 6 bytes in all.
 			_bw.Write((char)0);
