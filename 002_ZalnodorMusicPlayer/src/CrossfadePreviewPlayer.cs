@@ -331,7 +331,7 @@ namespace Zalnodor.Music.Player {
             ret = _player1.SetFileInfo( file1, overlapTime, false );
 
             // 音源ファイル情報を設定し、プレビュー待機状態に移行する
-            ret = _player2.SetFileInfo( file2, overlapTime, true );
+            ret = _player2.SetFileInfo( file2, overlapTime, true ) && ret;
 
             // マージンタイムをセットする
             _player1.MarginTime = _marginTime;
