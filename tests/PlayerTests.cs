@@ -133,6 +133,20 @@ namespace Zalnodor.Tests
 		}
 
 		[Fact]
+		public void ZapPlayEndRestoresTheVolumeAndStopsOnce()
+		{
+			string file = TestMedia.Tone(Path.Combine(TestMedia.NewFolder(), "d.wav"), 9);
+			var positions = new List<CurrentPositionChangedEventArgs>();
+			var stops = new List<StopMusicPlaybackEventArgs>();
+			MusicPlayer player = NewPlayer(file, positions, stops);
+			player.ZapPlay(1, 4);
+			Assert.True(Pump(() => stops.Count > 0, 9000), "the excerpt does not stop");
+			Pump(() => false, 500);
+			Assert.Single(stops);
+			Assert.Equal(50, player.Volume);
+		}
+
+		[Fact]
 		public void CrossfadePreviewPlaysTailAndHeadAndReportsStates()
 		{
 			StartQuickTime();

@@ -183,8 +183,13 @@ namespace Zalnodor.Music.Player
             // before the stop.
             if (IsZapPlayEndTime(now))
             {
+                _mediaEndded = true;
                 Stop();
-                StopMusicPlaybackEvent(PlaybackStopState.MediaEnded, null);
+                if (_mediaEndded)
+                {
+                    _mediaEndded = false;
+                    StopMusicPlaybackEvent(PlaybackStopState.MediaEnded, null);
+                }
             }
         }
 
@@ -342,6 +347,10 @@ namespace Zalnodor.Music.Player
             if (IsReady)
             {
                 _updateTimer.Stop();
+                if (_IsZapPlay)
+                {
+                    ResetFadeInOutVolume();
+                }
                 axWindowsMediaPlayer.Ctlcontrols.stop();
                 CurrentPositionChangedEvent((int)axWindowsMediaPlayer.Ctlcontrols.currentPosition);
             }
