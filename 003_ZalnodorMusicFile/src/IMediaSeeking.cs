@@ -49,11 +49,11 @@ namespace Zalnodor.Music.File
 		int GetCurrentPosition(out long pCurrent);
 		
 		/// <summary>
-		/// Target and source formats are passed by value here, unlike the LPStruct marshaling used
-		/// by the other format methods.
+		/// Target and source formats use the same LPStruct marshaling as the other format
+		/// methods.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.PreserveSig)]
-		int ConvertTimeFormat(out long pTarget, [In] Guid pTargetFormat, [In] long Source, [In] Guid pSourceFormat);
+		int ConvertTimeFormat(out long pTarget, [MarshalAs(UnmanagedType.LPStruct), In] Guid pTargetFormat, [In] long Source, [MarshalAs(UnmanagedType.LPStruct), In] Guid pSourceFormat);
 		
 		/// <summary>
 		/// Positions are passed by value despite In/Out, so any value the filter writes back is not
