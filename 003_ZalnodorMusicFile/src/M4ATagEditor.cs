@@ -399,11 +399,12 @@ namespace Zalnodor.Music.File
 			BoxPosition hdlr = findBoxPosition(new Regex(@"^/moov/udta/meta/hdlr$"));
 			BoxPosition free = findBoxPosition(new Regex(@"^/(free|skip)$"));
 			BoxPosition mdat = findBoxPosition(new Regex(@"^/mdat$"));
-			BoxPosition stco = findBoxPosition(new Regex(@"^/moov/trak/mdia/minf/stbl/stco$"));
-			BoxPosition co64 = findBoxPosition(new Regex(@"^/moov/trak/mdia/minf/stbl/co64$"));
+			List<BoxPosition> stcoList = boxPositions.FindAll(delegate(BoxPosition b) { return Regex.IsMatch(b.box_path, @"^/moov/trak/mdia/minf/stbl/stco$"); });
+			List<BoxPosition> co64List = boxPositions.FindAll(delegate(BoxPosition b) { return Regex.IsMatch(b.box_path, @"^/moov/trak/mdia/minf/stbl/co64$"); });
 
 			long sum_difference = 0;
 			byte[] meta_buffer = null;
+			bool freeMoved = false;
 
 			using (MemoryStream stream = new MemoryStream())
 			{
@@ -569,7 +570,7 @@ namespace Zalnodor.Music.File
 					StreamAccessor.writeInt(fileStream, (uint)free.box_size);
 					StreamAccessor.writeString(fileStream, "free", StreamAccessor.EncLatin1);
 
-					byte[] fill = new byte[difference + (ulong)8];
+					byte[] fill = new byte[difference];
 					StreamAccessor.writeBytes(fileStream, fill);
 
 					sum_difference = 0;
@@ -595,22 +596,18 @@ namespace Zalnodor.Music.File
 				if (free != null)
 				{
 					// On growth, the root free box gives up space but keeps at least 16 bytes. Its
-					// header moves forward by the amount taken.
+					// header moves forward by the whole growth.
 					long margin = ((long)free.box_size - 16);
 					long margin_difference = 0;
+					free.box_position += (ulong)difference;
+					freeMoved = true;
 
 					if (0 < margin)
 					{
 						margin_difference = Math.Min(margin, difference);
 
 						// shrink で減らしても良い値
-						free.box_position += (ulong)margin_difference;
 						free.box_size -= (ulong)margin_difference;
-
-						fileStream.Position = (long)free.box_position;
-						StreamAccessor.writeLong(fileStream, free.box_size);
-						StreamAccessor.writeString(fileStream, "free", StreamAccessor.EncLatin1);
-						fileStream.Flush();
 
 						sum_difference -= margin_difference;
 					}
@@ -618,12 +615,12 @@ namespace Zalnodor.Music.File
 			}
 
 			// 'free' のサイズ修正に使っていない場合
-			if (sum_difference != 0)
+			if (sum_difference != 0 && moov.box_position < mdat.box_position)
 			{
 				// stco/co64 entries are absolute file offsets, so each one shifts by the remaining
 				// difference. The entry count follows the 8-byte header and 4 version/flags bytes
 				// (offset 12), or 8 bytes later with a 64-bit size.
-				if (stco != null)
+				foreach (BoxPosition stco in stcoList)
 				{
 					fileStream.Position = (long)stco.box_position + 12;
 					if (stco.bExtraSize)
@@ -642,7 +639,7 @@ namespace Zalnodor.Music.File
 					fileStream.Flush();
 				}
 
-				if (co64 != null)
+				foreach (BoxPosition co64 in co64List)
 				{
 					fileStream.Position = (long)co64.box_position + 12;
 					if (co64.bExtraSize)
@@ -732,6 +729,15 @@ namespace Zalnodor.Music.File
 			}
 
 
+			if (freeMoved)
+			{
+				// The free header follows the grown moov. It is written once mdat has moved.
+				fileStream.Position = (long)free.box_position;
+				StreamAccessor.writeInt(fileStream, (uint)free.box_size);
+				StreamAccessor.writeString(fileStream, "free", StreamAccessor.EncLatin1);
+				fileStream.Flush();
+			}
+
 			if (udta == null)
 			{
 				udta = new BoxPosition();
@@ -743,7 +749,6 @@ namespace Zalnodor.Music.File
 				// The new udta ends where the enlarged moov ends. For example, moov at 100 with
 				// size 1000 and a 500-byte udta put udta at 600.
 				udta.box_position = (ulong)(moov.box_position + moov.box_size);
-				udta.box_position = (ulong)(udta.box_position + (ulong)((moov.bExtraSize) ? 8 : 0));
 				udta.box_position = udta.box_position - udta.box_size;
 
 				fileStream.Position = (long)udta.box_position;
@@ -753,7 +758,7 @@ namespace Zalnodor.Music.File
 				sum_difference = sum_difference - (8);
 			}
 
-			// meta is written at its old position, or right after a new udta header.
+			// meta is written at its old position, or at the end of udta.
 			long write_position = 0;
 			if (meta != null)
 			{
@@ -761,7 +766,7 @@ namespace Zalnodor.Music.File
 			}
 			else
 			{
-				write_position = (long)udta.box_position + (long)8;
+				write_position = (long)(udta.box_position + udta.box_size) - meta_buffer.Length;
 			}
 			if (write_position == 0)
 			{
