@@ -756,7 +756,7 @@ namespace Zalnodor.Music.File
 				detailDataBuffer = Marshal.AllocHGlobal((int)pDetailSize.value);
 				WinAPI.SP_DEVICE_INTERFACE_DETAIL_DATA deviceInterfaceDetailData = new WinAPI.SP_DEVICE_INTERFACE_DETAIL_DATA();
 				WinAPI.PUInt32 pDummy = new WinAPI.PUInt32(0);
-				deviceInterfaceDetailData.cbSize = Marshal.SizeOf(typeof(WinAPI.SP_DEVICE_INTERFACE_DETAIL_DATA));
+				deviceInterfaceDetailData.cbSize = (IntPtr.Size == 8) ? 8 : Marshal.SizeOf(typeof(WinAPI.SP_DEVICE_INTERFACE_DETAIL_DATA));
 
 				Marshal.StructureToPtr(deviceInterfaceDetailData, detailDataBuffer, false);
 				if (WinAPI.SetupDiGetDeviceInterfaceDetail(
@@ -768,7 +768,7 @@ namespace Zalnodor.Music.File
 					devInfo
 					))
 				{
-					IntPtr pInterfaceDetail = (IntPtr)((int)detailDataBuffer + Marshal.SizeOf(typeof(int)));
+					IntPtr pInterfaceDetail = new IntPtr(detailDataBuffer.ToInt64() + Marshal.SizeOf(typeof(int)));
 					
 					devicePath = Marshal.PtrToStringAuto(pInterfaceDetail);
 				}
