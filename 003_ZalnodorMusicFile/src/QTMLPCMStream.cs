@@ -58,19 +58,27 @@ namespace Zalnodor.Music.File
 			}
 
 			_Url = url;
-			_Enum = _qtml.Extract(url).GetEnumerator();
-			_Position = 0;
-
-			// Empty chunks are skipped so the first buffer holds data; if none has data the stream
-			// starts empty.
-			while (_Enum.MoveNext())
+			try
 			{
-				if (0 < _Enum.Current.Length)
+				_Enum = _qtml.Extract(url).GetEnumerator();
+				_Position = 0;
+
+				// Empty chunks are skipped so the first buffer holds data; if none has data the stream
+				// starts empty.
+				while (_Enum.MoveNext())
 				{
-					// The chunk is cloned because the enumerator may reuse its array.
-					_Buf = (byte[])_Enum.Current.Clone();
-					break;
+					if (0 < _Enum.Current.Length)
+					{
+						// The chunk is cloned because the enumerator may reuse its array.
+						_Buf = (byte[])_Enum.Current.Clone();
+						break;
+					}
 				}
+			}
+			catch
+			{
+				Monitor.Exit(_qtml);
+				throw;
 			}
 
 			_Steram = new MemoryStream(_Buf);
@@ -171,9 +179,9 @@ namespace Zalnodor.Music.File
 				// エンティティがもうない場合
 				if (rt == false)
 				{
-					// At the end of the data this returns 0 even if bytes were already copied in
-					// this call, so a final partial read is reported as nothing.
-					return 0;
+					// At the end of the data this returns the bytes already copied in this call,
+					// or 0 if there were none.
+					return read;
 				}
 
 				// ストリームを更新する
