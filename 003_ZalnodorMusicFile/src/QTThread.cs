@@ -201,6 +201,7 @@ namespace Zalnodor.Music.File
 						// Published under the instance lock so GetAnnotations never reads a
 						// half-set delegate.
 						me._getAnnotation = me._qt.GetAnnotations_URL;
+						Monitor.PulseAll( me._instanceLock );
 					}
 					try
 					{
@@ -293,6 +294,10 @@ namespace Zalnodor.Music.File
 			IAnnotationDictionary result;
 			lock ( _instanceLock )
 			{
+				while ( _getAnnotation == null )
+				{
+					Monitor.Wait( _instanceLock );
+				}
 				_bBusy = true;
 				try
 				{
