@@ -28,9 +28,7 @@ namespace Zalnodor.Music.File
 
         public ISongInfo readSongInfo()
         {
-            if (!System.IO.File.Exists(mFilePath)
-                &&
-                !Directory.Exists(Path.GetDirectoryName(mFilePath)))
+            if (!System.IO.File.Exists(mFilePath))
             {
                 throw new MusicFileException(mFilePath, MusicFileException.ErrorType.NOT_FOUND);
             }

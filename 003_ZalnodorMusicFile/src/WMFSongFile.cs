@@ -134,6 +134,9 @@ namespace Zalnodor.Music.File
 
 		private string mFilePath;
 
+		// Address the first matching attribute buffer had while GetAttribute3 read it.
+		private long mFirstAttrBase;
+
 		///<summary>コンストラクタ</summary>
 		/// <param name="filePath">オーディオファイルパス</param>
 		public WMFSongFile(string filePath)
@@ -227,6 +230,7 @@ namespace Zalnodor.Music.File
 			IList<WM_Attr> list = new List<WM_Attr>();
 			ushort _stream = 0;
 			uint _dataLen = 0;
+			mFirstAttrBase = 0;
 
 			IWMHeaderInfo3 hinfo3 = head.HeaderInfo as IWMHeaderInfo3;
 
@@ -323,6 +327,8 @@ namespace Zalnodor.Music.File
 						continue;
 					}
 
+					if (list.Count == 0)
+						mFirstAttrBase = ptr.ToInt64();
 					list.Add(new WM_Attr(name, type, data));
 				}
 				finally
@@ -359,9 +365,9 @@ namespace Zalnodor.Music.File
 				try
 				{
 					// The WM_PICTURE blob stores absolute pointers into the buffer it was read
-					// into. Each pointer minus the pinned base address gives an offset into bits,
-					// so a pointer of baseAddr + 40 reads from bits[40].
-					long baseAddr = hBits.AddrOfPinnedObject().ToInt64();
+					// into. Each pointer minus the address the buffer had when it was read gives
+					// an offset into bits, so a pointer of baseAddr + 40 reads from bits[40].
+					long baseAddr = (mFirstAttrBase != 0) ? mFirstAttrBase : hBits.AddrOfPinnedObject().ToInt64();
 
 					BinaryReader okat = new BinaryReader(new MemoryStream(bits));
 					// The fields are read in struct order, pointers at the process's pointer size: MIME pointer, picture
@@ -492,9 +498,8 @@ namespace Zalnodor.Music.File
 		/// <returns>ISongInfoインタフェース制御オブジェクト</returns>
 		public ISongInfo readSongInfo()
 		{
-			// Throws only when both the file and its folder are missing; a missing file in an
-			// existing folder is passed on to the header read, which fails there as a broken file.
-			if (!System.IO.File.Exists(mFilePath) && !Directory.Exists(System.IO.Path.GetDirectoryName(mFilePath)))
+			// Throws when the file is missing, whether or not its folder exists.
+			if (!System.IO.File.Exists(mFilePath))
 				throw new MusicFileException(mFilePath, MusicFileException.ErrorType.NotFound);
 
 			ManagedPathContext manager = ManagedPathContext.Create();

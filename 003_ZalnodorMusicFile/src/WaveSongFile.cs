@@ -29,11 +29,8 @@ namespace Zalnodor.Music.File
 
         public ISongInfo readSongInfo()
         {
-            // Throws only when both the file and its directory are missing, so a missing file in
-            // an existing directory gets through here.
-            if (!System.IO.File.Exists(mFilePath)
-                &&
-                !Directory.Exists(Path.GetDirectoryName(mFilePath)))
+            // Throws when the file is missing, whether or not its directory exists.
+            if (!System.IO.File.Exists(mFilePath))
             {
                 throw new MusicFileException(mFilePath, MusicFileException.ErrorType.NOT_FOUND);
             }
