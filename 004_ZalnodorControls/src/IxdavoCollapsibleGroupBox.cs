@@ -291,17 +291,22 @@ namespace Zalnodor.Controls {
 			get { return _collapsed; }
 			set {
 				// The setter runs even when the value is unchanged. Setting true while already
-				// collapsed overwrites the saved height with 15.
+				// collapsed keeps the saved height.
+				bool wasCollapsed = _collapsed;
 				_collapsed = value;
 				
 				//Controlを使用不可、かつ、コントロールを折畳む。
 				if (value) {
 					// The height must be saved before shrinking. The 15 used here must match the
 					// 15 used in CollapsedEvent.
-					_orgHeight = this.Height;
+					if (!wasCollapsed) {
+						_orgHeight = this.Height;
+					}
 					this.Height = 15;
 				} else {
-					this.Height = _orgHeight;
+					if (wasCollapsed) {
+						this.Height = _orgHeight;
+					}
 				}
 				
 				//再描画を行う。
