@@ -2550,7 +2550,7 @@ namespace Zalnodor.Controls
                 {
                     // The hinted row is tried first to avoid a full scan. Both song ID and list
                     // number must match. A different target always gives -1.
-                    if (rowIndex < rowCnt)
+                    if (rowIndex >= 0 && rowIndex < rowCnt)
                     {
                         DataGridViewRow selectedRow = this.Rows[rowIndex];
                         string rowSongId = (string)selectedRow.Cells["SONG_ID"].Value;
