@@ -128,6 +128,7 @@ namespace Zalnodor.Controls {
 		/// アイテムのクリアを行います。
 		/// </summary>
 		public void ClearItem() {
+			this.DataSource = null;
 			this.Items.Clear();
 			this.itemInfoList.Clear();
 		}
@@ -138,6 +139,7 @@ namespace Zalnodor.Controls {
 		public void SetDataSource() {
 			// These names must match the DisplayText and Value properties of IconComboBoxItemInfo.
 			// They are set before DataSource so the binding uses them from the start.
+			this.DataSource = null;
 			this.DisplayMember = "DisplayText";
 			this.ValueMember = "Value";
 			this.DataSource = this.itemInfoList; 
