@@ -74,13 +74,16 @@ namespace Zalnodor.Controls
                 Rectangle imgRect = new Rectangle(e.Bounds.Left + this._margin, e.Bounds.Top + this._margin, this._imageList.ImageSize.Width, _imageList.ImageSize.Height);
                 // e.Index indexes the ImageList directly, so Items must stay in the same order as
                 // its images.
-                e.Graphics.DrawImage(_imageList.Images[e.Index], imgRect);
+                if (e.Index >= 0 && e.Index < _imageList.Images.Count)
+                {
+                    e.Graphics.DrawImage(_imageList.Images[e.Index], imgRect);
+                }
             }
         }
 
         private void IxdavoIconSelector_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (OnSelectedIconChanged != null)
+            if (OnSelectedIconChanged != null && SelectedIndex >= 0)
             {
                 // Items hold Image objects, so the cast takes the selected image from the list.
                 Image image = (Image)(Items[SelectedIndex]);
