@@ -259,9 +259,9 @@ namespace Zalnodor.Controls
             if (mevent.Button == MouseButtons.Left)
             {
                 _pressed = false;
-                // The toggle happens whenever TwoState and AutoCheck are both on, whatever
-                // AllowClick says. CheckedChange is raised on every toggle.
-                if ((_twoState) && (_autoCheck))
+                // The toggle happens whenever TwoState and AutoCheck are both on and the release is
+                // inside the button, whatever AllowClick says. CheckedChange is raised on every toggle.
+                if ((_twoState) && (_autoCheck) && this.ClientRectangle.Contains(mevent.Location))
                 {
                     if (_checked)
                     {
