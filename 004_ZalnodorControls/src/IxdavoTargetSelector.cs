@@ -1327,7 +1327,7 @@ namespace Zalnodor.Controls
             {
                 if (item._initialized.Equals(false))
                 {
-                    if (item._driveLetter.Equals(driveLetter))
+                    if (item._driveLetter != null && item._driveLetter.Equals(driveLetter))
                     {
                         RemoveDeviceInfo(item, true);
                         retVal = true;
@@ -1424,6 +1424,7 @@ namespace Zalnodor.Controls
 
             // The Deleted notification goes out before the selection is recalculated. Handlers
             // called here still see the old _selectedIndex.
+            int removedIndex = _tagetDeviceList.IndexOf(info);
             _tagetDeviceList.Remove(info);
 
             // ハンドラが設定されている場合は項目削除を通知する
@@ -1432,6 +1433,11 @@ namespace Zalnodor.Controls
                 TargetDeviceListUpdateEvent deviceListUpdateEvent
                     = new TargetDeviceListUpdateEvent(info._targetText, info._targetGuid, TargetDeviceListUpdateStatus.Deleted);
                 OnUpdateTargetDeviceList.Invoke(this, deviceListUpdateEvent);
+            }
+
+            if (removedIndex >= 0 && removedIndex < _selectedIndex)
+            {
+                _selectedIndex--;
             }
 
             // 選択状態を更新する
