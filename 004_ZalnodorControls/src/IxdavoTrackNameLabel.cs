@@ -78,6 +78,17 @@ namespace Zalnodor.Controls
             base.OnEnabledChanged(e);
         }
 
+        protected override void OnFontChanged(EventArgs e)
+        {
+            base.OnFontChanged(e);
+            if (!string.IsNullOrEmpty(this.DisplayText))
+            {
+                this.SetTextSize();
+                this.ResetScrollTimer();
+                this.Invalidate();
+            }
+        }
+
         protected override void OnPaint(PaintEventArgs pe)
         {
             this.DrawDisplyText(pe.Graphics);
