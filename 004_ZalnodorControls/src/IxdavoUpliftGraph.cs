@@ -119,9 +119,9 @@ namespace Zalnodor.Controls
         /// <param name="g"></param>
         private void DrawBackground(Graphics g)
         {
-            using (Brush brush = new SolidBrush(this.BackColor))
+            using (Brush brush = new SolidBrush(this.BackgroundColor))
             {
-                g.FillRectangle(brush, this.Bounds);
+                g.FillRectangle(brush, this.ClientRectangle);
             }
         }
 
