@@ -374,6 +374,7 @@ namespace Zalnodor.Controls
 					this._volumeMaxValue = value;
 				}
 
+				this.UpdateVolumeKnobRectangle();
 				this.Invalidate();
 			}
 		}
@@ -399,6 +400,7 @@ namespace Zalnodor.Controls
 					this._volumeMinValue = value;
 				}
 
+				this.UpdateVolumeKnobRectangle();
 				this.Invalidate();
 			}
 		}
@@ -622,9 +624,9 @@ namespace Zalnodor.Controls
 
 				if(this._voluemRect.Contains(mouseX, mouseY))
 				{
-					// Example: pointer x 62, bar X 12, step 1 gives value 50.
+					// Example: pointer x 62, bar X 12, range 0 to 100 gives value 50.
 					int deltaX = mouseX - this._voluemRect.X;
-					this._volumeNowValue = deltaX / this._volumeStepWidth;
+					this._volumeNowValue = this._volumeMinValue + deltaX * (this._volumeMaxValue - this._volumeMinValue) / this._voluemRect.Width;
 				}
 				else if(mouseX > this._voluemRect.X + this._voluemRect.Width)
 				{
@@ -642,7 +644,7 @@ namespace Zalnodor.Controls
 				if(mouseX <= this._voluemRect.X + this._voluemRect.Width && mouseX >= this._voluemRect.X)
 				{
 					int deltaX = mouseX - this._voluemRect.X;
-					this._volumeNowValue = deltaX / this._volumeStepWidth;				
+					this._volumeNowValue = this._volumeMinValue + deltaX * (this._volumeMaxValue - this._volumeMinValue) / this._voluemRect.Width;
 				}
 				else if(mouseX > this._voluemRect.X + this._voluemRect.Width)
 				{
@@ -668,9 +670,11 @@ namespace Zalnodor.Controls
 		/// </summary>
 		private void UpdateVolumeKnobRectangle()
 		{			
-			// The knob is centred on the value's pixel position, e.g. value 20, bar X 12, step 1,
+			// The knob is centred on the value's pixel position, e.g. value 20, bar X 12, range 0 to 100,
 			// knob width 16 gives 12 + 20 - 8 = 24.
-			Point pos = new Point(this._voluemRect.X + this.NowVolumeValue * this._volumeStepWidth - (this._volumeKnobSize.Width >> 1), this._marginY);
+			int range = this._volumeMaxValue - this._volumeMinValue;
+			int offsetX = range > 0 ? (this.NowVolumeValue - this._volumeMinValue) * this._voluemRect.Width / range : 0;
+			Point pos = new Point(this._voluemRect.X + offsetX - (this._volumeKnobSize.Width >> 1), this._marginY);
 			// The knob rectangle is always 10 x 10, whatever the knob image size, so images are
 			// scaled into it when drawn.
 			this._volumeKnobPosRect = new Rectangle(pos, new Size(10, 10));
