@@ -79,7 +79,7 @@ namespace Zalnodor.Controls
 
             // string.CompareTo is culture-sensitive, so the order can vary with the current
             // culture.
-            return (_targetText.CompareTo(targetInfo._driveLetter));
+            return (_targetText.CompareTo(targetInfo._targetText));
         }
         #endregion
 
