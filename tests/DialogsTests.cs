@@ -441,6 +441,34 @@ namespace Zalnodor.Tests
 			});
 		}
 
+		[Fact]
+		public void AutoPlaylist_OkWithTheDefaultSelectionMakesThePlaylist()
+		{
+			IMasterDatabase2 db = Library();
+			var ids = new List<string>();
+			for (int i = 1; i <= 3; i++)
+				ids.Add(db.AddSong_NoEvent(0, Song(TestMedia.NewFolder(), "s.mp3", "Song " + i, "Artist"), null));
+			ITargetDevice dev = Device(db);
+			db.TargetDevice = dev.TargetID;
+			string name = null;
+			OnUiThread(() =>
+			{
+				using (var form = new AutoPlaylistForm2(db))
+				{
+					var result = Show(form, f =>
+					{
+						// songs analysed while the dialog is open come onto the map; "All" stays selected
+						for (int i = 0; i < ids.Count; i++)
+							form.AddImpressionPointForBackgroundAnalyzing(ids[i], "Song " + i, 0.5f * (i + 1), 0.5f);
+						name = F<TextBox>(f, "textBox_PlaylistName").Text;
+						Click(f, "buttonCreatePlaylist");
+					});
+					Assert.Equal(DialogResult.OK, result);
+				}
+			});
+			Assert.Equal(3, db.ReadPlaylistSong(dev.TargetID, name).Count);
+		}
+
 		/// <summary>
 		/// Runs the program's Main in a domain of its own, where no thread has made a control yet; once
 		/// the main window shows, opens the auto playlist dialog on its library and returns the songs on the map.

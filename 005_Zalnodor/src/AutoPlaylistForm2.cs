@@ -630,6 +630,12 @@ namespace Zalnodor
         /// <returns></returns>
         private bool PreCheckForCreatePlaylist()
         {
+			if (_firstTime) {
+				_firstTime = false;
+				// この時点で選曲されているポイントを取得する
+				SetPointInlucudingSelectionBubble(_selectedKeyword, false);
+			}
+
             int count = _selectImpressionPoint.Count;
             // 選択曲が表示されていない場合.
             if (count.Equals(0)) {
@@ -650,12 +656,6 @@ namespace Zalnodor
                     MessageBoxIcon.Error);
                 return false;
             }
-
-			if (_firstTime) {
-				_firstTime = false;
-				// この時点で選曲されているポイントを取得する
-				SetPointInlucudingSelectionBubble(_selectedKeyword, false);
-			}
 
 			// プレイリスト名の未入力 
             if (textBox_PlaylistName.Text == null || textBox_PlaylistName.Text == "") {
