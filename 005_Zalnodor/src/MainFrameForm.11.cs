@@ -942,7 +942,7 @@ namespace Zalnodor
 			IPictureContents iconType = _dbMaster.TargetDevices[targetDeviceID].Icon;
 
 			// ﾃﾞﾊﾞｲｽ情報ﾀﾞｲｱﾛｸﾞのﾏﾈｰｼﾞｬ内でDisposeしているので放置
-			Image iconImage = iconType.CreateBitmap();
+			Image iconImage = (iconType != null) ? iconType.CreateBitmap() : CommonImageResource.usb_normal;
 
 			ITargetDevice iTargetDevice = _dbMaster.TargetDevices[targetDeviceID];
 			TargetExtendInfo extendInfo = GetTargetExtendInfo(iTargetDevice);
