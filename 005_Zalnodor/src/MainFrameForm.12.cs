@@ -101,6 +101,7 @@ namespace Zalnodor
 			catch (Exception ex)
 			{
 				MessageBox.Show(Zalnodor.Properties.Resources.String_Message_ErrorHasOccurred + "\n" + ex.Message, ProductName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				return;
 			}
 
 			_cdBurn.Burn(this.Handle);
