@@ -888,12 +888,14 @@ namespace Zalnodor
 
             if( ret.Equals( false ))
             {
+                this.BackgroundAnalyzeResume();
                 return;
             }
 
             //クロスフェード設定変更に関する同意
             if (!ComfirmCrossfadeSettings(this._dbMaster.TargetDevice))
             {
+                this.BackgroundAnalyzeResume();
                 return;
             }
             //以後、キャンセルが入った場合はターゲットからの削除処理を行わなければならない。
@@ -910,6 +912,8 @@ namespace Zalnodor
             // Target フォルダは作成する
             if(!CheckTargetFolder(args.TargetId))
             {
+                 this.syncExcuteButton.Enabled = true;
+                 this.BackgroundAnalyzeResume();
                  return;
             }
 
@@ -1113,9 +1117,9 @@ namespace Zalnodor
         
         private void backgroundWorkerSync_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // If DoWork threw, reading e.Result would throw here. DoWork catches every exception
-            // and sets the result to false, so this does not happen in practice.
-            this.SyncRunWorkerCompleted((bool)e.Result);
+            // If DoWork threw, reading e.Result would throw here, so an error is treated as a
+            // failed sync.
+            this.SyncRunWorkerCompleted(e.Error == null && (bool)e.Result);
         }
 
         private void SyncRunWorkerCompleted(bool result)
