@@ -367,6 +367,7 @@ namespace Zalnodor
 					progressForm.DialogResult = DialogResult.Cancel;
 				};
                 bool bCancel = false;
+                bool bDone = false;
 				progressForm.FormClosing +=
 					delegate(object sender2, FormClosingEventArgs e2)
 					{
@@ -376,9 +377,15 @@ namespace Zalnodor
 						{
                             bCancel = true;
 						}
+						// The dialog stays open until the worker has finished.
+						if (!bDone)
+						{
+                            e2.Cancel = true;
+						}
 					};
                 Zalnodor.Utility.SubDelegate closeDelegate= delegate
                 {
+                    bDone = true;
                     progressForm.Close();
                 };
 				progressForm.Text = ProductName;
@@ -394,7 +401,7 @@ namespace Zalnodor
                         IDatabaseUtility db = _dbMaster as IDatabaseUtility;
 
                         // bCancel is checked once before cleanup starts. Cancelling later does not
-                        // interrupt CleanupDatabase, it only closes the dialog early.
+                        // interrupt CleanupDatabase, and the dialog stays open until it finishes.
                         if (db != null && !bCancel)
                         {
                             db.CleanupDatabase(_managedPathContext);
