@@ -622,10 +622,9 @@ namespace Zalnodor
 				this.Cursor = Cursors.WaitCursor;
 				var copySongIds = new List<string>();
 
-				// Songs come from the device when a target is selected, and otherwise from the
-				// library (0).
-				uint destTargetId = _dbMaster.IsTargetSelected ? _dbMaster.TargetDevice : 0;
-				uint dispTargetId = _dbMaster.TargetDevice;
+				// Songs come from the given source target and go to the given target.
+				uint destTargetId = srcTargetId;
+				uint dispTargetId = targetId;
 
 				// プレイリスト内の楽曲数取得
 				var songPlaylistCount = _dbMaster.ReadPlaylistSong(dispTargetId, playlistName).Count;
@@ -671,7 +670,7 @@ namespace Zalnodor
 
 					// The file count is refreshed only when the modified playlist is the one on
 					// screen.
-					if ((dispTargetId == destTargetId) && (playlistName == _dbMaster.TargetPlaylistName))
+					if (_dbMaster.IsTargetSelected && (dispTargetId == _dbMaster.TargetDevice) && (playlistName == _dbMaster.TargetPlaylistName))
 					{
 						UpdateNumberOfFilesDisplay();
 					}
