@@ -39,7 +39,7 @@ namespace Zalnodor
 			if(realTargetPath != null && realTargetPath != string.Empty)
 		    {
 		        // get target device size from device info		    
-		        totalSize = targetDevice.TargetSize * 1024 * 1024;
+		        totalSize = (ulong)targetDevice.TargetSize * 1024 * 1024;
 
 		        // A CDR target has no drive of its own to query. Its free space is TargetSize
 		        // minus the bytes already in its project folder, clamped at 0.
@@ -100,8 +100,8 @@ namespace Zalnodor
 	        // if unconnect target need to get free area size from extend property
 	        remainTargetFreeArea = GetAvailableFreeAreaSizeInExtendProperty(targetDevice);
 
-	        ulong targetFullFileSize = (ulong)(targetDevice.TargetSize << 20);
-	        usedTargetArea = targetFullFileSize - remainTargetFreeArea;
+	        ulong targetFullFileSize = (ulong)targetDevice.TargetSize << 20;
+	        usedTargetArea = (targetFullFileSize > remainTargetFreeArea) ? targetFullFileSize - remainTargetFreeArea : 0;
 	    }
 
 	    // The difference between the current and the recorded song totals is counted with a 10%
@@ -268,7 +268,10 @@ namespace Zalnodor
 				}
 
 				// Write icon file
-				deviceSetup.Icon.CreateBitmap().Save(iconFilePath, System.Drawing.Imaging.ImageFormat.Png);
+				if(deviceSetup.Icon != null)
+				{
+					deviceSetup.Icon.CreateBitmap().Save(iconFilePath, System.Drawing.Imaging.ImageFormat.Png);
+				}
 
 				// Write config setting
 				System.Runtime.Serialization.IFormatter serializer = new System.Runtime.Serialization.Formatters.Soap.SoapFormatter();
@@ -458,7 +461,10 @@ namespace Zalnodor
 			            System.IO.FileMode.Open,
 			            System.IO.FileAccess.Read))
 			        {
-			            icon = System.Drawing.Image.FromStream(stream);
+			            using(System.Drawing.Image image = System.Drawing.Image.FromStream(stream))
+			            {
+			                icon = new System.Drawing.Bitmap(image);
+			            }
 			        }
 			    }
 			    catch(System.Exception exception)
@@ -977,20 +983,23 @@ namespace Zalnodor
 			{
 				if(targetDevice is Zalnodor.Music.Types.ICDRDevice)
 				{
-					ulong totalFileSize = 0;
-
-					// Create the object using the path of CDR project folder
-					// this is fixed CDR device specification
-					System.IO.DirectoryInfo dirInfo = new System.IO.DirectoryInfo( realTargetPath );
-					SearchDirectoryTotalFileSize(dirInfo,ref totalFileSize);
-
-					if(totalEstimateArea > totalFileSize)
+					if(System.IO.Directory.Exists(realTargetPath))
 					{
-						freeArea = totalEstimateArea - totalFileSize;
-					}
-					else
-					{
-						freeArea = 0;
+						ulong totalFileSize = 0;
+
+						// Create the object using the path of CDR project folder
+						// this is fixed CDR device specification
+						System.IO.DirectoryInfo dirInfo = new System.IO.DirectoryInfo( realTargetPath );
+						SearchDirectoryTotalFileSize(dirInfo,ref totalFileSize);
+
+						if(totalEstimateArea > totalFileSize)
+						{
+							freeArea = totalEstimateArea - totalFileSize;
+						}
+						else
+						{
+							freeArea = 0;
+						}
 					}
 				}
 				else
