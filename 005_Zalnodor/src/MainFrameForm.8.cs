@@ -491,7 +491,7 @@ namespace Zalnodor
                         // SendMessage runs synchronously on the target before the filter returns,
                         // and it keeps the original wParam and lParam. Wheel delta, key state and
                         // screen position therefore arrive unchanged.
-                        Zalnodor.Win32.Win32API.SendMessage(target.Handle, m.Msg, (int)m.WParam, (int)m.LParam);
+                        Zalnodor.Win32.Win32API.SendMessage(target.Handle, m.Msg, unchecked((int)m.WParam.ToInt64()), unchecked((int)m.LParam.ToInt64()));
                         break;
                 }
                 return true;
