@@ -446,7 +446,7 @@ namespace Zalnodor {
                             string dateValue = textBoxSecondKeyString.ToDateTimeFormatString();
                             // A non-null result means the text parsed as a date.
                             if (dateValue != null) {
-                                rule.Value = textBoxSecondKeyString.Text;
+                                rule.Value = dateValue;
                             } else {
                                 // エラーの場合は今日の日付をセットしておく
                                 rule.Value = DateTime.Today.ToShortDateString();
