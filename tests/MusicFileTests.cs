@@ -66,6 +66,26 @@ namespace Zalnodor.Tests
 		}
 
 		[Fact]
+		public void M4aWriteShrinkingByALetterKeepsMdatForTheNextWrite()
+		{
+			// ftyp, moov, free (8 bytes), mdat: one letter less is given to the free box.
+			string m4a = Path.Combine(TestMedia.NewFolder(), "s.m4a");
+			TestMedia.Run("ffmpeg", "-y -loglevel error -f lavfi -i \"sine=frequency=440:sample_rate=44100:duration=1\" -ac 2 -c:a aac -metadata title=Old -movflags +faststart \"" + m4a + "\"");
+			byte[] audio = Decode(m4a);
+			using (M4ATagEditor editor = new M4ATagEditor(m4a))
+			{
+				editor.SetText("\u00a9nam", "Ol");
+				editor.Write();
+			}
+			using (M4ATagEditor editor = new M4ATagEditor(m4a))
+			{
+				editor.SetText("\u00a9alb", new string('x', 300));
+				editor.Write();
+			}
+			Assert.Equal(audio, Decode(m4a));
+		}
+
+		[Fact]
 		public void M4aSongFileReadsTagsThroughTheEditorAndLengthThroughQuickTime()
 		{
 			PlayerTests.StartQuickTime();

@@ -414,8 +414,8 @@ namespace Zalnodor.Music.File
             BoxPosition posiHdlr = findBoxPosition(new Regex(@"^/moov/udta/meta/hdlr$"));
             BoxPosition posiFree = findBoxPosition(new Regex(@"^/(free|skip)$"));
             BoxPosition posiMdat = findBoxPosition(new Regex(@"^/mdat$"));
-            BoxPosition posiStco = findBoxPosition(new Regex(@"^/moov/trak/mdia/minf/stbl/stco$"));
-            BoxPosition posiCo64 = findBoxPosition(new Regex(@"^/moov/trak/mdia/minf/stbl/co64$"));
+            List<BoxPosition> stcoList = boxPositions.FindAll(delegate(BoxPosition b) { return Regex.IsMatch(b.box_path, @"^/moov/trak/mdia/minf/stbl/stco$"); });
+            List<BoxPosition> co64List = boxPositions.FindAll(delegate(BoxPosition b) { return Regex.IsMatch(b.box_path, @"^/moov/trak/mdia/minf/stbl/co64$"); });
             long writeSizeDiff = 0;
             byte[] bodyData = null;
             using (MemoryStream s = new MemoryStream()) {
@@ -534,7 +534,7 @@ namespace Zalnodor.Music.File
                     fileStream.Position = (long)posiFree.box_position;
                     StreamAccessor.writeInt(fileStream, (uint)posiFree.box_size);
                     StreamAccessor.writeString(fileStream, "free", StreamAccessor.EncLatin1);
-                    byte[] padding = new byte[fillSize + 8];
+                    byte[] padding = new byte[fillSize];
                     StreamAccessor.writeBytes(fileStream, padding);
 
                     // No data move or chunk offset change follows.
@@ -576,7 +576,7 @@ namespace Zalnodor.Music.File
             }
             // mdat moves by writeSizeDiff, so every chunk offset shifts by the same amount.
             if (writeSizeDiff != 0) {
-                if (null != posiStco) {
+                foreach (BoxPosition posiStco in stcoList) {
                     // The entry count follows the 8-byte header and the 4-byte version and flags,
                     // 8 bytes later with a 64-bit size. stco holds 32-bit offsets.
                     fileStream.Position = (long)posiStco.box_position + 12;
@@ -591,7 +591,7 @@ namespace Zalnodor.Music.File
                     }
                     fileStream.Flush();
                 }
-                if (null != posiCo64) {
+                foreach (BoxPosition posiCo64 in co64List) {
                     // co64 holds 64-bit offsets, laid out like stco otherwise.
                     fileStream.Position = (long)posiCo64.box_position + 12;
                     if (posiCo64.bExtraSize) {
@@ -664,7 +664,7 @@ namespace Zalnodor.Music.File
                 StreamAccessor.writeString(fileStream, "free", StreamAccessor.EncLatin1);
                 fileStream.Flush();
             }
-            // For a moov with a 32-bit size, the new udta fills the last 8 + body bytes of the
+            // The new udta fills the last 8 + body bytes of the
             // grown moov, with the meta body written right after its header.
             if (null == posiUdta) {
                 posiUdta = new BoxPosition();
@@ -672,7 +672,7 @@ namespace Zalnodor.Music.File
                 posiUdta.box_path = "/moov/udta";
                 posiUdta.box_size = 8 + (ulong)bodyData.Length;
                 posiUdta.bExtraSize = false;
-                posiUdta.box_position = posiMoov.box_position + posiMoov.box_size + ((posiMoov.bExtraSize) ? (ulong)8 : (ulong)0);
+                posiUdta.box_position = posiMoov.box_position + posiMoov.box_size;
                 posiUdta.box_position -= posiUdta.box_size;
                 fileStream.Position = (long)posiUdta.box_position;
                 StreamAccessor.writeInt(fileStream, (uint)posiUdta.box_size);
@@ -686,7 +686,7 @@ namespace Zalnodor.Music.File
                 if (null != posiMeta) {
                     positionWriteBody = (long)posiMeta.box_position;
                 } else {
-                    positionWriteBody = (long)posiUdta.box_position + 8;
+                    positionWriteBody = (long)(posiUdta.box_position + posiUdta.box_size) - bodyData.Length;
                 }
                 if (positionWriteBody == 0) {
                     throw new Exception("ファイル不正");
