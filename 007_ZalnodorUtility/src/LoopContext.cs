@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 namespace Zalnodor.Utility
@@ -8,10 +9,20 @@ namespace Zalnodor.Utility
 	public class LoopContext
 	{
 		/// <summary>
-		/// One instance shared by every caller on every thread, so all loops that use LoopContext
+		/// One instance per thread, so all loops that use LoopContext on the same thread
 		/// share a single nesting stack.
 		/// </summary>
-		static LoopContextObject _ctx = new LoopContextObject();
+		[ThreadStatic]
+		static LoopContextObject _ctxPerThread;
+
+		static LoopContextObject _ctx
+		{
+			get
+			{
+				if (_ctxPerThread == null) _ctxPerThread = new LoopContextObject();
+				return _ctxPerThread;
+			}
+		}
 
 		public static IEnumerable<T> Counter<T>(IEnumerable<T> iter)
 		{
