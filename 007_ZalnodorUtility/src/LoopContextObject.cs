@@ -22,12 +22,18 @@ namespace Zalnodor.Utility
 		public IEnumerable<T> Counter<T>(IEnumerable<T> iter)
 		{
 			_counts.Add(0);
-			foreach (T t in iter)
+			try
 			{
-				yield return t;
-				_counts[_counts.Count - 1]++;
+				foreach (T t in iter)
+				{
+					yield return t;
+					_counts[_counts.Count - 1]++;
+				}
 			}
-			_counts.RemoveAt(_counts.Count - 1);
+			finally
+			{
+				_counts.RemoveAt(_counts.Count - 1);
+			}
 		}
 
 		public IEnumerable<DataRow> Counter(DataRowCollection iter)
@@ -62,7 +68,6 @@ namespace Zalnodor.Utility
 		/// </summary>
 		public IEnumerable<int> Counter(int from, int to)
 		{
-			if (from == to) yield break;
 			_counts.Add(from);
 			if (from < to)
 			{
