@@ -358,6 +358,13 @@ namespace Zalnodor.Music.COM
 							analysisFileStatus = AnalysisFileStatus.NoAnalysisFile;
 							Suspend();
 						}
+						else if(IsSusspend)
+						{
+							analysisFileStatus = AnalysisFileStatus.NoAnalysisFile;
+							AnalyzeState = BackgroundAnalyzeState.Ready;
+							ewh.WaitOne();
+							continue;
+						}
 						else
 						{
 							analysisFileStatus = GetAnalyzeFile(ref fileInfo);
