@@ -686,14 +686,13 @@ namespace Zalnodor.Music.COM
                     }
                     else
                     {
-                        // The bubble is hidden only if it is the current one, but tracking is
-                        // cleared in either case.
+                        // The bubble is hidden only if it is the current one, and tracking is
+                        // cleared only in that case.
                         if (_nowDisplayingKeywordBubbleID == keywordID)
                         {
                             EnableBubble(keywordBubbleID, 0);
+                            _nowDisplayingKeywordBubbleID = KeywordBubbleID.None;
                         }
-
-                        _nowDisplayingKeywordBubbleID = KeywordBubbleID.None;
                     }
                 }
             }
@@ -946,6 +945,7 @@ namespace Zalnodor.Music.COM
 
             if (_keywordBubbleInfoList.ContainsKey(KeywordBubbleID.KeySong))
             {
+                EnableBubble(_keywordBubbleInfoList[KeywordBubbleID.KeySong].bubbleID, 0);
                 _keywordBubbleInfoList.Remove(KeywordBubbleID.KeySong);
             }
 
