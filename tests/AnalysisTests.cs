@@ -60,6 +60,19 @@ namespace Zalnodor.Tests
 			Assert.Equal(0, data.Nrm_Peak);
 		}
 
+		[Fact]
+		public void AnalyzeOnePathTakesAClippedTone()
+		{
+			string wav = Path.Combine(TestMedia.NewFolder(), "loud.wav");
+			TestMedia.Run("ffmpeg", "-y -loglevel error -f lavfi -i \"sine=frequency=440:sample_rate=44100:duration=25\" -af volume=20 -ac 2 \"" + wav + "\"");
+
+			bool ok;
+			MusicSommelier.AnalyzedData data = Analyze(wav, 25000, out ok);
+
+			Assert.True(ok);
+			Assert.True(data.Nrm_Avg > 0);
+		}
+
 		static AutoPlaylist.ID_XY[] Candidates(int count)
 		{
 			AutoPlaylist.ID_XY[] songs = new AutoPlaylist.ID_XY[count];

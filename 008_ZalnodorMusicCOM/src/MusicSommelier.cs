@@ -1027,9 +1027,9 @@ namespace Zalnodor.Music.COM
             {
                 foreach (Int16 val in vals)
                 {
-                    int posVal = Math.Abs(val);
-                    // Math.Abs(Int16.MinValue) throws OverflowException, so a sample of -32768
-                    // ends the read loop through the general catch.
+                    int posVal = Math.Abs((int)val);
+                    // The sample is widened to int before Math.Abs, so a sample of -32768
+                    // gives a magnitude of 32768.
                     if(_peakOfAll<posVal)_peakOfAll = posVal;
 
                     _sumUnit += posVal;
