@@ -54,8 +54,11 @@ namespace Zalnodor.Music.Types
 				{
 					//	ローカルドライブでないクライアントから指定された場合
 					_kind = ManagedPathKind.UNC;
-					int pos = _managedPath.IndexOf('/', 2);
-					_conputerName = _managedPath.Substring(2, pos - 2);
+					int pos = _managedPath.Length > 2 ? _managedPath.IndexOf('/', 2) : -1;
+					if (pos >= 2)
+						_conputerName = _managedPath.Substring(2, pos - 2);
+					else if (_managedPath.Length > 2)
+						_conputerName = _managedPath.Substring(2);
 					return;
 				}
 
