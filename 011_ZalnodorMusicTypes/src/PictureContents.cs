@@ -46,7 +46,7 @@ namespace Zalnodor.Music.Types
 			PictureContents pc = new PictureContents();
 
 			//Load file bytes.
-			using (FileStream fs = new FileStream(filePath, FileMode.Open))
+			using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read))
 			{
 				byte[] buffer = new byte[fs.Length];
 				fs.Read(buffer, 0, buffer.Length);
@@ -89,6 +89,7 @@ namespace Zalnodor.Music.Types
 
 			if (format.Guid == ImageFormat.Bmp.Guid || bmp.RawFormat.Guid == ImageFormat.MemoryBmp.Guid)
 			{
+				format = ImageFormat.Bmp;
 				pc.ContentType = "image/bmp";
 			}
 			else if (format.Guid == ImageFormat.Gif.Guid)
