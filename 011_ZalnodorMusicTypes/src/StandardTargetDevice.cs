@@ -28,6 +28,7 @@ namespace Zalnodor.Music.Types
 			std.TargetKind = TargetKind.PortableDevide;
 			std.TargetFolder = rootDir;
 			std.TargetID = rootDir.VolumeSerial;
+			std.FileMask = mask;
 			std.TargetSize = size;
 			std.TargetPlayer = "";
 			std.Icon = icon;
@@ -45,6 +46,7 @@ namespace Zalnodor.Music.Types
 			std.TargetKind = TargetKind.PortableDevide;
 			std.TargetFolder = rootDir;
 			std.TargetID = FileUtil.GenVolumeSerial();
+			std.FileMask = mask;
 			std.TargetSize = size;
 			std.TargetPlayer = "";
 			std.Icon = icon;
