@@ -256,5 +256,31 @@ namespace Zalnodor.Tests
 			}
 		}
 
+		[Fact]
+		public void LimitedTableFollowsItsViewWhenRowsMoveAndGo()
+		{
+			DataTable songs = new DataTable("S");
+			songs.Columns.Add("ID", typeof(string));
+			songs.Columns.Add("N", typeof(int));
+			songs.PrimaryKey = new[] { songs.Columns["ID"] };
+			foreach (string id in new[] { "A", "B", "C", "D", "E" })
+			{
+				songs.Rows.Add(id, id[0] - 'A');
+			}
+			AutomaticLimitedTable top = new AutomaticLimitedTable("T");
+			AutomaticLimitedTable.LimitCountOperation op = new AutomaticLimitedTable.LimitCountOperation();
+			op.LimitCount = 3;
+			top.View = new DataView(songs, "", "N", DataViewRowState.CurrentRows);
+			top.LimitOperation = op;
+			// C sorts to the end, then the first two rows go: the refill meets C, already shown.
+			System.Threading.Tasks.Task change = System.Threading.Tasks.Task.Run(() =>
+			{
+				songs.Rows.Find("C")["N"] = 9;
+				songs.Rows.Find("A").Delete();
+				songs.Rows.Find("B").Delete();
+			});
+			Assert.True(change.Wait(5000), "the limited table loops");
+			Assert.Equal(2, top.Rows.Count);
+		}
 	}
 }

@@ -137,7 +137,12 @@ namespace Zalnodor.Music.Database
           else
           {
             // Appends at the current end, copying the view row with the same index.
+            newRowCount = outputTable.Rows.Count;
             insViewToTable(outputTable, inputView, outputTable.Rows.Count);
+            if (newRowCount == outputTable.Rows.Count)
+            {
+              break;
+            }
           }
         }
       }
@@ -153,9 +158,9 @@ namespace Zalnodor.Music.Database
 
         // Unlike Reset, this reads inputView.Count directly, so the view must not be null here.
         int setDataDomain = Math.Min(Math.Min(inputView.Count, this.LimitCount), 9999);
-        // A position past the current end but still inside the cap is rejected; the row is ignored
+        // A position at or beyond the cap is rejected; the row is ignored
         // and the view row at pos is copied instead when accepted.
-        if (outputTable.Rows.Count <= pos && pos <= setDataDomain)
+        if (setDataDomain <= pos)
         {
           ret = false;
         }
@@ -178,7 +183,12 @@ namespace Zalnodor.Music.Database
         outputTable.Rows.RemoveAt(pos);
         while (outputTable.Rows.Count < setDataDomain)
         {
+          int before = outputTable.Rows.Count;
           insViewToTable(outputTable, inputView, outputTable.Rows.Count);
+          if (before == outputTable.Rows.Count)
+          {
+            break;
+          }
         }
       }
       /// <summary>
@@ -336,11 +346,10 @@ namespace Zalnodor.Music.Database
           outputTable.Rows.RemoveAt(i);
           _summary -= rowValue;
         }
-        // When trimming empties the table the limit is reset to zero, so later appends of non-zero
-        // rows are refused.
+        // When trimming empties the table the running total is set back to zero.
         if (outputTable.Rows.Count < 1)
         {
-          _limitValue = 0;
+          _summary = 0;
         }
       }
 
