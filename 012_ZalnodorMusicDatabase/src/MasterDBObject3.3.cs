@@ -175,12 +175,12 @@ namespace Zalnodor.Music.Database
 			{
 				System.Data.DataView vTPL = new System.Data.DataView();
 				vTPL.Table = this.T_PLAYLIST.Table;
-				vTPL.RowFilter = string.Format("PLAYLIST_ID = '{0}'", playlistID);
+				vTPL.RowFilter = string.Format("TARGET_ID={0} and PLAYLIST_ID = '{1}'", targetID, playlistID);
 
 				if (vTPL.Count > 0)
 				{
-					// With no matching playlist, null is returned. targetID is not part of the
-					// filter.
+					// With no matching playlist, null is returned. The filter matches both
+					// targetID and playlistID.
 					ret = (string)vTPL[0]["MODIFIED"];
 				}
 			}
