@@ -356,7 +356,7 @@ namespace Zalnodor.Music.Database
                     row["TARGET_ID"] = (int)device.TargetID;
                     row["TARGET_KIND"] = device.TargetKind;
                     row["TARGET_FOLDER"] = device.TargetFolder.ManagedPath;
-                    row["ICON_IMAGE"] = device.Icon.Bytes;
+                    row["ICON_IMAGE"] = device.Icon != null ? (object)device.Icon.Bytes : DBNull.Value;
                     row["TARGET_NAME"] = device.TargetName;
                     row["TARGET_SIZE"] = device.TargetSize;
                     row["TARGET_PLAYER"] = device.TargetPlayer;
@@ -579,7 +579,7 @@ namespace Zalnodor.Music.Database
                     row["TARGET_ID"] = (int)device.TargetID;
                     row["TARGET_KIND"] = device.TargetKind;
                     row["TARGET_FOLDER"] = device.TargetFolder.ManagedPath;
-                    row["ICON_IMAGE"] = device.Icon.Bytes;
+                    row["ICON_IMAGE"] = device.Icon != null ? (object)device.Icon.Bytes : DBNull.Value;
                     row["TARGET_NAME"] = device.TargetName;
                     row["TARGET_SIZE"] = device.TargetSize;
                     row["TARGET_PLAYER"] = device.TargetPlayer;
