@@ -789,10 +789,17 @@ namespace Zalnodor.Music.Database
 					this.T_PLAYLIST.Update();
 				}
 
-				// Only the computer-side current name follows the rename.
-				if (_currentPlaylist == oldName)
+				// The current name of the renamed playlist's side follows the rename.
+				if (targetID == 0)
 				{
-					_currentPlaylist = newName;
+					if (_currentPlaylist == oldName)
+					{
+						_currentPlaylist = newName;
+					}
+				}
+				else if ((targetID == _currentTergetID) && (_currentTargetPlaylist == oldName))
+				{
+					_currentTargetPlaylist = newName;
 				}
 				_targetPlaylistNames = readPlaylists(targetID);
 				safeInvoke(ChangeTargetPlaylistNames);
