@@ -168,13 +168,17 @@ namespace Zalnodor.Music.Database
                             // The counter starts at 1 for each base name and is shared by all its
                             // duplicates. Three songs named "A.mp3" become "A.mp3", "A(1).mp3" and
                             // "A(2).mp3". A candidate that already exists, such as a real
-                            // "A(1).mp3", is skipped. Numbered names are not added to dictSecond
-                            // and can exceed the length limit.
+                            // "A(1).mp3", is skipped. The base name is cut so the numbered name
+                            // fits the length limit, and the numbered name is added to dictSecond
+                            // so that two cut names cannot come out the same.
                             nCounter = dictSecond[fname];
                             dictSecond[fname] += 1;
-                            newFile = String.Format("{0}({1}){2}", fwithoutext, nCounter, ext);
+                            string suffix = String.Format("({0})", nCounter);
+                            int stemLength = Math.Max(0, Math.Min(fwithoutext.Length, MAX_FILE_NAME_LENGTH - suffix.Length - ext.Length));
+                            newFile = fwithoutext.Substring(0, stemLength) + suffix + ext;
                         } while (dictSecond.ContainsKey(newFile));
 
+                        dictSecond.Add(newFile, 1);
                         dictID2File.Add(songId, newFile);
                     }
                 }
