@@ -63,7 +63,7 @@ namespace Zalnodor.Music.Database
             _DbTypeMap.Add(typeof(long), DbType.Int64);
             _DbTypeMap.Add(typeof(ulong), DbType.UInt64);
             _DbTypeMap.Add(typeof(bool), DbType.Boolean);
-            _DbTypeMap.Add(typeof(DateTime), DbType.Time);
+            _DbTypeMap.Add(typeof(DateTime), DbType.DateTime);
             _DbTypeMap.Add(typeof(byte[]), DbType.Binary);
         }
 
