@@ -81,7 +81,7 @@ namespace Zalnodor.Music.File
 		/// <summary>
 		/// QTEventイベントのハンドラを登録・解除します。
 		/// このイベントが抜けやすいという問題があるため、いくつかの
-		/// 対応を盛り込んだ実装になっています。 → KRCNEXT-419
+		/// 対応を盛り込んだ実装になっています。
 		/// </summary>
 		public event _IQTControlEvents_QTEventEventHandler QTEvent
 		{

@@ -42,8 +42,6 @@ namespace Zalnodor.Music.Database
                 // [参照]
                 // ・V1.6標準AV機器HWCI p.22
                 // ・V1.6 NAVUオーサリング文書 CheckListUSB-FlashROM.html
-                // [障害管理表対応]
-                // SSeP-1405
                 // [注]
                 // この最大文字数判定は外部版からbyte2unicodeのバージョンが間違っていることに起因する
                 int MAX_FILE_NAME_LENGTH;
@@ -122,7 +120,7 @@ namespace Zalnodor.Music.Database
                                 // call throws.
                                 string fshorten = fwithoutext.Substring(0, MAX_FILE_NAME_LENGTH - ext.Length);
 
-                                // ディレクトリやファイル名として不正な文字列の場合は"_"に置き換える(SSePT-1927)
+                                // ディレクトリやファイル名として不正な文字列の場合は"_"に置き換える
                                 fshorten = StringFunctions.SafeFileName(fshorten);
 
                                 // Truncation happens before the duplicate check, so two long names
