@@ -93,7 +93,7 @@ namespace Zalnodor.Controls
         /// This is the backing delegate for the AlbumArtChange accessors. It is invoked only from
         /// OnAlbumArtChange, which only SetAlbumArt calls.
         /// </summary>
-        private AlbumArtChangeEventHandler aa;
+        private AlbumArtChangeEventHandler _albumArtChange;
 
         /// <summary>
         /// アルバムアートの変更を通知します。
@@ -103,8 +103,8 @@ namespace Zalnodor.Controls
         Description("アルバムアートの変更を通知します。")]
         public event AlbumArtChangeEventHandler AlbumArtChange
         {
-            add { aa += value; }
-            remove { aa -= value; }
+            add { _albumArtChange += value; }
+            remove { _albumArtChange -= value; }
         }
         #endregion
 
@@ -607,9 +607,9 @@ namespace Zalnodor.Controls
         protected virtual void OnAlbumArtChange(EventArgs e)
         {
             // This is a no-op when nothing has subscribed.
-            if (aa != null)
+            if (_albumArtChange != null)
             {
-                aa(this, e);
+                _albumArtChange(this, e);
             }
         }
         #endregion

@@ -28,7 +28,7 @@ namespace Zalnodor.Controls
         public delegate void CheckedChangeEventHandler(object sender, EventArgs e);
 
         // チェック状態が変わったときに発生するイベント
-        private CheckedChangeEventHandler ae;
+        private CheckedChangeEventHandler _checkedChange;
 
         // 通常状態(inactive)のイメージ
 
@@ -128,9 +128,9 @@ namespace Zalnodor.Controls
             // Synchronized locks on this instance. Subscribing and unsubscribing from other
             // threads is serialized, but raising the event is not.
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { ae += value; }
+            add { _checkedChange += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { ae -= value; }
+            remove { _checkedChange -= value; }
         }
         #endregion
 
@@ -466,9 +466,9 @@ namespace Zalnodor.Controls
         {
             // A local copy of the delegate is not taken, so the null check and the call read the
             // field separately.
-            if (ae != null)
+            if (_checkedChange != null)
             {
-                ae(this, e);
+                _checkedChange(this, e);
             }
         }
 

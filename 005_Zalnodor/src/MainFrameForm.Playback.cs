@@ -817,12 +817,12 @@ namespace Zalnodor
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				am += value;
+				_playbackCallback += value;
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				am -= value;
+				_playbackCallback -= value;
 			}
 		}
 
@@ -832,9 +832,9 @@ namespace Zalnodor
 		/// </summary>
 		private void NextPlayBack()
 		{
-			if (am == null)
+			if (_playbackCallback == null)
 			{
-				am = new DelegateNextPlaybackSong(AyncPlaybackCallback);
+				_playbackCallback = new DelegateNextPlaybackSong(AyncPlaybackCallback);
 			}
 			DelegateNextPlaybackSong dnp = new DelegateNextPlaybackSong(AsyncSetNextPlaybackSong);
 			dnp.BeginInvoke(null, null);
@@ -844,14 +844,14 @@ namespace Zalnodor
 		{
 			// The handler targets this form. When running off the UI thread, the call is
 			// marshalled back to it, because it touches controls.
-			System.ComponentModel.ISynchronizeInvoke sync = am.Target as System.ComponentModel.ISynchronizeInvoke;
+			System.ComponentModel.ISynchronizeInvoke sync = _playbackCallback.Target as System.ComponentModel.ISynchronizeInvoke;
 			if ((sync != null) && (sync.InvokeRequired == true))
 			{
-				sync.BeginInvoke(am, null);
+				sync.BeginInvoke(_playbackCallback, null);
 			}
 			else
 			{
-				am();
+				_playbackCallback();
 			}
 		}
 

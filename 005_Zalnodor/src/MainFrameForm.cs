@@ -51,7 +51,7 @@ namespace Zalnodor
         private CDBurn _cdBurn;
         private STABackgroundWorker backgroundWorkerSync;
         private ImageList _dragImage;
-        private DelegateNextPlaybackSong am;
+        private DelegateNextPlaybackSong _playbackCallback;
         private Size _lastSize;
         private Point _lastLocation;
         private Point _mouseDownPoint = Point.Empty;

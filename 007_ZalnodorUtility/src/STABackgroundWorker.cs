@@ -142,7 +142,7 @@ namespace Zalnodor.Utility
 
 		private bool CreateThead()
 		{
-			bool ah = false;
+			bool created = false;
 			bool redo = false;
 			if (_thWorker == null)
 				redo = true;
@@ -162,10 +162,10 @@ namespace Zalnodor.Utility
 				// started the work.
 				_thWorker.CurrentCulture = Thread.CurrentThread.CurrentCulture;
 				_thWorker.CurrentUICulture = Thread.CurrentThread.CurrentUICulture;
-				ah = true;
+				created = true;
 			}
 
-			return ah;
+			return created;
 		}
 	}
 }

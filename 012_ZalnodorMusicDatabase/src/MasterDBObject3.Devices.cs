@@ -314,13 +314,13 @@ namespace Zalnodor.Music.Database
             {
                 dbcmd.Connection = _conn;
                 dbcmd.CommandText = "VACUUM;";
-                bool bb = false;
-                // The connection is opened only for the VACUUM and closed after it; bb is always
+                bool opened = false;
+                // The connection is opened only for the VACUUM and closed after it; opened is always
                 // true here, so the close runs whenever ExecuteNonQuery does not throw.
                 _conn.Open();
-                bb = true;
+                opened = true;
                 dbcmd.ExecuteNonQuery();
-                if (bb) _conn.Close();
+                if (opened) _conn.Close();
             }
         }
 
