@@ -918,7 +918,7 @@ namespace Zalnodor
 			{
 				// The deletion runs from Shown so the wait form is already visible. DoEvents for
 				// each file keeps the form painting while the loop runs on the UI thread.
-				string targetPath = Path.Combine(basePath, "MyMusic");
+				string targetPath = Path.Combine(basePath, TargetDeviceSettingDefines.MusicFolderName);
 				string entyayryLibraryFolderName;
 				string entyaryLibraryFolderPath;
 				// The loop covers 256 subfolders, named with two lowercase hex digits: 0 gives

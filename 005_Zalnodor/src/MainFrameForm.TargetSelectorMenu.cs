@@ -168,7 +168,7 @@ namespace Zalnodor
                                 {
                                     DeleteTargetDeviceConfigSetting(realRootPath);
                                 }
-                                DirectoryInfo diQuery = new DirectoryInfo(System.IO.Path.Combine(realRootPath, "MyMusic"));
+                                DirectoryInfo diQuery = new DirectoryInfo(System.IO.Path.Combine(realRootPath, Zalnodor.Common.TargetDeviceSettingDefines.MusicFolderName));
                                 if (diQuery.Exists)
                                 {
                                     try
@@ -826,7 +826,7 @@ namespace Zalnodor
 				var xnsm = new System.Xml.XmlNamespaceManager(x.NameTable);
 				// This namespace must match the one in the response exactly, or every query below
 				// finds nothing.
-				xnsm.AddNamespace("a", @"http://webservices.amazon.com/AWSECommerceService/2009-03-31");
+				xnsm.AddNamespace("a", AmazonConst.NamespaceURI);
 
 				XmlNode xnValid = x.SelectSingleNode("/a:ItemSearchResponse/a:Items/a:Request[a:IsValid = 'True']", xnsm);
 				if (xnValid == null)

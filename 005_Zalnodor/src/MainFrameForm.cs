@@ -771,19 +771,18 @@ namespace Zalnodor
         }
 
         /// <summary>
-        /// Handles the application's private message 0x401 and WM_DEVICECHANGE (0x219), then always
+        /// Handles the application's private message USER_UPDATE_LIBRARY and WM_DEVICECHANGE, then always
         /// passes the message to the base so normal processing continues.
         /// </summary>
         protected override void WndProc(ref Message m)
         {
             switch (m.Msg)
             {
-                // WM_USER + 1 by name: Mono sends its own WM_MOUSE_ENTER as 0x401 to every window.
                 case (int)Win32API.WM.USER_UPDATE_LIBRARY:
                     this.UpUpdateLibraryUserMessaheHandler(m.WParam.ToInt32());
                     break;
 
-                case 0x219:
+                case CommonWindows.WM_DEVICECHANGE:
                     this.DeviceChangeMessageHandler(m.WParam, m.LParam);
                     break;
             }
