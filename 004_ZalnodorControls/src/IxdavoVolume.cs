@@ -98,11 +98,6 @@ namespace Zalnodor.Controls
 
 		private Size _volumeKnobSize = Size.Empty;
 
-		/// <summary>
-		/// Pixels per volume unit, computed once in the constructor, e.g. 100 px / (100 - 0) = 1.
-		/// </summary>
-		private int _volumeStepWidth = 1;
-
 		private Rectangle _minSpeakerIconRect = Rectangle.Empty;
 
 		private Rectangle _maxSpeakerIconRect = Rectangle.Empty;
@@ -127,10 +122,6 @@ namespace Zalnodor.Controls
 			this.SetStyle(ControlStyles.AllPaintingInWmPaint, true);
 			this.SetStyle(ControlStyles.EnableNotifyMessage, true);
 			this.SetStyle(ControlStyles.SupportsTransparentBackColor, true);
-
-			// Uses the default 100 px bar and the default range; MinVolumeValue and MaxVolumeValue
-			// do not recompute this.
-			this._volumeStepWidth = this._voluemRect.Width / (this._volumeMaxValue - this._volumeMinValue);
 		}
 
 		/// <summary>

@@ -1,6 +1,5 @@
 using System.Xml.Serialization;
 
-using OutdatedDB = Zalnodor.Music.Database;
 using Zalnodor.Controls;
 using Zalnodor.DataManager;
 using Zalnodor.Music.Database;

@@ -298,8 +298,7 @@ namespace Zalnodor
 
         private bool RemoveUnresisteredDeviceFromTargetSelectorList(string driveLetter)
         {
-            bool expected = ixdavoTargetSelector.RemoveUnresisteredTargetDeviceInfo(driveLetter);
-            return expected;
+            return ixdavoTargetSelector.RemoveUnresisteredTargetDeviceInfo(driveLetter);
         }
 
         /// <summary>

@@ -136,8 +136,7 @@ namespace Zalnodor.Music.Types
 				// Paths are built by plain concatenation, so TargetFolder.ManagedPath must already
 				// end with a separator: a root of "X/" yields "X/zalnodor.dap/musiclib.db". A new
 				// object is built on each call, so it always follows the current root.
-				IManagedFilePath p = new ManagedFilePath(this.TargetFolder.ManagedPath + @"zalnodor.dap/musiclib.db");
-				return p;
+				return new ManagedFilePath(this.TargetFolder.ManagedPath + @"zalnodor.dap/musiclib.db");
 			}
 		}
 
@@ -145,8 +144,7 @@ namespace Zalnodor.Music.Types
 		{
 			get
 			{
-				IManagedFilePath p = new ManagedFilePath(this.TargetFolder.ManagedPath + @"MyMusic");
-				return p;
+				return new ManagedFilePath(this.TargetFolder.ManagedPath + @"MyMusic");
 			}
 		}
 
@@ -154,8 +152,7 @@ namespace Zalnodor.Music.Types
 		{
 			get
 			{
-				IManagedFilePath p = new ManagedFilePath(this.TargetFolder.ManagedPath + @"zalnodor.dap");
-				return p;
+				return new ManagedFilePath(this.TargetFolder.ManagedPath + @"zalnodor.dap");
 			}
 		}
 
