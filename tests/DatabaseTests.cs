@@ -10,7 +10,7 @@ namespace Zalnodor.Tests
 {
 	/// <summary>
 	/// The library database (MasterDBObject3 on SQLite) on a temporary file. The classes using it run
-	/// one at a time: 007 LoopContext keeps one static counter stack.
+	/// one at a time.
 	/// </summary>
 	[Collection("Database")]
 	public class DatabaseTests
