@@ -12,7 +12,7 @@ using Zalnodor.Music.Types;
 namespace Zalnodor.Tests
 {
 	/// <summary>
-	/// Zalnodor.Music.COM (008): song analysis (MusicSommelier), background analysis and auto playlists,
+	/// Zalnodor.Music.COM: song analysis (MusicSommelier), background analysis and auto playlists,
 	/// on the engine stand-ins of stubs/MusicEngine.
 	/// </summary>
 	[Collection("Database")]

@@ -10,7 +10,7 @@ using Zalnodor.Controls;
 namespace Zalnodor.Tests
 {
 	/// <summary>
-	/// The 004 controls on a shown Form (needs a display: run under xvfb-run). Mouse input is
+	/// The Zalnodor.Controls controls on a shown Form (needs a display: run under xvfb-run). Mouse input is
 	/// given through the controls' own OnMouseDown/OnMouseMove/OnMouseUp.
 	/// </summary>
 	public class ControlsTests

@@ -18,7 +18,7 @@ using Zalnodor.Music.Types;
 namespace Zalnodor.Tests
 {
 	/// <summary>
-	/// The program's dialogs (005), each opened under Xvfb with what its opener in the main window
+	/// The program's dialogs, each opened under Xvfb with what its opener in the main window
 	/// passes, laid out from its resources, driven through its own controls and closed.
 	/// </summary>
 	[Collection("Database")]

@@ -8,7 +8,7 @@ using Zalnodor.Music.COM;
 namespace Zalnodor.Tests
 {
 	/// <summary>
-	/// The impression map (008 IxdavoImpressionMap over 013 AxJChart) on a shown Form, drawn by the JCHART
+	/// The impression map (IxdavoImpressionMap over AxJChart) on a shown Form, drawn by the JCHART
 	/// stand-in of stubs/JChart. Needs a display (xvfb-run).
 	/// </summary>
 	public class ImpressionMapTests

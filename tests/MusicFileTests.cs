@@ -9,7 +9,7 @@ using Zalnodor.Music.Types;
 
 namespace Zalnodor.Tests
 {
-	/// <summary>Zalnodor.Music.File (003 + 006): tag editors, song files, SongFinder, managed paths, converter queue.</summary>
+	/// <summary>Zalnodor.Music.File: tag editors, song files, SongFinder, managed paths, converter queue.</summary>
 	public class MusicFileTests
 	{
 		static byte[] Decode(string file)
