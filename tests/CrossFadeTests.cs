@@ -22,8 +22,12 @@ namespace Zalnodor.Tests
 			{
 				TestMedia.Tone(Path.Combine(dir, "first.wma"), 8, 440),
 				TestMedia.Tone(Path.Combine(dir, "second.wav"), 6, 660),
-				TestMedia.Tone(Path.Combine(dir, "third.m4a"), 6, 880)
+				TestMedia.Tone(Path.Combine(dir, "third.m4a"), 6, 880),
+				// a file of a kind that cannot be crossfaded is left out
+				Path.Combine(dir, "notes.txt")
 			};
+			File.WriteAllText(sources[3], "");
+			HashSet<string> temporary = new HashSet<string>(Directory.GetFiles(Path.GetTempPath(), "temp_*.wma"));
 			// Sync names the file under LocalApplicationData, joined with backslashes.
 			string saved = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
 			Environment.SetEnvironmentVariable("XDG_DATA_HOME", dir);
@@ -37,6 +41,11 @@ namespace Zalnodor.Tests
 				Environment.SetEnvironmentVariable("XDG_DATA_HOME", saved);
 			}
 
+			// a cancel while the m4a is converted stops the converter
+			CrossFadeFileBuilder cancelled = new CrossFadeFileBuilder();
+			Assert.True(cancelled.InitializeForSynchronization(sources, output, 2, WMProfileIds.WMProfile_V80_128StereoAudio));
+			Assert.False(cancelled.DoWorkForSynchronization(() => true));
+
 			CrossFadeFileBuilder builder = new CrossFadeFileBuilder();
 			Assert.True(builder.InitializeForSynchronization(sources, output, 2, WMProfileIds.WMProfile_V80_128StereoAudio));
 			// Sync asks whether the user has cancelled while the m4a is converted.
@@ -46,6 +55,8 @@ namespace Zalnodor.Tests
 			Assert.True(File.Exists(written));
 			Assert.InRange(Seconds(written), 16 - 0.15, 16 + 0.15);
 			Assert.True(builder.ComfirmCrossfadeFileAfterCreated());
+			// neither run leaves a converted m4a behind
+			Assert.Subset(temporary, new HashSet<string>(Directory.GetFiles(Path.GetTempPath(), "temp_*.wma")));
 		}
 
 		private static double Seconds(string path)

@@ -82,11 +82,14 @@ namespace Zalnodor.Tests
 			using (IMasterDatabase2 db = NewLibrary(path, ids))
 			{
 				Assert.Equal(3, db.GetTotalSongCount(0));
+				// an update that names a missing song fails, and the songs it names are left as they were
+				Assert.Throws<MusicRecordException>(() => db.UpdateSongs(0, new[] { ids[1], "no-such-song" }, UpdateSongsMask.UserRating, new SongInfo { USER_RATING = 5 }));
 			}
 			using (IMasterDatabase2 db = DatabaseObjectBuilder.CreateMasterDBObject2())
 			{
 				db.OpenDatabase(path);
 				ISongInfo s = db.FindSongByID(0, ids[1]);
+				Assert.Equal(0, s.USER_RATING);
 				Assert.Equal("Song B", s.SONG_NAME);
 				Assert.Equal(2, s.ALBUM_TRACK);
 				Assert.Equal(3, db.GetTotalSongCount(0));
@@ -244,6 +247,9 @@ namespace Zalnodor.Tests
 				Assert.True(usb.CleanupTarget(true, null, null));
 			}
 			Assert.False(File.Exists(Path.Combine(root, "MyMusic", "a.mp3")));
+			// a device database that is there but cannot be opened is not handed out as opened, even when sync asks to create it
+			File.WriteAllText(Path.Combine(root, "zalnodor.dap", "musiclib.db"), "");
+			Assert.Throws<MusicDatabaseException>(() => DatabaseObjectBuilder.OpenUSBDatabase(dev, true));
 		}
 
 		[Fact]

@@ -198,12 +198,19 @@ namespace Zalnodor.Tests
 			{
 				string file = Path.Combine(drive, "Music", "e.wav");
 				File.WriteAllText(file, "");
+				// the drive's serial comes from the device settings that registration writes there
+				ITargetDevice device = StandardTargetDevice.CreateUSBDevice("dev", new ManagedFilePath(), 0,
+					PictureContents.FromImage(new System.Drawing.Bitmap(16, 16)), FileMask.All);
+				device.TargetID = 0x5eed1234;
+				Directory.CreateDirectory(Path.Combine(drive, "zalnodor.dap"));
+				using (Stream settings = File.Create(Path.Combine(drive, "zalnodor.dap", "config.settings")))
+					new System.Runtime.Serialization.Formatters.Soap.SoapFormatter().Serialize(settings, device);
 				ManagedPathContext ctx = ManagedPathContext.Create();
 				ctx.Refresh();
 				Assert.Contains(ctx.GetTargetDrives(), d => d.RootDirectory.FullName == drive);
 				IManagedFilePath managed = ctx.GetManagedPathForRemovableTarget(file);
 				Assert.Equal(ManagedPathKind.Removable, managed.ManagedPathKind);
-				Assert.EndsWith(">/Music/e.wav", managed.ManagedPath);
+				Assert.Equal("<#5eed1234>/Music/e.wav", managed.ManagedPath);
 				Assert.Equal(file, ctx.GetRealPath(managed));
 			}
 			finally

@@ -45,6 +45,7 @@ namespace Zalnodor.Tests
 			var att = new SongAttribute { ATT_ID = 1001, ATT_SUB_ID = 1 };
 			att.INT_VALUE.Add(5);
 			song.SONGATT.Add(att);
+			song.PICTURE.Add(new System.Drawing.Bitmap(4, 3));
 
 			var copy = (SongInfo)song.Clone();
 			copy.SONGATT.Add(new SongAttribute { ATT_ID = 2001 });
@@ -53,6 +54,9 @@ namespace Zalnodor.Tests
 			Assert.Equal("Title", copy.SONG_NAME);
 			Assert.Single(song.SONGATT);
 			Assert.Equal(5, copy.SONGATT[0].INT_VALUE[0]);
+			// disposing the copy leaves the source's pictures whole
+			copy.Dispose();
+			Assert.Equal(4, song.PICTURE[0].Width);
 		}
 	}
 }

@@ -359,17 +359,17 @@ namespace Zalnodor.Controls
                 {
                     Bitmap orgImg = null;
                     // The file is opened read-only and closed as soon as the image has been
-                    // decoded.
+                    // copied.
                     using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read))
                     {
                         // A decoded image that is not a Bitmap fails this cast. The catch below
                         // then treats the file as unsupported.
                         orgImg = (Bitmap)Bitmap.FromStream(fs);
-                    }
 
-                    // GDI+ needs the source stream for the life of an image read from it. Copying
-                    // into a new Bitmap lets the stream be closed.
-                    img = new Bitmap(orgImg);
+                        // GDI+ needs the source stream for the life of an image read from it.
+                        // Copying into a new Bitmap while it is open lets the stream be closed.
+                        img = new Bitmap(orgImg);
+                    }
                 }
                 catch
                 {
@@ -438,9 +438,8 @@ namespace Zalnodor.Controls
                             using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read))
                             {
                                 orgImg = (Bitmap)Bitmap.FromStream(fs);
+                                img = new Bitmap(orgImg);
                             }
-
-                            img = new Bitmap(orgImg);
                         }
                         catch
                         {

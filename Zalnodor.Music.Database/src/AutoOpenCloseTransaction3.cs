@@ -59,18 +59,19 @@ namespace Zalnodor.Music.Database
 					_conn.Open();
 					bOpen = true;
 
-					// A failure to begin leaves _trans null with the connection still open, and
-					// Commit will then neither commit nor close it.
+					// A failure to begin closes the connection again and is passed on, so no work
+					// runs without the transaction.
 					try
 					{
 						_trans = conn.BeginTransaction();
 					}
 					catch ( Exception )
 					{
-						_trans = null;
+						_conn.Close();
+						throw;
 					}
 				}
-				catch ( Exception )
+				catch ( Exception ) when ( !bOpen )
 				{
 					// 開かない
 				}

@@ -100,6 +100,9 @@ namespace Zalnodor.Music.Database {
 						throw new MusicDatabaseException(dev.DatabaseFile.ManagedPath, MusicDatabaseException.ErrorType.DatabaseOpenError, ex2.Message, ex2);
 					}
 				}
+				else {
+					throw;				//ファイルはあるが開けないのでそのまま例外を再発生
+				}
 			}
 
 			return usbDB;

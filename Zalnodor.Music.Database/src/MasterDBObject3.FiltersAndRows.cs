@@ -512,13 +512,14 @@ namespace Zalnodor.Music.Database
 				return;
 			ITableAccessor accessor = _T_SONG_MASTER;
 			Dictionary<string, string> pictsToBeDeleted = new Dictionary<string, string>();
+			bool bCommit = true;
 			using (Lock())
 			{
 				try
 				{
 					// Updates to all three tables are suspended while the songs are edited. They
-					// are resumed and committed in the finally block in one transaction, even if
-					// an update fails partway.
+					// are resumed in the finally block in one transaction: committed when every
+					// song was updated, and rolled back in memory when an update failed.
 					accessor.SuspendUpdate();
 					T_PICT.SuspendUpdate();
 					T_SONGATT.SuspendUpdate();
@@ -578,6 +579,8 @@ namespace Zalnodor.Music.Database
 				}
 				catch (Exception)
 				{
+					bCommit = false;
+					throw;
 				}
 				finally
 				{
@@ -585,12 +588,18 @@ namespace Zalnodor.Music.Database
 					{
 						try
 						{
-							accessor.ResumeUpdate(true);
-							T_PICT.ResumeUpdate(true);
-							T_SONGATT.ResumeUpdate(true);
+							accessor.ResumeUpdate(bCommit);
+							T_PICT.ResumeUpdate(bCommit);
+							T_SONGATT.ResumeUpdate(bCommit);
 						}
 						catch (Exception)
 						{
+							// The tables not yet written are resumed without their changes, and
+							// the transaction is left to roll back.
+							accessor.ResumeUpdate(false);
+							T_PICT.ResumeUpdate(false);
+							T_SONGATT.ResumeUpdate(false);
+							throw;
 						}
 						trans.Commit();
 					}

@@ -305,7 +305,11 @@ namespace Zalnodor.Music.File
 
             if (this.mediaControl != null)
             {
+                // Stop posts no graph event, so the run is ended and reported here.
                 this.mediaControl.Stop();
+                timerCurrentPos.Stop();
+                CleanUp();
+                CompletedEvent(CrossFadeFileResultCode.Canceld, CrossFadeFileProcType.CreatingCrossFadeFile);
             }
             else
             {
@@ -787,7 +791,12 @@ namespace Zalnodor.Music.File
             foreach (string uri in _srcFileList)
             {
                 fileName = null;
-                info = _fileInfoList[uri];
+                // A source missing from the length table is left out of the timeline, as an
+                // unconverted m4a is below.
+                if (!_fileInfoList.TryGetValue(uri, out info))
+                {
+                    continue;
+                }
                 if (info.EncodeType == CrossFadeEncodeFormatType.AAC)
                 {
                     // An m4a with no converted WMA is left out of the timeline, and fileNo does
@@ -1043,6 +1052,8 @@ namespace Zalnodor.Music.File
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(mux);
                 mux = null;
             }
+            // mediaControl is the graph itself, released with it below.
+            mediaControl = null;
             if (graph != null)
             {
                 if (System.Runtime.InteropServices.Marshal.IsComObject(graph))
@@ -1084,6 +1095,7 @@ namespace Zalnodor.Music.File
 
             bool eventDone = false;
             bool isCanceld = false;
+            bool isFailed = false;
             try
             {
                 int evCode = 0;
@@ -1093,22 +1105,27 @@ namespace Zalnodor.Music.File
                     eventEx.GetEvent(out evCode, out param1, out param2, 0);
                     switch (evCode)
                     {
-                        // Normal completion and aborts all end the work. Only the cancellation
-                        // code below is reported as Canceld, and every other end is reported as
-                        // Success.
+                        // Normal completion and aborts all end the work. Only completion is
+                        // reported as Success, the cancellation code below as Canceld, and every
+                        // other abort as a failure.
                         case (int)WMMessage.EC_COMPLETE:
+                            eventDone = true;
+                            break;
                         case (int)WMMessage.EC_USERABORT:
                         case (int)WMMessage.EC_ERRORABORT:
                             eventDone = true;
+                            isFailed = true;
                             break;
                         case (int)WMMessage.EC_ERRORABORTEX:
+                            eventDone = true;
                             switch (param1)
                             {
-                                //Abortのみ受け取る
                                 //HRESULT.VFW_E_USER_CANCELED
                                 case (int)WMMessage.VFW_E_USER_CANCELED:
-                                    eventDone = true;
                                     isCanceld = true;
+                                    break;
+                                default:
+                                    isFailed = true;
                                     break;
                             }
                             break;
@@ -1134,9 +1151,9 @@ namespace Zalnodor.Music.File
                 {
                     timerCurrentPos.Stop();
                     CleanUp();
-                    if (isCanceld)
+                    if (isCanceld || isFailed)
                     {
-                        CompletedEvent(CrossFadeFileResultCode.Canceld, CrossFadeFileProcType.CreatingCrossFadeFile);
+                        CompletedEvent(isCanceld ? CrossFadeFileResultCode.Canceld : CrossFadeFileResultCode.Unknown, CrossFadeFileProcType.CreatingCrossFadeFile);
                         //何か生成ファイルがあれば消しておく
                         if (System.IO.File.Exists(_crossFadeFileName))
                         {
@@ -1151,9 +1168,9 @@ namespace Zalnodor.Music.File
                     else
                     {
                         CompletedEvent(CrossFadeFileResultCode.Success, CrossFadeFileProcType.CreatingCrossFadeFile);
-                        //生成があれば一時ファイルを消去する 時間取るかも？
-                        DeleteTemporalyWMAFiles();
                     }
+                    //一時ファイルを消去する 時間取るかも？
+                    DeleteTemporalyWMAFiles();
                     ret = true;
                 }
             }
@@ -1229,9 +1246,8 @@ namespace Zalnodor.Music.File
             }
         }
         /// <summary>
-        /// When marshaled, MediaConverter_Completed is queued on the same thread. In the background
-        /// mode this is what starts file creation once conversion ends, and it does nothing when no
-        /// converter is held.
+        /// Runs the handler on its owner's thread when the target is a control that needs it.
+        /// Otherwise it runs on the calling thread.
         /// </summary>
         private void CompletedEvent(CrossFadeFileResultCode resultCode, CrossFadeFileProcType procType)
         {
@@ -1243,11 +1259,6 @@ namespace Zalnodor.Music.File
                 {
                     //targetの所属スレッドからコールする
                     target.BeginInvoke(this._doWorkCompletedHandler, new object[] { e });
-                    
-                    //現在型変換中を記録するのに使用しているため、メインスレッドにて処理するために記述。
-                    CrossFadeFileBuilder.MediaConverrtCompletedMethodDelegate del
-                        = MediaConverter_Completed;
-                    target.BeginInvoke(del, null);
                 }
                 else
                 {
@@ -1352,6 +1363,11 @@ namespace Zalnodor.Music.File
             if (e.Now == e.Max && e.Result == MediaConvetedResult.Success)
             {
                 this.CompletedEvent(CrossFadeFileResultCode.Success, CrossFadeFileProcType.MediaConverting);
+
+                //現在型変換中を記録するのに使用しているため、メインスレッドにて処理するために記述。
+                CrossFadeFileBuilder.MediaConverrtCompletedMethodDelegate del
+                    = MediaConverter_Completed;
+                Control.FromHandle(this.Handle).BeginInvoke(del);
             }
         }
 
@@ -1440,10 +1456,12 @@ namespace Zalnodor.Music.File
             Application.DoEvents();
             System.Threading.Thread.Sleep(10);
 
-            if (ret)
+            //変換済みファイルリストを保持してStopする
+            MediaConverterForSync_StopWork();
+            // On a cancel what was converted so far is not used, so it is deleted.
+            if (!ret)
             {
-                //変換済みファイルリストを保持してStopする
-                MediaConverterForSync_StopWork();
+                DeleteTemporalyWMAFiles();
             }
 
             return ret;

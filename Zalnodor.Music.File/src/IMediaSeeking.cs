@@ -56,11 +56,11 @@ namespace Zalnodor.Music.File
 		int ConvertTimeFormat(out long pTarget, [MarshalAs(UnmanagedType.LPStruct), In] Guid pTargetFormat, [In] long Source, [MarshalAs(UnmanagedType.LPStruct), In] Guid pSourceFormat);
 		
 		/// <summary>
-		/// Positions are passed by value despite In/Out, so any value the filter writes back is not
-		/// seen by the caller.
+		/// Positions are passed by reference, as the native method takes pointers; a filter may
+		/// write the actual positions back.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.PreserveSig)]
-		int SetPositions([In, Out] long pCurrent, [In] AMSeekingSeekingFlags dwCurrentFlags, [In, Out] long pStop, 
+		int SetPositions([In, Out] ref long pCurrent, [In] AMSeekingSeekingFlags dwCurrentFlags, [In, Out] ref long pStop, 
 			[In] AMSeekingSeekingFlags dwStopFlags);
 		
 		[MethodImpl(MethodImplOptions.PreserveSig)]

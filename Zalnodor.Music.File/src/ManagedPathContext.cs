@@ -348,6 +348,7 @@ namespace Zalnodor.Music.File
 									if (System.IO.File.Exists(filepath))
 									{
 										IFormatter formatter = new System.Runtime.Serialization.Formatters.Soap.SoapFormatter();
+										formatter.Binder = new TargetDeviceBinder();
 										using (Stream fs = System.IO.File.OpenRead(filepath))
 										{
 											ITargetDevice tgtinfo = formatter.Deserialize(fs) as ITargetDevice;
@@ -940,6 +941,24 @@ namespace Zalnodor.Music.File
 			else
 			{
 				return string.Empty;
+			}
+		}
+
+		/// <summary>
+		/// A settings file on a drive may name only the device types that the program writes
+		/// there, all of Zalnodor.Music.Types, so reading it creates no other object.
+		/// </summary>
+		private class TargetDeviceBinder : SerializationBinder
+		{
+			public override Type BindToType(string assemblyName, string typeName)
+			{
+				System.Reflection.Assembly types = typeof(ITargetDevice).Assembly;
+				Type type = new System.Reflection.AssemblyName(assemblyName).Name == types.GetName().Name ? types.GetType(typeName) : null;
+				if (type == null)
+				{
+					throw new SerializationException(typeName);
+				}
+				return type;
 			}
 		}
 

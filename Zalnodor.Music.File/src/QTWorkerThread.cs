@@ -233,8 +233,8 @@ namespace Zalnodor.Music.File
                             }
                             finally
                             {
-                                // The writer is closed even after a failure or cancel, and this
-                                // method does not delete the partly written file.
+                                // The writer is closed even after a failure or cancel; the partly
+                                // written file is then deleted below.
                                 if (wavStream != null)
                                 {
                                     wavStream.Flush();
@@ -250,6 +250,11 @@ namespace Zalnodor.Music.File
                             }
                             else
                             {
+                                // Nothing records or uses a part of a file.
+                                if (System.IO.File.Exists(wmaFileName))
+                                {
+                                    System.IO.File.Delete(wmaFileName);
+                                }
                                 // イベント発行
                                 this.MediaConvertedEvent(convertResult, srcFileName, null);
                             }

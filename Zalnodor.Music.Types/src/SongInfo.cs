@@ -225,8 +225,8 @@ namespace Zalnodor.Music.Types
 
 		/// <summary>
 		/// Strings and value fields are copied through _info directly, so raw values pass unchanged
-		/// past the trimming setters; FILE_DIR, PICTURE and PICT_ID refer to the same objects as in
-		/// the source.
+		/// past the trimming setters; FILE_DIR and PICT_ID refer to the same objects as in the
+		/// source, while PICTURE gets copies of its bitmaps.
 		/// </summary>
 		public object Clone()
 		{
@@ -258,7 +258,11 @@ namespace Zalnodor.Music.Types
 			retValue._info.IS_VBR = this._info.IS_VBR;
 			retValue._info.IS_PROTECTED = this._info.IS_PROTECTED;
 			retValue._info.FILE_DATE = this._info.FILE_DATE;
-			retValue._info.PICTURE = this._info.PICTURE;
+			// Each bitmap is copied, since Dispose disposes the bitmaps in the list.
+			foreach (Bitmap bmp in this._info.PICTURE)
+			{
+				retValue._info.PICTURE.Add(new Bitmap(bmp));
+			}
 			retValue._info.PICT_ID = this._info.PICT_ID;
 			retValue._info.SONG_ID = this._info.SONG_ID;
 			// Goes through the setter, so the clone gets its own SongAttributes list holding the

@@ -119,7 +119,7 @@ namespace Zalnodor.Music.File
 		int IMediaSeeking.SetTimeFormat(Guid pFormat) { throw AMTimelineClass.NotCalled(); }
 		int IMediaSeeking.GetStopPosition(out long pStop) { throw AMTimelineClass.NotCalled(); }
 		int IMediaSeeking.ConvertTimeFormat(out long pTarget, Guid pTargetFormat, long Source, Guid pSourceFormat) { throw AMTimelineClass.NotCalled(); }
-		int IMediaSeeking.SetPositions(long pCurrent, AMSeekingSeekingFlags dwCurrentFlags, long pStop, AMSeekingSeekingFlags dwStopFlags) { throw AMTimelineClass.NotCalled(); }
+		int IMediaSeeking.SetPositions(ref long pCurrent, AMSeekingSeekingFlags dwCurrentFlags, ref long pStop, AMSeekingSeekingFlags dwStopFlags) { throw AMTimelineClass.NotCalled(); }
 		int IMediaSeeking.GetPositions(out long pCurrent, out long pStop) { throw AMTimelineClass.NotCalled(); }
 		int IMediaSeeking.GetAvailable(out long pEarliest, out long pLatest) { throw AMTimelineClass.NotCalled(); }
 		int IMediaSeeking.SetRate(double dRate) { throw AMTimelineClass.NotCalled(); }
