@@ -55,6 +55,10 @@ namespace Zalnodor.Tests
 			Assert.True(File.Exists(written));
 			Assert.InRange(Seconds(written), 16 - 0.15, 16 + 0.15);
 			Assert.True(builder.ComfirmCrossfadeFileAfterCreated());
+			// an output whose header cannot be read fails the check and is deleted
+			File.WriteAllText(written, "");
+			Assert.False(builder.ComfirmCrossfadeFileAfterCreated());
+			Assert.False(File.Exists(written));
 			// neither run leaves a converted m4a behind
 			Assert.Subset(temporary, new HashSet<string>(Directory.GetFiles(Path.GetTempPath(), "temp_*.wma")));
 		}

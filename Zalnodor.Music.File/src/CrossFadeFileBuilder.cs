@@ -341,7 +341,7 @@ namespace Zalnodor.Music.File
             if (System.IO.File.Exists(_crossFadeFileName))
             {
                 CrossFadeSourceFileInfo info = GetSongInfoForWmaAndMp3(_crossFadeFileName, CrossFadeEncodeFormatType.WMA);
-                if (System.IO.File.Exists(xtlFileName))
+                if ((info != null) && System.IO.File.Exists(xtlFileName))
                 {
                     XmlDocument xml = new XmlDocument();
                     xml.XmlResolver = null;
